@@ -1,0 +1,7 @@
+namespace Shared.Core.Controls
+{
+    using System.Runtime.CompilerServices;
+
+    using Xamarin.Forms;
+    using Xamarin.Forms.Internals;
+}

@@ -1,0 +1,11 @@
+namespace Shared.Core.Models
+{
+    /// <summary>
+    /// Navigating comes before a page loads and Navigated after.
+    /// </summary>
+    public enum HybridWebViewStatus
+    {
+        Navigating,
+        Navigated
+    }
+}

@@ -1,0 +1,119 @@
+namespace SolviNia.Droid
+{
+    using System;
+    using System.Collections.Generic;
+
+    using Android.App;
+
+    using global::Shared.Core.Interfaces;
+    using global::Shared.Core.Models;
+    using global::Shared.Droid.Bindings.SolviNia;
+
+    using Java.Lang;
+
+    using TrustDefender = global::Shared.Droid.Bindings.SolviNia.TrustDefender;
+
+    /// <summary>
+    /// Android implementation that initializes the shared TrustDefender singleton for the current
+    /// environment and maps its result codes onto the shared profile statuses.
+    /// </summary>
+    public class SolviNiaService : global::SolviNia.Shared.SolviNiaService
+    {
+        private readonly IDeviceSettings _deviceSettings;
+        private SolviNiaConfig _config;
+        private EnvironmentDefinition _environment;
+
+        /// <summary>
+        /// Several SDK codes share one app status: connection and host-not-found both map to
+        /// ConnectionError, and a network timeout maps to IOError.
+        /// </summary>
+        private static Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus> _convertStatus;
+
+        /// <summary>
+        /// Every access goes through Instance(), so a change of environment is picked up before the
+        /// next profiling request.
+        /// </summary>
+        private TrustDefender _instance => this.Instance();
+
+        static SolviNiaService()
+        {
+            _convertStatus = new Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus>();
+
+            _convertStatus[THMStatusCode.ThmOk] = global::SolviNia.Shared.SolviNiaProfileStatus.Ok;
+            _convertStatus[THMStatusCode.THMCertificateMismatch] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                            .THMCertificateMismatch;
+            _convertStatus[THMStatusCode.THMConfigurationError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                          .THMConfigurationError;
+            _convertStatus[THMStatusCode.THMConnectionError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                     .ConnectionError;
+            _convertStatus[THMStatusCode.THMEndNotifierNotFound] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                            .THMEndNotifierNotFound;
+            _convertStatus[THMStatusCode.THMHostNotFoundError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                        .ConnectionError;
+            _convertStatus[THMStatusCode.THMHostVerificationError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                            .HostVerificationError;
+            _convertStatus[THMStatusCode.THMInterruptedError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                        .InterruptedError;
+            _convertStatus[THMStatusCode.THMNetworkTimeoutError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                         .IOError;
+            _convertStatus[THMStatusCode.THMPartialProfile] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                       .THMPartialProfile;
+        }
+
+        private TrustDefender Instance()
+        {
+            var instance = TrustDefender.Instance;
+
+            // Reference comparison: the SDK is initialized again only when the selected
+            // environment object changes, so repeated calls for the same environment skip Init.
+            if (_environment == _deviceSettings.CurrentEnvironmentDefinition) return instance;
+
+            // The environment is recorded before the config check, so an environment without a
+            // config is not rechecked until the selection changes.
+            _environment = _deviceSettings.CurrentEnvironmentDefinition;
+            _config = _deviceSettings.CurrentEnvironmentDefinition.SolviNiaConfig;
+
+            // With no config, Init is skipped and the singleton is returned as it already stands.
+            if (_config != null)
+            {
+                var config = new Config().SetOrgId(_config.OrgId).SetFPServer(_config.FingerprintServer)
+                                         .SetContext(Application.Context);
+
+                instance.Init(config);
+            }
+
+            return instance;
+        }
+
+        public SolviNiaService(IDeviceSettings deviceSettings) : base(deviceSettings)
+        {
+            _deviceSettings = deviceSettings;
+        }
+
+        public override string ProfileDevice(Action<string> callback = null)
+        {
+            var handle = this._instance.DoProfileRequest(
+                                                         new ProfilingOptions(),
+                                                         new ProfileCompletionNotifier(this, callback));
+            // The handle's session id is stored now; the notifier may overwrite it when profiling
+            // completes. A null handle leaves SessionId null.
+            this.SessionId = handle?.SessionID;
+
+            return this.SessionId;
+        }
+
+        public void SetStatus(THMStatusCode code)
+        {
+            // Any code missing from the table, including codes added to the SDK later, becomes
+            // UnknownError rather than throwing.
+            if (_convertStatus.ContainsKey(code))
+            {
+                this.Status = _convertStatus[code];
+            }
+            else
+            {
+                this.Status = global::SolviNia.Shared.SolviNiaProfileStatus.UnknownError;
+            }
+        }
+    }
+}
