@@ -240,7 +240,7 @@ namespace Shared.Core
 					AppContainer.Container.Resolve<IDeviceHelper>(),
 					AppContainer.Container.Resolve<IDiagnosticsService>(),
 					AppContainer.Container.Resolve<ISession>()
-				)
+				), false
 			);
 			Current.LayoutManager.RefreshMenu();
 		}
@@ -275,7 +275,7 @@ namespace Shared.Core
 			}
 			else
 			{
-				Current.LayoutManager.LoadMainContent(Current.Session.BaseUrl + "/account/index");
+				Current.LayoutManager.LoadMainContent(Current.Session.BaseUrl + "/account/index", null, true);
 			}
 			try
 			{
@@ -329,7 +329,7 @@ namespace Shared.Core
 				if(pausedTime < DateTime.UtcNow.AddMinutes(-ResumeTimeout))
 				Current.LayoutManager.HandleBridgeRequest(new BridgeActionTask(BridgeAction.SessionTimeout));
 			}
-			LayoutManager?.SetOrientation(DeviceOrientation.Portrait);
+			LayoutManager?.SetOrientation(Models.DeviceOrientation.Portrait);
 		}
 
 		public void StartSessionTimer()

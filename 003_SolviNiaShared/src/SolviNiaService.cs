@@ -22,10 +22,21 @@ namespace SolviNia.Shared
         NotConfigured,
         CertificateMisMatch,
         InvalidParameter,
-        OtherError
+        OtherError,
+        // Names the Android service maps SDK codes onto; they reach the server in ThreatStatus.
+        Ok,
+        THMCertificateMismatch,
+        THMConfigurationError,
+        ConnectionError,
+        THMEndNotifierNotFound,
+        HostVerificationError,
+        InterruptedError,
+        IOError,
+        THMPartialProfile,
+        UnknownError
     }
 
-	public partial class SolviNiaService : ISolviNiaService, IPreSignOnService
+	public abstract partial class SolviNiaService : ISolviNiaService, IPreSignOnService
     {
         string _sessionKey = "ThreatSessionId";
         string _logKey = "ThreatStatus";
@@ -39,6 +50,11 @@ namespace SolviNia.Shared
         {
             _deviceSettings = deviceSettings;
         }
+
+        /// <summary>
+        /// Starts profiling on the platform; the callback gets the session id when it ends.
+        /// </summary>
+        public abstract string ProfileDevice(Action<string> callback = null);
 
         #region IPreSignOnService implementation
         public async System.Threading.Tasks.Task<SignOnStep> PerformAsync(SignOnStep step)

@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content.PM;
 using Autofac;
 using Zendalix.LORVAZO.Core.Services;
-using Shared.Core.Enums;
 using Shared.Droid;
 using Shared.Core.Interfaces;
 using Zendalix.LORVAZO.Core;

@@ -55,7 +55,7 @@ namespace Shared.Core.Controls
             {
                 // A null permission set hides the button as well, so the add button shows only
                 // when CanCreateDeposit is present.
-                if (Permissions == null || !Permissions.Value.HasFlag(CheckDepositPermission.CanCreateDeposit))
+                if (Permissions == null || !Permissions.HasFlag(CheckDepositPermission.CanCreateDeposit))
                 {
 
                     AddButton.IsVisible = false;

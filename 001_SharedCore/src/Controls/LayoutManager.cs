@@ -1066,7 +1066,7 @@ namespace Shared.Core.Controls
     #endregion
 
     #region Handling of Bridge requests
-    public void HandleBridgeRequest(BridgeActionTask bridgeActionTask, HybridWebView caller, Action<object> callback = null)
+    public void HandleBridgeRequest(BridgeActionTask bridgeActionTask, HybridWebView caller = null, Action<object> callback = null)
     {
       Device.BeginInvokeOnMainThread(async () =>
       {
@@ -1076,7 +1076,7 @@ namespace Shared.Core.Controls
 
           // A native view is chosen from the explicit native action, or else from the url when it
           // maps to one; the switch uses it for main and modal loads.
-          if (bridgeActionTask.NativeContent != BridgeAction.Undefined)
+          if (bridgeActionTask.NativeContent != BridgeAction.NoAction)
           {
             view = GetNativeOverride(bridgeActionTask.NativeContent);
           }

@@ -131,7 +131,7 @@ namespace Shared.Core.Controls
             // An init call, or IsHidden being true, gives an offset of zero. Otherwise the strip
             // moves down by its current rendered Height.
             var translation = init || IsHidden ? 0 : Height;
-            await TranslateTo(0, translation, 250, Easing.Linear);
+            await this.TranslateTo(0, translation, 250, Easing.Linear);
             _isAnimating = false;
         }
 

@@ -37,7 +37,7 @@ namespace Shared.Core.Controls
         {
             base.LoadContentPanel(url, target, animation, task);
 
-            ShowSpinner(animation: AnimationType.FadeTransition);
+            ShowSpinner();
 
             if (target != ViewTarget.FullModal && target != ViewTarget.Modal)
             {
@@ -200,7 +200,7 @@ namespace Shared.Core.Controls
         {
             base.LoadMainContent(url, task, isAuthenticated);
 
-            ShowSpinner(animation: AnimationType.FadeTransition);
+            ShowSpinner();
 
             // Captured before MainContent is replaced so the old view can be removed and told it
             // is disappearing after the fade-in.
@@ -327,7 +327,7 @@ namespace Shared.Core.Controls
 
         public override void InitializeContent()
         {
-            ShowSpinner(animation: AnimationType.FadeTransition);
+            ShowSpinner();
 
             HybridWebView content = App.Current.UsingScreenReader ? new AccessibleWebView() : new HybridWebView();
 
@@ -473,7 +473,7 @@ namespace Shared.Core.Controls
 
                 this.LowerChild(_closeMenuGesture);
 
-                (MenuContent as MenuView).CloseSubEntry(disposeSubCard: false);
+                (MenuContent as MenuView).CloseSubEntry(false);
                 MenuContent.IsVisible = false;
 
                 IsMenuOpen = false;

@@ -14,7 +14,7 @@ namespace Shared.Core.Interfaces
         /// The prompt text is passed in because reading from a secured store may show a system
         /// prompt to the user.
         /// </summary>
-        byte[] GetEntry(string name, DeviceSettings.DeviceDataStoreType storeType, string securePromptText);
+        byte[] GetEntry(string name, DeviceSettings.DeviceDataStoreType storeType, string securePromptText = null);
 
         bool SaveEntry(string name, byte[] dataToStore, DeviceSettings.DeviceDataStoreType storeType);
 
@@ -25,7 +25,7 @@ namespace Shared.Core.Interfaces
         /// <summary>
         /// The current user is passed in so the list can be built relative to whoever is signed on.
         /// </summary>
-        List<string> GetSavedUserList(string currentUser);
+        List<string> GetSavedUserList(string currentUser = null);
 
         string LastUser { get; set; }
 

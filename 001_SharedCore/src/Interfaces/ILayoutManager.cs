@@ -21,7 +21,7 @@ namespace Shared.Core.Interfaces
         double Width { get; }
         double Height { get; }
         void LoadContentPanel(View content, ViewTarget target, AnimationType animation);
-        void LoadContentPanel(string url, ViewTarget target, AnimationType animation, BridgeActionTask task);
+        void LoadContentPanel(string url, ViewTarget target, AnimationType animation, BridgeActionTask task = null);
         /// <summary>
         /// Defaults to portrait; force applies the orientation even when the current view may not
         /// rotate.
@@ -61,7 +61,7 @@ namespace Shared.Core.Interfaces
         /// The caller is the web view that raised the request, so replies can be routed back to it
         /// through the callback.
         /// </summary>
-        void HandleBridgeRequest(BridgeActionTask bridgeActionTask, HybridWebView caller, Action<object> callback = null);
+        void HandleBridgeRequest(BridgeActionTask bridgeActionTask, HybridWebView caller = null, Action<object> callback = null);
         void LoadMainContent(string url, BridgeActionTask task, bool isAuthenticated);
         void LoadMainContent(View content, bool isAuthenticated);
         void InitializeContent();

@@ -67,7 +67,7 @@ namespace Shared.Core.Interfaces
         /// <summary>
         /// The key type tells the server how to treat the data sent with the biometric enrollment.
         /// </summary>
-        Task<MobileResponse> EnableBiometric(byte[] userToken, byte[] data, int keyType);
+        Task<MobileResponse> EnableBiometric(byte[] userToken, byte[] data, int keyType = 0);
         Task<MobileResponse> RemoveBiometric(byte[] userToken);
         Task<MobileResponse> InitializeSession();
         void Logout();
@@ -81,7 +81,7 @@ namespace Shared.Core.Interfaces
         /// These overloads add a timeout to the request.
         /// </summary>
         Task<Tuple<MobileResponse, R>> SendApiRequestAsync<R>(string action, HttpMethod method, object requestData, int timeout) where R : class, new();
-        Task<Tuple<MobileResponse, R>> SendRestApiRequestAsync<R>(string action, HttpMethod method, object requestData) where R : class, new();
+        Task<Tuple<MobileResponse, R>> SendRestApiRequestAsync<R>(string action, HttpMethod method, object requestData = null) where R : class, new();
         Task<Tuple<MobileResponse, R>> SendRestApiRequestAsync<R>(string action, HttpMethod method, object requestData, int timeout) where R : class, new();
         /// <summary>
         /// Raw requests need a result type derived from Base64.

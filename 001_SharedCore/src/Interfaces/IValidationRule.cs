@@ -11,6 +11,6 @@ namespace Shared.Core.Interfaces
         /// constraint.
         /// </summary>
         bool Validate(BaseValidationBehavior behavior, FieldValidator model, object value);
-        bool AssertValidity(BaseValidationBehavior behavior, FieldValidator model, bool isValid, string constraint);
+        bool AssertValidity(BaseValidationBehavior behavior, FieldValidator model, bool isValid, string constraint = null);
     }
 }

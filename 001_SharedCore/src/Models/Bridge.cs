@@ -265,7 +265,7 @@ namespace Shared.Core.Models
         public Uri RequestUri { get; set; }
         public string ViewName { get; set; }
         public BridgeAction NativeContent { get; set; }
-        public BridgeActionTask(BridgeAction action, Uri uri)
+        public BridgeActionTask(BridgeAction action, Uri uri = null)
         {
             Action = action;
             RequestUri = uri;

@@ -8,7 +8,7 @@ namespace Shared.Core.Models
         /// <summary>
         /// Arrays are stored as given, not copied.
         /// </summary>
-        public FingerprintResult(AuthenticationResult authResult, byte[] data, byte[] token)
+        public FingerprintResult(AuthenticationResult authResult, byte[] data = null, byte[] token = null)
         {
             AuthenticateResult = authResult;
             Data = data;

@@ -59,9 +59,9 @@ namespace Shared.Core.Models
             {
                 MobileResponse response = null;
 
-                // Any status at or above PasswordVerified counts as signed in, so the numeric
-                // order of SessionStatusTypes matters here.
-                bool isAuthenticated = (int)Session.SessionStatus >= (int)SessionStatusTypes.PasswordVerified;
+                // Any status at or above LoggedInGuid counts as signed in, so the numeric
+                // order of SessionStatus matters here.
+                bool isAuthenticated = (int)Session.SessionStatus >= (int)SessionStatus.LoggedInGuid;
                 if (!isAuthenticated)
                 {
                     // Dropping the signed-in menu on sign-out stops GetMenuList from handing it

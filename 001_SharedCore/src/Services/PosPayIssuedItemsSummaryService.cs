@@ -3,7 +3,7 @@ using Shared.Core.Extensions;
 using Shared.Core.Interfaces;
 using Shared.Core.Models;
 using Shared.Core.Models.Common;
-using Shared.Core.Models.DeviceSettings;
+using static Shared.Core.Models.DeviceSettings;
 using Shared.Core.Models.Enums;
 using Shared.Core.Resources;
 using Shared.Core.Service.Request;

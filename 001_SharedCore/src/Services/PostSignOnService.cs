@@ -2,7 +2,7 @@ using Autofac.Features.Indexed;
 using Newtonsoft.Json;
 using Shared.Core.Common;
 using Shared.Core.Interfaces;
-using Shared.Core.Models.DeviceSettings;
+using static Shared.Core.Models.DeviceSettings;
 using Shared.Core.Models.Enums;
 using Shared.Core.Service.Response;
 using System.Linq;

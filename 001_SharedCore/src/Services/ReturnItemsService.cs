@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Shared.Core.Extensions;
 using Shared.Core.Interfaces;

@@ -558,7 +558,7 @@ namespace Shared.Core.Services
             return taskComplete.Task;
         }
 
-        public Task<MobileResponse> EnableBiometric(byte[] userToken, byte[] data, int keyType)
+        public Task<MobileResponse> EnableBiometric(byte[] userToken, byte[] data, int keyType = 0)
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
@@ -719,7 +719,7 @@ namespace Shared.Core.Services
             return taskComplete.Task;
         }
 
-        public Task<Tuple<MobileResponse, R>> SendRestApiRequestAsync<R>(string action, HttpMethod method, object requestData) where R : class, new()
+        public Task<Tuple<MobileResponse, R>> SendRestApiRequestAsync<R>(string action, HttpMethod method, object requestData = null) where R : class, new()
         {
             return SendRequestAsync<R>(new RestApiResponse<R>(), action, method, requestData, TIMEOUT);
         }

@@ -22,8 +22,8 @@ namespace Shared.Core.ViewModels
     public class AchPosPayDecisionItemsDetailViewModel : BaseDetailSearchableCarouselViewModel<AchPosPayDecisionItem, AchPosPayDecisionItemFilter>
     {
         public static readonly BindableProperty RemainingCountProperty = BindableProperty.Create("RemainingCount", typeof(int), typeof(AchPosPayDecisionItemsDetailViewModel), 0, BindingMode.TwoWay, null, null, null, null, null);
-        public static readonly BindableProperty StatusProperty = BindableProperty.Create("Status", typeof(AchPosPayStatus), typeof(AchPosPayDecisionItemsDetailViewModel), null, mode: BindingMode.OneWay, propertyChanged: null, validateValue: null, propertyChanging: null, coerceValue: null, defaultValueCreator: null);
-        public static readonly BindableProperty InitialDataProperty = BindableProperty.Create("InitialData", typeof(AchPosPayInitialData), typeof(AchPosPayDecisionItemsDetailViewModel), null, mode: BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
+        public static readonly BindableProperty StatusProperty = BindableProperty.Create("Status", typeof(AchPosPayStatus), typeof(AchPosPayDecisionItemsDetailViewModel), null, defaultBindingMode: BindingMode.OneWay, propertyChanged: null, validateValue: null, propertyChanging: null, coerceValue: null, defaultValueCreator: null);
+        public static readonly BindableProperty InitialDataProperty = BindableProperty.Create("InitialData", typeof(AchPosPayInitialData), typeof(AchPosPayDecisionItemsDetailViewModel), null, defaultBindingMode: BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
         {
             // Copies the return reasons only when the new value really is initial data.
             // newValue.GetType() is called before the null check on InitialData.
@@ -102,7 +102,7 @@ namespace Shared.Core.ViewModels
                 if (InitialData.UiOptions.HasFlag(AchPosPayUiOption.ShowDecisionReturnReason))
                 {
                     // Reasons load lazily once and are reused afterward.
-                    ReturnReasons ??= await _decisionItemsService.GetItemReturnReasonsAsync();
+                    if (ReturnReasons == null) ReturnReasons = await _decisionItemsService.GetItemReturnReasonsAsync();
 
                     // An item already marked Return gets no second return request.
                     if (item.Decision.Id == AchPosPayDecisionItemStatusEnum.Return) return;

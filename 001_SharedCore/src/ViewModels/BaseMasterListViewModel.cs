@@ -108,7 +108,7 @@ namespace Shared.Core.ViewModels
     
     protected virtual int Take { get; set; } = 15;
     
-    private DetailedPagerInfo Pager { get; set; } = new DetailedPagerInfo();
+    public DetailedPagerInfo Pager { get; set; } = new DetailedPagerInfo();
     private IMasterDetailListService<TItem> _listService;
     private readonly IDeviceHelper _deviceHelper;
     

@@ -309,7 +309,7 @@ namespace Shared.Core.ViewModels
             {
                 if (!IsFullView)
                 {
-                    _layoutManager.LoadContentPanel(FullView(), ViewTarget.FullModal);
+                    _layoutManager.LoadContentPanel(FullView(), ViewTarget.FullModal, AnimationType.Overlay);
                 } else
                 {
                     IsFront = !IsFront;

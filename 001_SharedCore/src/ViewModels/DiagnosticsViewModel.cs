@@ -103,7 +103,7 @@ namespace Shared.Core.ViewModels
 
             // Relies on the enum order: LoggedInGuid (20) and LoggedInSecure (25) count as valid,
             // and every lower value does not.
-            IsValidSession = _session.SessionStatus >= RestResponse.SessionReturnTypes.LoggedInGuid;
+            IsValidSession = _session.SessionStatus >= Models.SessionStatus.LoggedInGuid;
 
             // The command may not be bound yet; if so, nothing is added here and the fields are
             // added once the binding sets the command.
@@ -154,7 +154,7 @@ namespace Shared.Core.ViewModels
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     IsCheckingConnectivity = true;
-                    IsConnected = await _diagnosticsService.CheckConnectivityAsync();
+                    IsConnected = (bool)await _diagnosticsService.CheckConnectivityAsync();
                     IsCheckingConnectivity = false;
                 });
             }).Wait();

@@ -397,19 +397,19 @@ namespace Shared.Core.ViewModels
             //Cancel Item Batch
             CancelBatchCommand = new Command<PosPayIssuedItemBatch>(async (item) =>
             {
-                await _issuedItemBatchService.CancelBatchAsync(item, callback: (a) => ActionCallback(item, a));
+                await _issuedItemBatchService.CancelBatchAsync(item, true, callback: (a) => ActionCallback(item, a));
             });
 
             //Cancel Item
             CancelIssuedItemCommand = new Command<PosPayIssuedItem>(async (item) =>
             {
-                await _issuedItemService.CancelItemAsync(item, callback: (a) => ActionCallback(item, a));
+                await _issuedItemService.CancelItemAsync(item, true, callback: (a) => ActionCallback(item, a));
             });
 
             //Remove item
             RemoveIssuedItemCommand = new Command<PosPayIssuedItem>(async (item) =>
             {
-                await _issuedItemService.RemoveItemAsync(item, callback: (a) => ActionCallback(item, a));
+                await _issuedItemService.RemoveItemAsync(item, true, callback: (a) => ActionCallback(item, a));
             });
 
             //Delete item
@@ -419,26 +419,26 @@ namespace Shared.Core.ViewModels
                 // the service straight away.
                 if (await _dialogService.DisplayAlert(string.Empty, Shared.Core.Resources.Strings.ItemDeleteConfirmation, "Confirm", "Cancel"))
                 {
-                    await _issuedItemService.DeleteItemAsync(item, callback: (a) => ActionCallback(item, a));
+                    await _issuedItemService.DeleteItemAsync(item, true, callback: (a) => ActionCallback(item, a));
                 }
             });
 
             //Approve Item
             ApproveIssuedItemCommand = new Command<PosPayIssuedItem>(async (item) =>
             {
-                await _issuedItemService.ApproveItemAsync(item, callback: (a) => ActionCallback(item, a));
+                await _issuedItemService.ApproveItemAsync(item, true, callback: (a) => ActionCallback(item, a));
             });
 
             //Approve Item Batch
             ApproveBatchCommand = new Command<PosPayIssuedItemBatch>(async (item) =>
             {
-                await _issuedItemBatchService.ApproveBatchAsync(item, callback: (a) => ActionCallback(item, a));
+                await _issuedItemBatchService.ApproveBatchAsync(item, true, callback: (a) => ActionCallback(item, a));
             });
 
             //Confirm Item Batch
             ConfirmBatchCommand = new Command<PosPayIssuedItemBatch>(async (item) =>
             {
-                await _issuedItemBatchService.ConfirmBatchAsync(item, callback: (a) => ActionCallback(item, a));
+                await _issuedItemBatchService.ConfirmBatchAsync(item, true, callback: (a) => ActionCallback(item, a));
             });
 
             //Edit Item

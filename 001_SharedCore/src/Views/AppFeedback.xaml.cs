@@ -31,7 +31,7 @@ namespace Shared.Core.Views
             }
 
             SetIsEnabled(false);
-            App.Current.LayoutManager.ShowSpinner(size: 15);
+            App.Current.LayoutManager.ShowSpinner(timeout: 15);
             bool succeeded = await _reviewService.SendFeedback(feedback);
             App.Current.LayoutManager.HideSpinner();
             if (succeeded)

@@ -158,6 +158,15 @@ namespace Shared.Core.Views
             SetDataTemplate();
         }
 
+        /// <summary>
+        /// The content of one item of a view's default template; a view that builds its template
+        /// in code overrides it, and the base has none.
+        /// </summary>
+        protected virtual object CreateDefaultDataTemplate()
+        {
+            return null;
+        }
+
         protected override void SetBindings()
         {
             base.SetBindings();

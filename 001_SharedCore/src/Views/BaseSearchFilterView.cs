@@ -108,9 +108,9 @@ namespace Shared.Core.Views
 			null,
 			BindingMode.OneWay);
 
-		public object Permissions
+		public Enum Permissions
 		{
-			get { return (object)GetValue(PermissionsProperty); }
+			get { return (Enum)GetValue(PermissionsProperty); }
 			set { SetValue(PermissionsProperty, value); }
 		}
 
@@ -442,7 +442,7 @@ namespace Shared.Core.Views
 				Value = true
 			};
 			searchActionPadding.Setters.Add(new Setter { Property = VisualElement.WidthRequestProperty, Value = VisualElement.WidthRequestProperty.DefaultValue });
-			searchActionPadding.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(5, 0, 10, 0) });
+			searchActionPadding.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(5, 0, 10, 0) });
 			searchIconContainer.Triggers.Add(searchActionPadding);
 
 			_actionsContainer.Children.Add(searchIconContainer);

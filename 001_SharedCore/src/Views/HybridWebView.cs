@@ -162,8 +162,8 @@ namespace Shared.Core.Views
             if (ct == null ||
                 ct.Action == BridgeAction.ViewToHandle ||
                 (IsLoading && ct.Action == BridgeAction.LandingPage)) return false;
-            // None is consumed without loading and without any handler.
-            if (ct.Action == BridgeAction.None) return true;
+            // NoAction is consumed without loading and without any handler.
+            if (ct.Action == BridgeAction.NoAction) return true;
             // The handler runs on a background task so this method returns at once. Its exceptions
             // are not observed here.
             Task.Run(() => { App.Current.LayoutManager.HandleBridgeRequest(ct, this, null); });

@@ -180,7 +180,7 @@ namespace Shared.Core.Views
 				});
 
 				return;
-			} else if ((menuObj.deviceFeatures & DeviceFeature.ExternalBrowser) > 0)
+			} else if ((menuObj.deviceFeatures & (int)DeviceFeature.NewBrowserWindow) > 0)
             {
                 Device.OpenUri(new Uri(menuObj.Url));
                 return;
@@ -196,7 +196,7 @@ namespace Shared.Core.Views
 				: "") + url.Replace("~", App.Current.CurrentEnvironment.BaseUrl(true));
 			//if available in the bridge then do it else open the url in the special browser
             var task = Bridge.IsUrlHandled(url);
-			if (task == null || task.Action == BridgeAction.Unknown || !Bridge.IsActionExternal(task))
+			if (task == null || task.Action == BridgeAction.NoAction || !Bridge.IsActionExternal(task))
 			{
 				var action = BridgeAction.LoadContentMain;
 				if (string.Compare(menuObj.Target, "modal", StringComparison.CurrentCultureIgnoreCase) == 0)
@@ -240,7 +240,7 @@ namespace Shared.Core.Views
 				SubEntriesPanel.IsVisible = true;
 				return;
 			}
-			else if ((menuObj.deviceFeatures & DeviceFeature.ExternalBrowser) > 0)
+			else if ((menuObj.deviceFeatures & (int)DeviceFeature.NewBrowserWindow) > 0)
 			{
 				Device.OpenUri(new Uri(menuObj.Url));
 				return;

@@ -498,13 +498,13 @@ namespace Shared.Core.Views
             {
                 this._layoutManager.OnAuthenticationChanged(true);
 
-                if (_customerSettings.InitialViewBridge != BridgeOverride.None)
+                if (_customerSettings.InitialViewBridge != BridgeAction.NoAction)
                 {
-                    _layoutManager.LoadMainContent(_layoutManager.GetNativeOverride(_customerSettings.InitialViewBridge));
+                    _layoutManager.LoadMainContent(_layoutManager.GetNativeOverride(_customerSettings.InitialViewBridge), true);
                 }
                 else
                 {
-                    _layoutManager.LoadMainContent($"{_session.BaseUrl}/account/index", null);
+                    _layoutManager.LoadMainContent($"{_session.BaseUrl}/account/index", null, true);
                 }
             }
 
@@ -536,7 +536,7 @@ namespace Shared.Core.Views
 
             // URLs the bridge does not claim, or claims for a view to handle, open outside the
             // app; all others open as a modal.
-            if (urlHandled == null || urlHandled.Action == BridgeAction.ViewToHandle || urlHandled.Action == BridgeAction.None)
+            if (urlHandled == null || urlHandled.Action == BridgeAction.ViewToHandle || urlHandled.Action == BridgeAction.NoAction)
             {
                 Device.OpenUri(new Uri(url));
             }

@@ -1,7 +1,6 @@
 using Autofac;
 using Shared.Core.ViewModels;
 using Shared.Droid.Services;
-using Zendalix.LORVAZO.Core.ViewModels;
 using SolviNia.Droid;
 using Shared.Core.Interfaces;
 

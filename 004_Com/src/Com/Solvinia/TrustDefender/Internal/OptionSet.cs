@@ -1,0 +1,29 @@
+using System;
+using Android.Runtime;
+
+namespace Com.Solvinia.TrustDefender.Internal {
+	/// <summary>
+	/// Bound base class of Config. The Java name of this internal class does not appear in the
+	/// binding's code; the one here follows the managed name. It declares no methods, so Config's
+	/// own virtual setters stand alone.
+	/// </summary>
+	[global::Android.Runtime.Register ("com/solvinia/TrustDefender/internal/OptionSet", DoNotGenerateAcw=true)]
+	public class OptionSet : global::Java.Lang.Object {
+		internal static IntPtr java_class_handle;
+		internal static IntPtr class_ref {
+			get {
+				return JNIEnv.FindClass ("com/solvinia/TrustDefender/internal/OptionSet", ref java_class_handle);
+			}
+		}
+
+		protected override IntPtr ThresholdClass {
+			get { return class_ref; }
+		}
+
+		protected override global::System.Type ThresholdType {
+			get { return typeof (OptionSet); }
+		}
+
+		protected OptionSet (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+	}
+}

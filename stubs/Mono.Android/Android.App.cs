@@ -1,0 +1,124 @@
+// Stand-in for Android.App of Mono.Android (Activity, Application, [Activity]): not the real library.
+// Activities live on the one main looper (Android.OS.Looper.MainLooper). StartActivity(intent) posts the
+// launch to it: the activity of the intent's type is created (parameterless constructor), given the
+// intent and its OnCreate(null) is run. With ActivityFlags.ClearTop a running activity of the same type and
+// every activity started after it are finished first. Finish() marks the activity finishing and takes it
+// off the running list.
+//
+// Host side (what Android itself does on a phone; for the start example and tests):
+//   Android.App.Application.Context                the application context (one Application object)
+//   Android.App.Application.Launch(Type activity)  from any thread but the main one: starts the main looper
+//                                                  if needed, launches the activity on it as StartActivity
+//                                                  does, waits until its OnCreate has returned, returns it
+//   Android.App.Application.Run(Type activity)     Launch, then block until Looper.MainLooper.Quit()
+//   Android.App.Application.Activities             the running (not finished) activities, oldest first
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.App
+{
+	[Register ("android/app/Activity", DoNotGenerateAcw = true)]
+	public partial class Activity : Context
+	{
+		public Activity () { }
+
+		public Intent Intent { get; set; }
+
+		public bool IsFinishing { get; private set; }
+
+		/// <summary>The layout resource id last given to SetContentView.</summary>
+		internal int ContentViewLayoutId { get; private set; }
+
+		protected virtual void OnCreate (Bundle savedInstanceState) { }
+
+		internal void PerformCreate (Bundle savedInstanceState) => OnCreate (savedInstanceState);
+
+		public virtual void SetContentView (int layoutResID) => ContentViewLayoutId = layoutResID;
+
+		public virtual void Finish ()
+		{
+			IsFinishing = true;
+			lock (Application.running)
+				Application.running.Remove (this);
+		}
+	}
+
+	[Register ("android/app/Application", DoNotGenerateAcw = true)]
+	public partial class Application : Context
+	{
+		static readonly Lazy<Application> application = new Lazy<Application> (() => new Application ());
+		internal static readonly List<Activity> running = new List<Activity> ();
+
+		public Application () { }
+
+		public static Context Context => application.Value;
+
+		public static IReadOnlyList<Activity> Activities
+		{
+			get {
+				lock (running)
+					return running.ToArray ();
+			}
+		}
+
+		public static Activity Launch (Type activityType)
+		{
+			if (Looper.MainLooper.IsCurrentThread)
+				throw new InvalidOperationException ("Launch waits for the main thread; call it from the host's own thread.");
+			var intent = new Intent (Context, activityType);
+			intent.AddFlags (ActivityFlags.NewTask);
+			return StartActivityOnMainLooper (intent).GetAwaiter ().GetResult ();
+		}
+
+		public static void Run (Type activityType)
+		{
+			Launch (activityType);
+			Looper.MainLooper.Stopped.Wait ();
+		}
+
+		internal static Task<Activity> StartActivityOnMainLooper (Intent intent)
+		{
+			var started = new TaskCompletionSource<Activity> (TaskCreationOptions.RunContinuationsAsynchronously);
+			new Handler (Looper.MainLooper).Post (() => {
+				try {
+					if ((intent.Flags & ActivityFlags.ClearTop) != 0) {
+						Activity[] stack;
+						lock (running)
+							stack = running.ToArray ();
+						int existing = Array.FindIndex (stack, a => a.GetType () == intent.ComponentType);
+						if (existing >= 0)
+							for (int i = stack.Length - 1; i >= existing; i--)
+								stack[i].Finish ();
+					}
+					var activity = (Activity) Activator.CreateInstance (intent.ComponentType);
+					activity.Intent = intent;
+					lock (running)
+						running.Add (activity);
+					activity.PerformCreate (null);
+					started.SetResult (activity);
+				} catch (Exception e) {
+					started.SetException (e);
+					throw;
+				}
+			});
+			return started.Task;
+		}
+	}
+
+	[AttributeUsage (AttributeTargets.Class, AllowMultiple = false)]
+	public sealed partial class ActivityAttribute : Attribute
+	{
+		public string Label { get; set; }
+		public string Icon { get; set; }
+		public string Theme { get; set; }
+		public bool MainLauncher { get; set; }
+		public bool Exported { get; set; }
+		public ConfigChanges ConfigurationChanges { get; set; }
+	}
+}
