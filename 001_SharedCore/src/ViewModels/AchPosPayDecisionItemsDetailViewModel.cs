@@ -102,7 +102,7 @@ namespace Shared.Core.ViewModels
                 if (InitialData.UiOptions.HasFlag(AchPosPayUiOption.ShowDecisionReturnReason))
                 {
                     // Reasons load lazily once and are reused afterward.
-                    if (ReturnReasons == null) ReturnReasons = await _decisionItemsService.GetItemReturnReasonsAsync();
+                    ReturnReasons ??= await _decisionItemsService.GetItemReturnReasonsAsync();
 
                     // An item already marked Return gets no second return request.
                     if (item.Decision.Id == AchPosPayDecisionItemStatusEnum.Return) return;
