@@ -124,7 +124,7 @@ namespace BankServer
         {
             var s = new Session { Id = Guid.NewGuid().ToString("N"), Host = c.Request.Host.Host, DeviceId = (c.Request.Headers["X-Device"].ToString() ?? "").Split('~')[0] };
             Sessions[s.Id] = s;
-            c.Response.Headers.Append("Set-Cookie", $"{CookieName}={s.Id}; path=/; HttpOnly");
+            c.Response.Headers["Set-Cookie"] = $"{CookieName}={s.Id}; path=/; HttpOnly";
             return s;
         }
 
