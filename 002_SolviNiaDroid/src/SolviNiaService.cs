@@ -39,25 +39,25 @@ namespace SolviNia.Droid
         {
             _convertStatus = new Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus>();
 
-            _convertStatus[THMStatusCode.ThmOk] = global::SolviNia.Shared.SolviNiaProfileStatus.Ok;
+            _convertStatus[THMStatusCode.ThmOk] = global::SolviNia.Shared.SolviNiaProfileStatus.Success;
             _convertStatus[THMStatusCode.THMCertificateMismatch] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                            .THMCertificateMismatch;
+                                                                                            .CertificateMisMatch;
             _convertStatus[THMStatusCode.THMConfigurationError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                          .THMConfigurationError;
+                                                                                          .NotConfigured;
             _convertStatus[THMStatusCode.THMConnectionError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                     .ConnectionError;
+                                                                                     .NetworkConnection;
             _convertStatus[THMStatusCode.THMEndNotifierNotFound] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                            .THMEndNotifierNotFound;
+                                                                                            .OtherError;
             _convertStatus[THMStatusCode.THMHostNotFoundError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                        .ConnectionError;
+                                                                                        .NetworkConnection;
             _convertStatus[THMStatusCode.THMHostVerificationError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                            .HostVerificationError;
+                                                                                            .HostVerification;
             _convertStatus[THMStatusCode.THMInterruptedError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                        .InterruptedError;
+                                                                                        .Interrupted;
             _convertStatus[THMStatusCode.THMNetworkTimeoutError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                         .IOError;
+                                                                                         .NetworkTimeout;
             _convertStatus[THMStatusCode.THMPartialProfile] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                       .THMPartialProfile;
+                                                                                       .PartialProfile;
         }
 
         private TrustDefender Instance()
@@ -105,14 +105,14 @@ namespace SolviNia.Droid
         public void SetStatus(THMStatusCode code)
         {
             // Any code missing from the table, including codes added to the SDK later, becomes
-            // UnknownError rather than throwing.
+            // OtherError rather than throwing.
             if (_convertStatus.ContainsKey(code))
             {
                 this.Status = _convertStatus[code];
             }
             else
             {
-                this.Status = global::SolviNia.Shared.SolviNiaProfileStatus.UnknownError;
+                this.Status = global::SolviNia.Shared.SolviNiaProfileStatus.OtherError;
             }
         }
     }

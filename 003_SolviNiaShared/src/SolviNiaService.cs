@@ -22,18 +22,7 @@ namespace SolviNia.Shared
         NotConfigured,
         CertificateMisMatch,
         InvalidParameter,
-        OtherError,
-        // Names the Android service maps SDK codes onto; they reach the server in ThreatStatus.
-        Ok,
-        THMCertificateMismatch,
-        THMConfigurationError,
-        ConnectionError,
-        THMEndNotifierNotFound,
-        HostVerificationError,
-        InterruptedError,
-        IOError,
-        THMPartialProfile,
-        UnknownError
+        OtherError
     }
 
 	public abstract partial class SolviNiaService : ISolviNiaService, IPreSignOnService

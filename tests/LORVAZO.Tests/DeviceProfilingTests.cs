@@ -30,17 +30,17 @@ namespace LORVAZO.Tests
 		}
 
 		[Fact]
-		public void SdkCodeMissingFromTheTableBecomesUnknownError()
+		public void SdkCodeMissingFromTheTableBecomesOtherError()
 		{
 			var service = new SolviNia.Droid.SolviNiaService(SettingsFor(null));
 
 			service.SetStatus(THMStatusCode.ValueOf("THM_NOT_YET"));
 
-			Assert.Equal(SolviNiaProfileStatus.UnknownError, service.Status);
+			Assert.Equal(SolviNiaProfileStatus.OtherError, service.Status);
 		}
 
 		[Fact]
-		public async Task SignOnStepCarriesOkStatusAndTheSdkSessionId()
+		public async Task SignOnStepCarriesSuccessStatusAndTheSdkSessionId()
 		{
 			var environment = new EnvironmentDefinition("Test", "app.testqa.customer.example", "/mobilev2", Xamarin.Forms.Color.Transparent, true, true,
 				new SolviNiaConfig { OrgId = "ORG-PROFILING-TEST", FingerprintServer = "fp.customer.example" });
@@ -49,7 +49,7 @@ namespace LORVAZO.Tests
 			var step = await service.PerformAsync(new SignOnStep());
 
 			var status = ((string)step.Attributes.Single(a => a.Name == "ThreatStatus").Value).Split('|');
-			Assert.Equal("Ok", status[0]);
+			Assert.Equal("Success", status[0]);
 			Assert.InRange(double.Parse(status[1]), 0, 11000);
 			var sessionId = (string)step.Attributes.Single(a => a.Name == "ThreatSessionId").Value;
 			Assert.Equal("ORG-PROFILING-TEST", TrustDefenderSdk.ProfilingService.Sessions[sessionId]);

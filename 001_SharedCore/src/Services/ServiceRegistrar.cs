@@ -34,6 +34,7 @@ namespace Shared.Core.Services
             builder.RegisterType<AccountService>().As<IAccountService>();
             builder.RegisterType<CheckDepositService>().As<ICheckDepositService>();
             builder.RegisterType<DiagnosticsService>().As<IDiagnosticsService>();
+            builder.RegisterType<ReviewService>().As<IReviewService>();
         }
     }
 }
