@@ -45,41 +45,29 @@ namespace BankServer
 
         public BankState(string seedPath) { _seedPath = seedPath; Reset(); }
 
-        /// <summary>Reloads the seed; "Enum.Member" strings become the numbers of the seed's Enums table.</summary>
+        /// <summary>Reloads the seed: "Enum.Member" strings become the numbers of the seed's Enums table,
+        /// "@today-3" (optionally with "T09:30:00") becomes that date.</summary>
         public void Reset()
         {
             Seed = JsonNode.Parse(File.ReadAllText(_seedPath), NodeOpts, DocOpts).AsObject();
-            ResolveEnums(Seed);
+            Resolve(Seed);
             Sessions.Clear();
             Requests = new JsonArray(); SignOns = new JsonArray(); Diagnostics = new JsonArray(); Feedback = new JsonArray();
         }
 
-        void ResolveEnums(JsonNode n)
+        void Resolve(JsonNode n)
         {
-            if (n is JsonObject o)
-                foreach (var k in o.Select(p => p.Key).ToList())
-                {
-                    if (k == "Enums") continue;
-                    var v = o[k];
-                    if (v is JsonValue && v.GetValueKind() == JsonValueKind.String && IsEnumSpec(v.GetValue<string>(), out var num)) o[k] = num;
-                    else ResolveEnums(v);
-                }
-            else if (n is JsonArray a)
-                for (int i = 0; i < a.Count; i++)
-                {
-                    var v = a[i];
-                    if (v is JsonValue && v.GetValueKind() == JsonValueKind.String && IsEnumSpec(v.GetValue<string>(), out var num)) a[i] = num;
-                    else ResolveEnums(v);
-                }
-        }
-
-        bool IsEnumSpec(string s, out int value)
-        {
-            value = 0;
-            var m = Regex.Match(s, @"^([A-Za-z]+)\.([A-Za-z|]+)$");
-            if (!m.Success || Seed["Enums"]?[m.Groups[1].Value] == null) return false;
-            value = E(m.Groups[1].Value, m.Groups[2].Value);
-            return true;
+            var children = n is JsonObject o ? o.Where(p => p.Key != "Enums").Select(p => p.Value).ToList() : n is JsonArray a ? a.ToList() : new List<JsonNode>();
+            foreach (var v in children)
+            {
+                if (v is not JsonValue || v.GetValueKind() != JsonValueKind.String) { if (v != null) Resolve(v); continue; }
+                var text = v.GetValue<string>();
+                var date = Regex.Match(text, @"^@today([+-]\d+)?(T\d\d:\d\d:\d\d)?$");
+                var en = Regex.Match(text, @"^([A-Za-z]+)\.([A-Za-z|]+)$");
+                JsonNode value = date.Success ? DateTime.Today.AddDays(date.Groups[1].Success ? int.Parse(date.Groups[1].Value) : 0).ToString("yyyy-MM-dd") + (date.Groups[2].Success ? date.Groups[2].Value : "T00:00:00")
+                    : en.Success && Seed["Enums"]?[en.Groups[1].Value] != null ? E(en.Groups[1].Value, en.Groups[2].Value) : null;
+                if (value != null) v.ReplaceWith(value);
+            }
         }
 
         /// <summary>The number of an enum member (or of "A|B" / "A, B" combined as flags).</summary>

@@ -12,7 +12,13 @@ namespace Android.Content
 
 		protected Context (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
-		public virtual void StartActivity (Intent intent) => Android.App.Application.StartActivityOnMainLooper (intent);
+		public virtual void StartActivity (Intent intent)
+		{
+			if (intent.ComponentType == null)
+				Android.App.Application.SendToOtherApp (intent); // an action intent (view, dial, send-to): see Android.Device.cs
+			else
+				Android.App.Application.StartActivityOnMainLooper (intent);
+		}
 	}
 
 	[Register ("android/content/Intent", DoNotGenerateAcw = true)]

@@ -294,6 +294,8 @@ namespace Shared.Core.Controls
           {
             await HandleMenuFailed(isAuthenticated, isRetry);
             MenuSuccess = false;
+            // A first failure leaves MenuSuccess false as it was, so the screens are told here.
+            OnPropertyChanged(nameof(MenuSuccess));
           }
         }
         else
@@ -550,6 +552,9 @@ namespace Shared.Core.Controls
 
     public virtual async Task LoadContentPanel(Page page, bool animated = false)
     {
+      // A camera page closes itself once its image is taken.
+      if (page is CameraPage cameraPage)
+        cameraPage.Completed += OnCameraPageCompleted;
       await _navigationService.PushAsync(page, animated);
     }
 
@@ -1030,6 +1035,9 @@ namespace Shared.Core.Controls
     #region Camera
     void OnCameraPageCompleted(object sender, CheckImageCapturedEventArgs e)
     {
+      var cameraPage = (CameraPage)sender;
+      cameraPage.Completed -= OnCameraPageCompleted;
+      Device.BeginInvokeOnMainThread(async () => await cameraPage.Navigation.PopAsync());
     }
     #endregion
 

@@ -215,9 +215,9 @@ namespace Shared.Core.ViewModels
 
             if (oldItem != null && newItem != null)
             {
-                // Counts as newly decided only when it was NotSet before and the decision changed,
+                // Counts as newly decided only when it was Undecided before and the decision changed,
                 // so re-deciding does not lower RemainingCount twice.
-                isUndecidedItem = oldItem.Decision.Id == AchPosPayDecisionItemStatusEnum.NotSet && oldItem.Decision.Id != newItem.Decision.Id;
+                isUndecidedItem = oldItem.Decision.Id == AchPosPayDecisionItemStatusEnum.Undecided && oldItem.Decision.Id != newItem.Decision.Id;
                 oldItem.ApplyFrom(newItem);
             }
 

@@ -25,7 +25,7 @@ namespace Shared.Core.ViewModels
 		private readonly ICheckDepositService _checkDepositService;
 
 		public static readonly BindableProperty CheckDepositProperty = BindableProperty.Create(
-			propertyName: "CheckDepositItem",
+			propertyName: "CheckDeposit",
 			returnType: typeof(CheckDeposit),
 			declaringType: typeof(CheckDepositAddEditViewModel),
 			defaultValue: null,
@@ -157,6 +157,7 @@ namespace Shared.Core.ViewModels
 			await base.Initialize();
 			CheckDeposit = CheckDeposit ?? new CheckDeposit();
 			OnPropertyChanged(nameof(CheckDeposit));
+			OnPropertyChanged(nameof(AddCustomFieldCommand));
 		}
 
 		private void AddCustomFields(ICollection<CustomField> fields)
@@ -265,7 +266,7 @@ namespace Shared.Core.ViewModels
 			{
 				SetTitle();
 			}
-			else if (propertyName == nameof(AddCustomFieldCommand))
+			else if (propertyName == nameof(AddCustomFieldCommand) && CheckDeposit != null)
 			{
 				// In Create mode the deposit reuses the initial custom-field instances, and they
 				// start out marked valid. Both InitialData and CheckDeposit must already be set

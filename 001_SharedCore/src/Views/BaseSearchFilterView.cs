@@ -1019,6 +1019,8 @@ namespace Shared.Core.Views
 			// source, so the view model follows what the screen sets here.
 			Binding defaultTogglesBinding = new Binding(nameof(DefaultToggles), source: this);
 			(ViewModel as BindableObject)?.SetBinding(BaseSearchFilterViewModel<TFilter>.DefaultTogglesProperty, defaultTogglesBinding);
+			// The view starts from the view model's filter, so the two-way binding does not null it.
+			Model = (TFilter)(ViewModel as BindableObject)?.GetValue(BaseSearchFilterViewModel<TFilter>.ModelProperty);
 			Binding modelBinding = new Binding(nameof(Model), source: this)
 			{
 				Mode = BindingMode.TwoWay

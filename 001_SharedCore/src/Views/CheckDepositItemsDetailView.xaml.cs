@@ -306,6 +306,7 @@ namespace Shared.Core.Views
                 var actions = new StackLayout { Spacing = 5 };
                 actions.Children.Add(ActionButton("Add Item", nameof(CheckDepositItemsDetailViewModel.AddCheckDepositItemCommand), "AcceptButton"));
                 actions.Children.Add(ActionButton("Complete", nameof(CheckDepositItemsDetailViewModel.CompleteCheckDepositCommand), "AcceptButton"));
+                actions.Children.Add(ActionButton("Approve", nameof(CheckDepositItemsDetailViewModel.ApproveCheckDepositCommand), "AcceptButton"));
                 actions.Children.Add(ActionButton("Edit", nameof(CheckDepositItemsDetailViewModel.EditCheckDepositCommand), "DefaultButton"));
                 actions.Children.Add(ActionButton("Reject", nameof(CheckDepositItemsDetailViewModel.RejectCheckDepositCommand), "RejectButton"));
                 actions.Children.Add(ActionButton("Delete", nameof(CheckDepositItemsDetailViewModel.DeleteCheckDepositCommand), "RejectButton"));
