@@ -76,7 +76,7 @@ namespace BankServer
                 JsonNode body = null;
                 var text = await new StreamReader(c.Request.Body).ReadToEndAsync();
                 if (!string.IsNullOrWhiteSpace(text)) try { body = JsonNode.Parse(text, NodeOpts); } catch (JsonException) { }
-                int status = 200; object result;
+                int status = 200; object result; string json = null;
                 lock (s.Sync)
                 {
                     var r = new Req { Http = c, S = s, Session = s.Find(c), Body = body };
@@ -95,14 +95,15 @@ namespace BankServer
                             Details = (e.Details ?? new List<(string, string)>()).Select(d => new { e.Code, Message = d.Message, Target = d.Target }).ToList(),
                         };
                     }
-                    catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is KeyNotFoundException || e is NullReferenceException)
+                    catch (Exception e)
                     {
                         status = 500; result = new { Code = "ServerError", e.Message, Target = (string)null, Details = new object[0] };
                     }
+                    if (result is not byte[] && result is not IResult) json = JsonSerializer.Serialize(result, Out);
                 }
                 if (result is byte[] bytes) return Results.Bytes(bytes, "image/png");
                 if (result is IResult direct) return direct;
-                return Results.Text(JsonSerializer.Serialize(result, Out), "application/json", Encoding.UTF8, status);
+                return Results.Text(json, "application/json", Encoding.UTF8, status);
             });
 
         static void Rest(RouteGroupBuilder g, BankState s, string verb, string pattern, Func<Req, object> h) => On(g, s, verb, pattern, true, h);
@@ -143,6 +144,7 @@ namespace BankServer
 
             On(g, s, "POST", "/api/Menu/GetMenu", false, r =>
             {
+                if (Bool(s.Seed, "MenuFails")) return Results.StatusCode(503);
                 var menu = new JsonArray();
                 foreach (var grp in Arr(s.Seed, "Menu.Groups"))
                 {
@@ -241,7 +243,7 @@ namespace BankServer
             });
         }
 
-        // ---- test diagnostics: read what the app sent, flip maintenance / readiness, end sessions --
+        // ---- test diagnostics: read what the app sent; flip maintenance, returns readiness, menu failure; end sessions
 
         static void MapTestState(WebApplication app, BankState s)
         {
@@ -250,7 +252,7 @@ namespace BankServer
                 lock (s.Sync)
                     return Results.Text(JsonSerializer.Serialize(new
                     {
-                        MaintenanceStatus = Int(s.Seed, "MaintenanceStatus"), ReturnsReady = Bool(s.Seed, "Returns.IsReady"),
+                        MaintenanceStatus = Int(s.Seed, "MaintenanceStatus"), ReturnsReady = Bool(s.Seed, "Returns.IsReady"), MenuFails = Bool(s.Seed, "MenuFails"),
                         Sessions = s.Sessions.Values.Select(x => new { x.Id, User = Str(x.User, "SignOnName"), x.Host, x.DeviceId, x.Ended, x.KnownDevice, Attributes = x.SignOnAttributes }),
                         s.SignOns, s.Diagnostics, s.Feedback, s.Requests,
                     }, Out), "application/json");
@@ -264,6 +266,7 @@ namespace BankServer
                     if (At(body, "MaintenanceStatus") != null) s.Seed["MaintenanceStatus"] = Int(body, "MaintenanceStatus");
                     if (At(body, "MaintenanceText") != null) s.Seed["MaintenanceText"] = Str(body, "MaintenanceText");
                     if (At(body, "ReturnsReady") != null) s.Seed["Returns"]["IsReady"] = Bool(body, "ReturnsReady");
+                    if (At(body, "MenuFails") != null) s.Seed["MenuFails"] = Bool(body, "MenuFails");
                     if (Bool(body, "EndSessions")) foreach (var x in s.Sessions.Values) x.Ended = true;
                 }
                 return Results.Text("{\"Success\":true}", "application/json");
