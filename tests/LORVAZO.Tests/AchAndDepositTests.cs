@@ -1,4 +1,5 @@
 using System.Linq;
+using Shared.Core.Controls;
 using Shared.Core.Models;
 using Shared.Core.Models.Enums;
 using Shared.Core.ViewModels;
@@ -22,6 +23,8 @@ namespace LORVAZO.Tests
 				_app.SignOn("jdoe", "Passw0rd!");
 			Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
 		}
+
+		static bool In(Element element, Element ancestor) => element != null && (element == ancestor || In(element.Parent, ancestor));
 
 		[Fact]
 		public void PaysAnAchItemWithAuthorizeAndCreateFilterSavesTheFilterAndFindsItInThePreAuthorizationList()
@@ -51,11 +54,49 @@ namespace LORVAZO.Tests
 			_app.OpenTile("ACH Filters");
 			var filters = Until(() => Tree().OfType<AchPosPayPreAuthItemsMasterDetailView>().FirstOrDefault());
 			// The list as shown: its rows, grouped by account.
-			var saved = Until(() => (Find<ListView>("SearchResultList")?.ItemsSource as System.Collections.IEnumerable)?
-				.Cast<System.Collections.IEnumerable>().SelectMany(g => g.Cast<AchPosPayPreAuthItem>())
+			var saved = Until(() => Tree().OfType<ListView>().Where(l => In(l, filters)).SelectMany(l => ((System.Collections.IEnumerable)l.ItemsSource)
+				.Cast<System.Collections.IEnumerable>().SelectMany(g => g.Cast<AchPosPayPreAuthItem>()))
 				.FirstOrDefault(p => p.Company.Id == item.Company.Id && p.Account.Key == item.Account.Key));
 			Assert.Equal(AchPosPayPreAuthItemStatusEnum.InReview, saved.Status.Id);
 			Assert.Equal(item.Company.Name, saved.Company.Name);
+		}
+			[Fact]
+		public void CreatesADepositWithOneItemWithFrontAndBackImagesRefusedFirstWithoutTheBackThenApprovesAndCompletesIt()
+		{
+			SignedOn();
+			_app.OpenTile("Remote Deposit");
+			var deposits = Until(() => Tree().OfType<CheckDepositItemsMasterDetailView>().FirstOrDefault());
+			var list = (CheckDepositItemsViewModel)deposits.Master.ViewModel;
+			Until(() => list.DidInit && !list.IsBusy && !list.InitialDataFailed);
+
+			// New deposit: + , then location and account, Save.
+			Tap(Until(() => Tree().OfType<Label>().FirstOrDefault(l => In(l, deposits) && AutomationProperties.GetName(l) == "Add")));
+			var location = Until(() => Find<ListViewPicker>("LocationsPicker"));
+			OnMain(() => location.SelectedItem = list.InitialData.Locations.First());
+			OnMain(() => Find<ListViewPicker>("AccountsPicker").SelectedItem = list.InitialData.Locations.First().Accounts.First());
+			TapText("Save");
+
+			// The item form opens by itself; the front is captured, Save is refused for the missing back.
+			var amount = Until(() => Find<MoneyEntry>("AmountEntry"));
+			var item = (CheckDepositItemAddEditViewModel)((CheckDepositItemAddEditView)Until(() => Tree().OfType<CheckDepositItemAddEditView>().FirstOrDefault())).ViewModel;
+			OnMain(() => amount.Amount = 125.50m);
+			Tap(Find<CheckDepositImageView>("FrontImage"));
+			Until(() => item.CheckImageFront != null && !Tree().OfType<Shared.Core.Pages.CameraPage>().Any());
+			TapText("Save");
+			Until(() => OnMain(Texts).Contains("This field is required"));
+			Assert.Null(OnMain(() => item.CheckDepositItem.Key));
+
+			Tap(Find<CheckDepositImageView>("BackImage"));
+			Until(() => item.CheckImageBack != null && !Tree().OfType<Shared.Core.Pages.CameraPage>().Any());
+			TapText("Save");
+			var detail = (CheckDepositItemsDetailViewModel)deposits.Detail.ViewModel;
+			var deposit = Until(() => detail.SelectedItem is CheckDeposit d && d.DetailsLoaded && d.TotalItems == 1 ? d : null);
+			Assert.Equal(125.50m, deposit.TotalAmount);
+
+			TapText("Approve");
+			Until(() => deposit.Status.Id == CheckDepositStatusEnum.Processing);
+			TapText("Complete");
+			Until(() => deposit.Status.Id == CheckDepositStatusEnum.Complete);
 		}
 	}
 }
