@@ -18,7 +18,7 @@ namespace LORVAZO.Tests
 		static void Log(string s) => File.AppendAllText("/tmp/I/explore.log", DateTime.Now.ToString("HH:mm:ss ") + s + "\n");
 		static Shared.Core.Controls.LayoutManager LM() => Tree().OfType<Shared.Core.Controls.LayoutManager>().First();
 		static string Screen() => string.Join(" | ", OnMain(Texts));
-		static Android.Webkit.WebView Web(HybridWebView v) => OnMain(() => (Xamarin.Forms.Platform.Android.Platform.GetRenderer(v) as Shared.Droid.Renderers.HybridWebViewRenderer)?.Control);
+		static Android.Webkit.WebView Web(HybridWebView v) => (Xamarin.Forms.Platform.Android.Platform.GetRenderer(v) as Shared.Droid.Renderers.HybridWebViewRenderer)?.Control;
 		static void Step(string name, Action a) { try { a(); Log("OK   " + name); } catch (Exception e) { Log("FAIL " + name + ": " + e.Message.Split('\n')[0]); Log("     screen: " + Screen()); } }
 		string State() { lock (_app.Server.State.Sync) return System.Text.Json.JsonSerializer.Serialize(new { _app.Server.State.SignOns, Sessions = _app.Server.State.Sessions.Values.Select(x => new { x.Id, U = x.User?["SignOnName"]?.ToString(), x.Ended, x.KnownDevice }) }); }
 
@@ -27,12 +27,12 @@ namespace LORVAZO.Tests
 		{
 			File.WriteAllText("/tmp/I/explore.log", "");
 			Log("start screen: " + Screen());
-			Step("ads shown", () => Until(() => OnMain(() => Tree().OfType<Image>().Count(i => i.GestureRecognizers.Count > 0)) > 0, 20));
+			Step("ads shown", () => Until(() => Tree().OfType<Image>().Count(i => i.GestureRecognizers.Count > 0) > 0, 20));
 			Step("cust service modal", () =>
 			{
 				TapText("CUSTOMER SERVICE");
 				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault());
-				Log("   modal uri " + OnMain(() => w.Uri));
+				Log("   modal uri " + OnMain(() => w.Source));
 				Until(() => Web(w)?.PageHtml != null, 20);
 				Log("   html: " + Web(w).PageHtml.Substring(0, Math.Min(300, Web(w).PageHtml.Length)).Replace("\n", " "));
 				Log("   screen: " + Screen());
@@ -58,8 +58,9 @@ namespace LORVAZO.Tests
 				_app.SignOn("jdoe", "Passw0rd!");
 				Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
 				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(), 30);
-				Log("   main uri " + OnMain(() => w.Uri));
-				Until(() => Web(w)?.PageHtml != null && OnMain(() => w.Status) == Shared.Core.Models.HybridWebViewStatus.Navigated, 30);
+				Log("   main uri " + OnMain(() => w.Source));
+				Thread.Sleep(2000); Log("   url now: " + Web(w)?.Url + " screen " + Screen());
+				Until(() => Web(w)?.PageHtml != null && w.Status == Shared.Core.Models.HybridWebViewStatus.Navigated, 30);
 				Log("   html: " + Web(w).PageHtml.Substring(0, Math.Min(300, Web(w).PageHtml.Length)).Replace("\n", " "));
 				Log("   state: " + State());
 				Log("   screen: " + Screen());
@@ -79,22 +80,28 @@ namespace LORVAZO.Tests
 			Step("web tile", () =>
 			{
 				_app.OpenTile("ACCOUNT ACTIVITY");
-				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(x => x.Uri != null && x.Uri.Contains("activity")), 20);
+				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(x => x.Source != null && x.Source.Contains("activity")), 20);
 				Until(() => Web(w)?.PageHtml != null, 20);
 				Log("   html: " + Web(w).PageHtml.Substring(0, Math.Min(200, Web(w).PageHtml.Length)).Replace("\n", " "));
 			});
 			Step("bridge hybrid://ShowToast", () =>
 			{
 				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault());
-				Log("   override: " + OnMain(() => w.OverridePageLoad("hybrid://ShowToast?msg=Hello%20there")));
-				Until(() => Texts().Contains("Hello there"), 10);
+				Log("   override: " + OnMain(() => w.OverridePageLoad("hybrid://jsshowtoast?msg=Hello")));
+				Until(() => Texts().Contains("Hello"), 10);
 			});
 			Step("log out", () =>
 			{
+				Log("   menu in tree: " + OnMain(() => Tree().OfType<MenuView>().Count()) + " open=" + OnMain(() => typeof(Shared.Core.Controls.LayoutManager).GetField("IsMenuOpen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LM())) + " children=" + OnMain(() => string.Join(",", LM().Children.Select(c => c.GetType().Name + (c.IsVisible ? "" : "(h)")))));
+				OnMain(() => LM().ToggleMenu());
+				for (int i = 0; i < 6; i++) { Thread.Sleep(200); Log("   t" + i + " open=" + OnMain(() => typeof(Shared.Core.Controls.LayoutManager).GetField("IsMenuOpen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LM())) + " children=" + OnMain(() => string.Join(",", LM().Children.Select(c => c.GetType().Name + (c.IsVisible ? "" : "(h)") + (c is MenuView ? c.TranslationX.ToString() : ""))))); }
+				Log("   texts " + Screen());
 				_app.OpenTile("LOG OUT");
 				Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 30);
 				Thread.Sleep(1000);
 				Log("   state: " + State());
+				Until(() => Tree().OfType<Image>().Count(i => i.GestureRecognizers.Count > 0) > 0, 20);
+				Log("   ad shown after logout");
 			});
 			Step("second sign on sends stored attributes", () =>
 			{
@@ -122,7 +129,7 @@ namespace LORVAZO.Tests
 			Step("sign on tasks", () =>
 			{
 				_app.SignOn("ttasker", "Tasks#2025");
-				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(x => x.Uri != null && x.Uri.Contains("SignOnTasks")), 30);
+				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(x => x.Source != null && x.Source.Contains("SignOnTasks")), 30);
 				Until(() => Web(w)?.PageHtml != null, 20);
 				Log("   html: " + Web(w).PageHtml.Substring(0, Math.Min(300, Web(w).PageHtml.Length)).Replace("\n", " "));
 				Log("   modal stack: " + OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count) + " screen: " + Screen());

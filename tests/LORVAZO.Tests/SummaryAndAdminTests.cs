@@ -17,7 +17,7 @@ namespace LORVAZO.Tests
 
 		public SummaryAndAdminTests(AppFixture app) => _app = app;
 
-		static string Count(string tile) => OnMain(() => Tree().OfType<Label>().FirstOrDefault(l => l.AutomationId == tile + "Count")?.Text);
+		static string Count(string tile) => Tree().OfType<Label>().FirstOrDefault(l => l.AutomationId == tile + "Count")?.Text;
 
 		static void ShowMenu()
 		{
@@ -32,7 +32,7 @@ namespace LORVAZO.Tests
 			Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
 			ShowMenu();
 			TapText("DAILY SUMMARY");
-			var before = int.Parse(Until(() => Count("DecisionItemsTile") is string c && c != "--" && char.IsDigit(c[0]) ? c : null));
+			var before = int.Parse(Until(() => Count("DecisionItemsTile") is string c && char.IsDigit(c[0]) ? c : null));
 
 			Tap(Until(() => Tree().OfType<Frame>().FirstOrDefault(f => f.AutomationId == "DecisionItemsTile")));
 			var screen = Until(() => Tree().OfType<PosPayDecisionItemsMasterDetailView>().FirstOrDefault());

@@ -29,11 +29,12 @@ namespace Shared.Core.Views
             var itemsSourceBinding = new Binding(nameof(IMasterListViewServices<BindableObject>.ItemsSource), BindingMode.OneWay) { Source = Master.ViewModel };
             Detail.ViewModel.SetBinding(BaseDetailCarouselViewModel<TItem>.ItemsSourceProperty, itemsSourceBinding);
 
-            // One-way: items, count and selection flow only from the list to the carousel.
+            // One-way: items and count flow only from the list to the carousel. The selection is
+            // two-way, as the carousel sets its own when it settles, which would drop a one-way binding.
             var totalCountSourceBinding = new Binding(nameof(IMasterListViewServices<BindableObject>.TotalCount), BindingMode.OneWay) { Source = Master.ViewModel };
             Detail.ViewModel.SetBinding(BaseDetailCarouselViewModel<TItem>.TotalCountProperty, totalCountSourceBinding);
 
-            var selectedItemBinding = new Binding(nameof(IMasterListViewServices<BindableObject>.SelectedItem), BindingMode.OneWay) { Source = Master.ViewModel };
+            var selectedItemBinding = new Binding(nameof(IMasterListViewServices<BindableObject>.SelectedItem), BindingMode.TwoWay) { Source = Master.ViewModel };
             Detail.ViewModel.SetBinding(BaseDetailCarouselViewModel<TItem>.SelectedItemProperty, selectedItemBinding);
 
             // Two-way, so paging done from the carousel reaches the list as well.

@@ -12,7 +12,7 @@ using WebView = Android.Webkit.WebView;
 namespace Shared.Droid.Renderers
 {
 	/// <summary>
-	/// Shows a HybridWebView in an Android WebView: loads its Uri (or Source html), hands bridge URLs
+	/// Shows a HybridWebView in an Android WebView: loads its Uri (or the address in Source), hands bridge URLs
 	/// to the shared code and reports the page's start and end back to the element.
 	/// </summary>
 	public class HybridWebViewRenderer : ViewRenderer<HybridWebView, WebView>
@@ -60,10 +60,10 @@ namespace Shared.Droid.Renderers
 
 		private void Load()
 		{
-			if (!string.IsNullOrEmpty(Element.Uri))
-				Control.LoadUrl(Element.Uri);
-			else if (!string.IsNullOrEmpty(Element.Source))
-				Control.LoadDataWithBaseURL(null, Element.Source, "text/html", "UTF-8", null);
+			// The layout managers put the page's address in Source.
+			var url = string.IsNullOrEmpty(Element.Uri) ? Element.Source : Element.Uri;
+			if (!string.IsNullOrEmpty(url))
+				Control.LoadUrl(url);
 		}
 
 		private void OnRefreshing(object sender, System.EventArgs e)
