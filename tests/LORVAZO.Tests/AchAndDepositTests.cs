@@ -22,18 +22,14 @@ namespace LORVAZO.Tests
 			if (!OnMain(() => Shared.Core.App.Current.Session.IsAuthenticated))
 				_app.SignOn("jdoe", "Passw0rd!");
 			Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
+			// The landing page loads as main content once signed on; tiles are opened after it.
+			Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(), 60);
 		}
 
 		/// <summary>Logs out from the side menu, leaving the sign-on screen for the next test.</summary>
 		void LogOut()
 		{
-			OnMain(() =>
-			{
-				if (!Tree().OfType<MenuView>().Any())
-					Tree().OfType<Shared.Core.Controls.LayoutManager>().First().ToggleMenu();
-			});
-			System.IO.File.WriteAllText("/tmp/art_G/tree.txt", OnMain(() => string.Join("\n", Tree().Take(60).Select(e => e.GetType().Name + " " + ((e as VisualElement)?.IsVisible)))) + "\nMAIN " + OnMain(() => Application.Current.MainPage?.GetType().Name + " " + Application.Current.MainPage?.IsVisible + " modal " + Application.Current.MainPage?.Navigation.ModalStack.Count + " nav " + Application.Current.MainPage?.Navigation.NavigationStack.Count));
-			TapText("LOG OUT");
+			_app.OpenTile("Log Out");
 			Until(() => !Shared.Core.App.Current.Session.IsAuthenticated && Find<Entry>("UserNameEntry") != null, 60);
 		}
 

@@ -116,6 +116,14 @@ namespace LORVAZO.Tests
 		public static void TapText(string text) =>
 			Tap(Until(() => Tree().FirstOrDefault(e => (e as Label)?.Text == text || (e as Button)?.Text == text)));
 
+		/// <summary>Taps the row of item in a grouped list, as the platform reports a row tap (selects it, then ItemTapped).</summary>
+		public static void TapRow(ListView list, object item) => OnMain(() =>
+		{
+			var groups = ((System.Collections.IEnumerable)list.ItemsSource).Cast<System.Collections.IList>().ToList();
+			var group = groups.FindIndex(g => g.Contains(item));
+			((IListViewController)list).NotifyRowTapped(group, groups[group].IndexOf(item), null);
+		});
+
 		/// <summary>Types into the entry named name, as the keyboard does (Text changes, then Completed when asked).</summary>
 		public static void Type(string name, string text) => OnMain(() => Find<Entry>(name).Text = text);
 
@@ -131,12 +139,13 @@ namespace LORVAZO.Tests
 		/// <summary>Opens the side menu and taps the tile titled title.</summary>
 		public void OpenTile(string title)
 		{
-			OnMain(() =>
+			// The menu may be closed again by the app (sign-on, a loading page), so it is reopened until the tile shows.
+			Tap(Until(() =>
 			{
 				if (!Tree().OfType<Shared.Core.Views.MenuView>().Any())
 					Tree().OfType<Shared.Core.Controls.LayoutManager>().First().ToggleMenu();
-			});
-			TapText(title.ToUpperInvariant());
+				return Tree().FirstOrDefault(e => (e as Label)?.Text == title.ToUpperInvariant() || (e as Button)?.Text == title.ToUpperInvariant());
+			}));
 		}
 
 		/// <summary>The alert open now (waits for one), answered with accept or cancel.</summary>

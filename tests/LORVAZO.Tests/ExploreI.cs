@@ -27,6 +27,7 @@ namespace LORVAZO.Tests
 		{
 			File.WriteAllText("/tmp/I/explore.log", "");
 			Log("start screen: " + Screen());
+			Log("   SafeArea signed off: " + OnMain(() => Application.Current.Resources["SafeAreaColor"]));
 			Step("ads shown", () => Until(() => Tree().OfType<Image>().Count(i => i.GestureRecognizers.Count > 0) > 0, 20));
 			Step("cust service modal", () =>
 			{
@@ -65,6 +66,7 @@ namespace LORVAZO.Tests
 				Log("   state: " + State());
 				Log("   screen: " + Screen());
 			});
+			Log("   SafeArea signed on: " + OnMain(() => Application.Current.Resources["SafeAreaColor"]));
 			Step("menu tiles", () =>
 			{
 				OnMain(() => LM().ToggleMenu());
@@ -92,10 +94,6 @@ namespace LORVAZO.Tests
 			});
 			Step("log out", () =>
 			{
-				Log("   menu in tree: " + OnMain(() => Tree().OfType<MenuView>().Count()) + " open=" + OnMain(() => typeof(Shared.Core.Controls.LayoutManager).GetField("IsMenuOpen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LM())) + " children=" + OnMain(() => string.Join(",", LM().Children.Select(c => c.GetType().Name + (c.IsVisible ? "" : "(h)")))));
-				OnMain(() => LM().ToggleMenu());
-				for (int i = 0; i < 6; i++) { Thread.Sleep(200); Log("   t" + i + " open=" + OnMain(() => typeof(Shared.Core.Controls.LayoutManager).GetField("IsMenuOpen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LM())) + " children=" + OnMain(() => string.Join(",", LM().Children.Select(c => c.GetType().Name + (c.IsVisible ? "" : "(h)") + (c is MenuView ? c.TranslationX.ToString() : ""))))); }
-				Log("   texts " + Screen());
 				_app.OpenTile("LOG OUT");
 				Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 30);
 				Thread.Sleep(1000);
@@ -134,6 +132,15 @@ namespace LORVAZO.Tests
 				Log("   html: " + Web(w).PageHtml.Substring(0, Math.Min(300, Web(w).PageHtml.Length)).Replace("\n", " "));
 				Log("   modal stack: " + OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count) + " screen: " + Screen());
 				OnMain(() => LM().HandleBridgeRequest(new Shared.Core.Models.BridgeActionTask(Shared.Core.Models.BridgeAction.Logout)));
+				Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 20);
+			});
+			Step("session locked page", () =>
+			{
+				_app.SignOn("jdoe", "Passw0rd!");
+				Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
+				var w = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(x => x.Status == Shared.Core.Models.HybridWebViewStatus.Navigated), 30);
+				Log("   override: " + OnMain(() => w.OverridePageLoad("https://app.customer.example/mobilev2/core/common/sessionlocked.aspx")));
+				Log("   alert: " + AnswerAlert(true));
 				Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 20);
 			});
 			Step("maintenance", () =>

@@ -21,8 +21,9 @@ namespace LORVAZO.Tests
 
 		static void ShowMenu()
 		{
-			OnMain(() => { if (!Tree().OfType<MenuView>().Any()) Tree().OfType<Shared.Core.Controls.LayoutManager>().First().ToggleMenu(); });
+			OnMain(() => Tree().OfType<Shared.Core.Controls.LayoutManager>().First().ShowMenu());
 			Thread.Sleep(1000);
+			System.IO.File.AppendAllText("/tmp/H/trace.txt", OnMain(() => { var lm = Tree().OfType<Shared.Core.Controls.LayoutManager>().First(); return typeof(Shared.Core.Controls.LayoutManager).GetField("IsMenuOpen", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(lm) + " vis=" + Tree().OfType<MenuView>().Count() + "\n"; }));
 		}
 
 		[Fact]
@@ -48,6 +49,32 @@ namespace LORVAZO.Tests
 
 			ShowMenu();
 			TapText("LOG OUT");
+		}
+
+		[Fact]
+		public void AWrongThenTheRightAdminCodeUnlocksTheEnvironmentSwitch()
+		{
+			Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 60);
+			ShowMenu();
+			var logo = Until(() => Find<Image>("MenuLogo"));
+			for (var i = 0; i < 6; i++)
+				Tap(logo);
+
+			Until(() => Find<Entry>("AdminCodeEntry") != null);
+			Type("AdminCodeEntry", "135790");
+			TapText("Validate Code");
+			Until(() => Texts().Contains("Admin code is not correct."));
+			Assert.False(OnMain(() => Tree().OfType<Label>().Any(l => l.Text == "Staging")));
+
+			Type("AdminCodeEntry", "246810");
+			TapText("Validate Code");
+			TapText("Staging");
+			Until(() => Shared.Core.App.Current.Session.BaseUrl == "https://app.staging.customer.example/mobilev2");
+			Until(() => _app.Server.State.Requests.Any(r => (string)r["Host"] == "app.staging.customer.example" && ((string)r["Path"]).EndsWith("/IntializeSession")));
+			Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated);
+
+			OnMain(() => Shared.Core.App.Current.SelectNewEnvironment(0));
+			Until(() => Shared.Core.App.Current.Session.BaseUrl == "https://app.customer.example/mobilev2");
 		}
 	}
 }
