@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading;
-using Shared.Core.Models;
 using Shared.Core.Models.Enums;
 using Shared.Core.ViewModels;
 using Shared.Core.Views;
@@ -21,9 +20,9 @@ namespace LORVAZO.Tests
 
 		static void ShowMenu()
 		{
+			Thread.Sleep(1000);
 			OnMain(() => Tree().OfType<Shared.Core.Controls.LayoutManager>().First().ShowMenu());
 			Thread.Sleep(1000);
-			System.IO.File.AppendAllText("/tmp/H/trace.txt", OnMain(() => { var lm = Tree().OfType<Shared.Core.Controls.LayoutManager>().First(); return typeof(Shared.Core.Controls.LayoutManager).GetField("IsMenuOpen", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(lm) + " vis=" + Tree().OfType<MenuView>().Count() + "\n"; }));
 		}
 
 		[Fact]
