@@ -17,8 +17,8 @@ namespace Microsoft.AppCenter
         public static LogLevel LogLevel { get; set; }
 
         /// <summary>
-        /// Nothing is contacted. When Crashes is among the services it starts keeping an unhandled
-        /// exception as the crash report.
+        /// Nothing is contacted. When Crashes is among the services it handles the last session's
+        /// crash report and starts recording an unhandled exception as the crash report.
         /// </summary>
         public static void Start(string appSecret, params Type[] services)
         {

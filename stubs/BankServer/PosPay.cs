@@ -400,7 +400,7 @@ namespace BankServer
                 return AchOut(s, r, i);
             };
             Rest(g, s, "POST", "/api/achpospay/decisionItems/{key}/pay", r => decide(r, "Pay", null));
-            Rest(g, s, "POST", "/api/achpospay/decisionItems/{key}/return/{reason}", r =>
+            Rest(g, s, "POST", "/api/achpospay/decisionItems/{key}/return/{reason?}", r =>
             {
                 var reason = Arr(s.Seed, "AchPosPay.ReturnReasons").FirstOrDefault(x => Str(x, "Key") == r.R("reason"));
                 if (reason == null && AchOption(s, "ShowDecisionReturnReason")) throw new ApiError(400, "InvalidReturnReason", "Choose a valid return reason.");

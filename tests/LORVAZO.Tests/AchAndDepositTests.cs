@@ -48,8 +48,9 @@ namespace LORVAZO.Tests
 					&& i.PreAuthorizationStatus != AchPosPayDecisionItemPreAuthItemStatus.ActivePreAuthorization && i.Account.Key != "A3"));
 				var remaining = OnMain(() => list.RemainingCount);
 
-				// The card's Pay action: the sheet offers the filter options, the item is paid, then the filter form opens.
-				OnMain(() => list.PayDecisionItemCommand.Execute(item));
+				// The row opens its card; the card's Pay offers the filter options, the item is paid, then the filter form opens.
+				TapRow(Until(() => Tree().OfType<ListView>().FirstOrDefault(l => In(l, decisions))), item);
+				Tap(Until(() => Tree().OfType<Button>().FirstOrDefault(b => b.AutomationId == "PayButton" && b.BindingContext == item)));
 				ChooseAction("Authorize & Create Filter");
 				Until(() => item.Decision.Id == AchPosPayDecisionItemStatusEnum.Pay && list.RemainingCount == remaining - 1);
 				Until(() => Find<Button>("SaveAchFilter"));

@@ -130,7 +130,8 @@ namespace LORVAZO.Tests
 		/// <summary>Signs on from the sign-on screen; returns when the sign-on request has ended.</summary>
 		public void SignOn(string user, string password)
 		{
-			Until(() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 60);
+			// One sign-on screen only: a screen being replaced (it fades out) still shows its form for a moment.
+			Until(() => Tree().OfType<Shared.Core.Views.SignOnView>().Count() == 1 && Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated, 60);
 			Type("UserNameEntry", user);
 			Type("PasswordEntry", password);
 			Tap(Until(() => Find<Button>("SignInButton") is Button b && b.IsEnabled ? b : null));

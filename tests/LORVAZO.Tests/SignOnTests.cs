@@ -15,7 +15,7 @@ namespace LORVAZO.Tests
 
 		public SignOnTests(AppFixture app) => _app = app;
 
-		static bool OnSignOnScreen() => Find<Entry>("UserNameEntry") != null && !Shared.Core.App.Current.Session.IsAuthenticated;
+		static bool OnSignOnScreen() => Tree().OfType<SignOnView>().Count() == 1 && !Shared.Core.App.Current.Session.IsAuthenticated;
 
 		/// <summary>The server's live session of the user, or null.</summary>
 		BankServer.Session LiveSession(string user)
