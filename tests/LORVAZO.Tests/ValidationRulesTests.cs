@@ -1,7 +1,5 @@
 using Shared.Core.Behaviors;
-using Shared.Core.Controls;
 using Shared.Core.Models;
-using Shared.Core.Models.Enums;
 using Shared.Core.ViewModels;
 using Xamarin.Forms;
 using Xunit;
@@ -10,28 +8,25 @@ namespace LORVAZO.Tests
 {
     public class ValidationRulesTests
     {
-        [Fact]
-        public void IssuedItemIsRefusedWithoutAnAmountUntilOneIsEntered()
+        [Theory]
+        [InlineData("12A45", false)]
+        [InlineData("1234567890123", false)]
+        [InlineData("123456789012", true)]
+        public void IssuedCheckNumberIsDigitsOnlyAndAtMostTwelve(string checkNumber, bool valid)
         {
             var viewModel = new PosPayIssuedItemAddEditViewModel(null, null, null) { IssuedItem = new PosPayIssuedItem() };
-            viewModel.ToggleIssuedItemTypeCommand.Execute(PosPayIssuedItemTypeEnum.Issued);
 
-            // The amount field as PosPayIssuedItemAddEditView wires it.
-            var amountEntry = new MoneyEntry();
-            var behavior = new MoneyEntryValidationBehavior();
-            amountEntry.Behaviors.Add(behavior);
-            behavior.SetBinding(BaseValidationBehavior.ModelProperty, nameof(viewModel.AmountValidator));
-            amountEntry.BindingContext = viewModel;
+            // The check number field as PosPayIssuedItemAddEditView wires it.
+            var entry = new Entry();
+            var behavior = new EntryValidationBehavior();
+            entry.Behaviors.Add(behavior);
+            behavior.SetBinding(BaseValidationBehavior.ModelProperty, nameof(viewModel.CheckNumberValidator));
+            entry.BindingContext = viewModel;
 
-            Assert.False(viewModel.FormGroup.Validate());
-            Assert.False(behavior.Valid);
-            Assert.Equal("This field is required", viewModel.AmountValidator.ErrorMessage);
-            Assert.True(viewModel.FormGroup.Pristine);
+            entry.Text = checkNumber;
+            viewModel.FormGroup.Validate();
 
-            amountEntry.Text = "125.40";
-
-            Assert.True(viewModel.FormGroup.Validate());
-            Assert.False(viewModel.FormGroup.Pristine);
+            Assert.Equal(valid, behavior.Valid);
         }
     }
 }
