@@ -17,28 +17,10 @@ namespace LORVAZO.Tests
 
 		public AchAndDepositTests(AppFixture app) => _app = app;
 
-		void SignedOn()
-		{
-			if (!OnMain(() => Shared.Core.App.Current.Session.IsAuthenticated))
-				_app.SignOn("jdoe", "Passw0rd!");
-			Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
-			// The landing page loads as main content once signed on; tiles are opened after it.
-			Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(), 60);
-		}
-
-		/// <summary>Logs out from the side menu, leaving the sign-on screen for the next test.</summary>
-		void LogOut()
-		{
-			_app.OpenTile("Log Out");
-			Until(() => !Shared.Core.App.Current.Session.IsAuthenticated && Find<Entry>("UserNameEntry") != null, 60);
-		}
-
-		static bool In(Element element, Element ancestor) => element != null && (element == ancestor || In(element.Parent, ancestor));
-
 		[Fact]
 		public void PaysAnAchItemWithAuthorizeAndCreateFilterSavesTheFilterAndFindsItInThePreAuthorizationList()
 		{
-			SignedOn();
+			_app.SignedOn();
 			try
 			{
 				_app.OpenTile("ACH Decisions");
@@ -74,13 +56,13 @@ namespace LORVAZO.Tests
 			}
 			finally
 			{
-				LogOut();
+				_app.LogOut();
 			}
 		}
 			[Fact]
 		public void CreatesADepositWithOneItemWithFrontAndBackImagesRefusedFirstWithoutTheBackThenApprovesAndCompletesIt()
 		{
-			SignedOn();
+			_app.SignedOn();
 			try
 			{
 				_app.OpenTile("Remote Deposit");
@@ -119,7 +101,7 @@ namespace LORVAZO.Tests
 			}
 			finally
 			{
-				LogOut();
+				_app.LogOut();
 			}
 		}
 	}

@@ -137,6 +137,24 @@ namespace LORVAZO.Tests
 			Tap(Until(() => Find<Button>("SignInButton") is Button b && b.IsEnabled ? b : null));
 		}
 
+		/// <summary>Signs jdoe on unless a user is signed on, and waits for the landing page in the main content.</summary>
+		public void SignedOn()
+		{
+			if (!OnMain(() => Shared.Core.App.Current.Session.IsAuthenticated))
+				SignOn("jdoe", "Passw0rd!");
+			Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
+			Until(() => Tree().OfType<Shared.Core.Views.HybridWebView>().FirstOrDefault(), 60);
+		}
+
+		/// <summary>Logs out from the side menu, leaving the sign-on screen for the next test.</summary>
+		public void LogOut()
+		{
+			OpenTile("Log Out");
+			Until(() => !Shared.Core.App.Current.Session.IsAuthenticated && Find<Entry>("UserNameEntry") != null, 60);
+		}
+
+		public static bool In(Element element, Element ancestor) => element != null && (element == ancestor || In(element.Parent, ancestor));
+
 		/// <summary>Opens the side menu and taps the tile titled title.</summary>
 		public void OpenTile(string title)
 		{

@@ -19,22 +19,6 @@ namespace LORVAZO.Tests
 
 		public PosPayTests(AppFixture app) => _app = app;
 
-		void SignedOn()
-		{
-			if (!OnMain(() => Shared.Core.App.Current.Session.IsAuthenticated))
-				_app.SignOn("jdoe", "Passw0rd!");
-			Until(() => Shared.Core.App.Current.Session.IsAuthenticated, 60);
-		}
-
-		/// <summary>Logs out from the side menu, leaving the sign-on screen for the next test.</summary>
-		void LogOut()
-		{
-			_app.OpenTile("Log Out");
-			Until(() => !Shared.Core.App.Current.Session.IsAuthenticated && Find<Entry>("UserNameEntry") != null, 60);
-		}
-
-		static bool In(Element element, Element ancestor) => element != null && (element == ancestor || In(element.Parent, ancestor));
-
 		/// <summary>A field of the item the server stores under area, found by its key or check number.</summary>
 		string Stored(string area, string key, string path)
 		{
@@ -45,7 +29,7 @@ namespace LORVAZO.Tests
 		[Fact]
 		public void PaysOneItemAndReturnsAnotherWithAReasonAndSeesBothStored()
 		{
-			SignedOn();
+			_app.SignedOn();
 			try
 			{
 				_app.OpenTile("Decisions");
@@ -75,14 +59,14 @@ namespace LORVAZO.Tests
 			}
 			finally
 			{
-				LogOut();
+				_app.LogOut();
 			}
 		}
 
 		[Fact]
 		public void AddsAnIssuedCheckAfterOneRefusedAttemptWithAnEmptyAmountAndApprovesIt()
 		{
-			SignedOn();
+			_app.SignedOn();
 			try
 			{
 				_app.OpenTile("Issued Items");
@@ -122,7 +106,7 @@ namespace LORVAZO.Tests
 			}
 			finally
 			{
-				LogOut();
+				_app.LogOut();
 			}
 		}
 	}
