@@ -57,7 +57,7 @@ namespace BankServer
             });
             Page(g, s, "/SignOnTasks.aspx", true, (c, u) =>
             {
-                if (c.Request.Query["complete"] == "1") { u["SignOnTasks"] = new JsonArray(); return Results.Redirect(app + "/account/index"); }
+                if (c.Request.Query["complete"] == "1") { u["SignOnTasks"] = new JsonArray(); return Html("Sign-On Tasks", $"<p>Your sign-on tasks are complete.</p>\n<a id=\"landing\" href=\"{app}/account/index\">Continue</a>"); }
                 var tasks = string.Concat(Values(u, "SignOnTasks").Select(t => $"<li>{H(t.ToString())}</li>\n"));
                 return Html("Sign-On Tasks", $"<ul id=\"tasks\">\n{tasks}</ul>\n<a id=\"continue\" href=\"{app}/SignOnTasks.aspx?complete=1\">I agree, continue</a>");
             });

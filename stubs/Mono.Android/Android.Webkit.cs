@@ -148,6 +148,14 @@ namespace Android.Webkit
 			LoadUrl (previous);
 		}
 
+		/// <summary>A user's tap on a link of the page (stand-in only: what a phone's touch does): the client may take the address, else it loads.</summary>
+		public void TapLink (string href)
+		{
+			var url = new System.Uri (new System.Uri (Url), System.Net.WebUtility.HtmlDecode (href)).ToString ();
+			if (!client.ShouldOverrideUrlLoading (this, url))
+				LoadUrl (url);
+		}
+
 		public void Reload ()
 		{
 			if (Url != null)

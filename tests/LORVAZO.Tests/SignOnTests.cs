@@ -27,8 +27,17 @@ namespace LORVAZO.Tests
 		/// <summary>The landing page, once the main content's web view has loaded it.</summary>
 		static string LandingPage() => Until(() =>
 			Tree().OfType<Shared.Core.Controls.LayoutManager>().First().MainContent is HybridWebView w
-				&& w.Source.EndsWith("/account/index") && w.Status == HybridWebViewStatus.Navigated
-				? ((Shared.Droid.Renderers.HybridWebViewRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(w)).Control.PageHtml : null, 60);
+				&& w.Source.EndsWith("/account/index", System.StringComparison.OrdinalIgnoreCase) && w.Status == HybridWebViewStatus.Navigated
+				? PageHtml(w) : null, 60);
+
+		static string PageHtml(HybridWebView view) => ((Shared.Droid.Renderers.HybridWebViewRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(view)).Control.PageHtml;
+
+		/// <summary>Taps the link showing text on the page in the web view, as a finger does.</summary>
+		static void TapLink(HybridWebView view, string text) => OnMain(() =>
+		{
+			var web = ((Shared.Droid.Renderers.HybridWebViewRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(view)).Control;
+			web.TapLink(System.Text.RegularExpressions.Regex.Match(web.PageHtml, "<a [^>]*href=\"([^\"]*)\"[^>]*>" + System.Text.RegularExpressions.Regex.Escape(text) + "</a>").Groups[1].Value);
+		});
 
 		[Fact]
 		public void WrongPasswordIsRefusedTheGoodOneOpensTheLandingPageAndLogOutEndsTheSession()
@@ -50,6 +59,22 @@ namespace LORVAZO.Tests
 			_app.OpenTile("Log Out");
 			Until(OnSignOnScreen);
 			Until(() => session.Ended);
+		}
+
+		[Fact]
+		public void ASignOnTaskOpensAsAModalAndCompletingItSignsTheUserIn()
+		{
+			_app.SignOn("ttasker", "Tasks#2025");
+			var tasks = Until(() => Tree().OfType<HybridWebView>().FirstOrDefault(w => w.Source?.EndsWith("/SignOnTasks.aspx") == true && w.Status == HybridWebViewStatus.Navigated), 60);
+			Assert.Contains("Accept the updated online banking agreement", PageHtml(tasks));
+			Assert.True(OnMain(() => Shared.Core.App.Current.Session.IsSignOnTask));
+
+			TapLink(tasks, "I agree, continue");
+			Until(() => PageHtml(tasks)?.Contains("Your sign-on tasks are complete.") == true && !tasks.IsLoading);
+			TapLink(tasks, "Continue");
+			Assert.Contains("Welcome, Tom Tasker", LandingPage());
+			Assert.False(OnMain(() => Shared.Core.App.Current.Session.IsSignOnTask));
+			_app.LogOut();
 		}
 
 		[Fact]
