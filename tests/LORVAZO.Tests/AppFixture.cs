@@ -127,6 +127,14 @@ namespace LORVAZO.Tests
 		/// <summary>Types into the entry named name, as the keyboard does (Text changes, then Completed when asked).</summary>
 		public static void Type(string name, string text) => OnMain(() => Find<Entry>(name).Text = text);
 
+		/// <summary>Picks date in the picker's dialog as the platform does: the picker holds the focus while the dialog is open, OK sets the date.</summary>
+		public static void PickDate(DatePicker picker, DateTime date) => OnMain(() =>
+		{
+			((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+			picker.Date = date;
+			((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+		});
+
 		/// <summary>Signs on from the sign-on screen; returns when the sign-on request has ended.</summary>
 		public void SignOn(string user, string password)
 		{

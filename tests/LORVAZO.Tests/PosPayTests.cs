@@ -64,7 +64,7 @@ namespace LORVAZO.Tests
 		}
 
 		[Fact]
-		public void AddsAnIssuedCheckAfterOneRefusedAttemptWithAnEmptyAmountAndApprovesIt()
+		public void AddsAnIssuedCheckDatedTodayAfterOneRefusedAttemptWithNoAmountOrDateAndApprovesIt()
 		{
 			_app.SignedOn();
 			try
@@ -74,7 +74,7 @@ namespace LORVAZO.Tests
 				var list = (PosPayIssuedItemsViewModel)view.Master.ViewModel;
 				Until(() => list.DidInit && !list.IsBusy && list.ItemsSource.Any());
 
-				// + opens the Issued form; everything but the amount is filled in.
+				// + opens the Issued form; everything but the amount and the date is filled in.
 				Tap(Until(() => Tree().OfType<Label>().FirstOrDefault(l => In(l, view) && AutomationProperties.GetName(l) == "Add")));
 				var form = Until(() => Tree().OfType<PosPayIssuedItemAddEditView>().FirstOrDefault());
 				Until(() => form.ViewModel.AccountsSource.Any());
@@ -82,13 +82,14 @@ namespace LORVAZO.Tests
 				{
 					Tree().OfType<ListViewPicker>().First(p => In(p, form)).SelectedItem = form.ViewModel.AccountsSource.First();
 					Tree().OfType<Entry>().First(e => In(e, form) && e.Placeholder == "check #").Text = "77001";
-					Tree().OfType<NullableDatePicker>().First(p => In(p, form)).Date = DateTime.Today.AddDays(-1);
 					Tree().OfType<Entry>().First(e => In(e, form) && e.Placeholder == "enter payee line 1").Text = "Fabrikam";
 				});
 				TapText("Save");
-				Until(() => Texts().Contains("This field is required"));
+				Until(() => Texts().Count(t => t == "This field is required") == 2);
 				Assert.Null(Stored("PosPay.IssuedItems", "77001", "Key"));
 
+				// The date picker opens on today, and today is picked.
+				PickDate(Until(() => Tree().OfType<NullableDatePicker>().FirstOrDefault(p => In(p, form))), DateTime.Today);
 				OnMain(() => Tree().OfType<MoneyEntry>().First(e => In(e, form)).Text = "250.75");
 				TapText("Save");
 				Until(() => Texts().Contains("Item successfully created") && !Tree().Contains(form));
@@ -102,6 +103,7 @@ namespace LORVAZO.Tests
 				Until(() => Texts().Contains("Item successfully approved") && row.SummaryStatus.Id == PosPayIssuedItemSummaryStatusEnum.ReadyForProcessing);
 
 				Assert.Equal("250.75", Stored("PosPay.IssuedItems", row.Key, "Amount"));
+				Assert.Equal(DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), Stored("PosPay.IssuedItems", row.Key, "ItemDate"));
 				Assert.Equal(_app.Server.State.E("PosPayIssuedItemStatusEnum", "Approved").ToString(), Stored("PosPay.IssuedItems", row.Key, "Status"));
 			}
 			finally

@@ -57,9 +57,20 @@ namespace Shared.Core.Controls
             set => SetValue(IsFocusedProperty, value);
         }
 
+        /// <summary>Raised on every pick, also of the date the picker already shows (which raises no DatePicker.DateSelected).</summary>
+        public new event EventHandler<DateChangedEventArgs> DateSelected;
+
         public NullableDatePicker()
         {
-            DateSelected += (s, e) => NullableDate = e.NewDate;
+            base.DateSelected += (s, e) => Pick(e.OldDate, e.NewDate);
+            // The picker's dialog closes with the focus; with no date yet, the date it showed is the one picked.
+            Unfocused += (s, e) => { if (NullableDate == null) Pick(Date, Date); };
+        }
+
+        private void Pick(DateTime oldDate, DateTime newDate)
+        {
+            NullableDate = newDate;
+            DateSelected?.Invoke(this, new DateChangedEventArgs(oldDate, newDate));
         }
     }
 }
