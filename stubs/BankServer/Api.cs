@@ -237,9 +237,9 @@ namespace BankServer
 
             Rest(g, s, "GET", "/api/account/accountImage/{key}/{face}", r =>
             {
-                var face = string.Equals(r.R("face"), "back", StringComparison.OrdinalIgnoreCase) ? "Back" : "Front";
-                var data = Str(s.Seed, "AccountImages." + r.R("key") + "." + face) ?? throw NotFound("image");
-                return Convert.FromBase64String(data);
+                // Every item's front and back is the one blank placeholder picture.
+                if (!new[] { "PosPay.DecisionItems", "Returns.Items" }.Any(a => Arr(s.Seed, a).Any(i => Str(i, "ImageKey") == r.R("key")))) throw NotFound("image");
+                return Convert.FromBase64String(Str(s.Seed, "AccountImage"));
             });
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the CarouselView.FormsPlugin package (not served here): a small carousel with the members
-// Shared.Core calls. It shows the item at Position through ItemTemplate and moves on swipe or Position
-// change. Not the real library.
+// Shared.Core calls. It shows the item at Position through ItemTemplate and moves on a Position change;
+// it handles no swipes. Not the real library.
 using System.Collections;
 using System.Collections.Specialized;
 using System.Windows.Input;
@@ -32,17 +32,6 @@ namespace CarouselView.FormsPlugin.Abstractions
 		public static readonly BindableProperty OrientationProperty = BindableProperty.Create(nameof(Orientation), typeof(CarouselViewOrientation), typeof(CarouselViewControl), CarouselViewOrientation.Horizontal);
 
 		public static readonly BindableProperty AnimateTransitionProperty = BindableProperty.Create(nameof(AnimateTransition), typeof(bool), typeof(CarouselViewControl), true);
-
-		public CarouselViewControl()
-		{
-			// Swiping towards the start shows the next item, swiping back the previous one.
-			foreach (var direction in new[] { SwipeDirection.Left, SwipeDirection.Right, SwipeDirection.Up, SwipeDirection.Down })
-			{
-				var swipe = new SwipeGestureRecognizer { Direction = direction };
-				swipe.Swiped += OnSwiped;
-				GestureRecognizers.Add(swipe);
-			}
-		}
 
 		public IEnumerable ItemsSource
 		{
@@ -110,39 +99,6 @@ namespace CarouselView.FormsPlugin.Abstractions
 			{
 				command.Execute(null);
 			}
-		}
-
-		private void OnSwiped(object sender, SwipedEventArgs e)
-		{
-			bool horizontal = Orientation == CarouselViewOrientation.Horizontal;
-			int step = 0;
-			if (e.Direction == (horizontal ? SwipeDirection.Left : SwipeDirection.Up))
-			{
-				step = 1;
-			}
-			else if (e.Direction == (horizontal ? SwipeDirection.Right : SwipeDirection.Down))
-			{
-				step = -1;
-			}
-
-			int next = Position + step;
-			if (step != 0 && next >= 0 && next < Count())
-			{
-				Position = next;
-			}
-		}
-
-		private int Count()
-		{
-			int count = 0;
-			if (ItemsSource != null)
-			{
-				foreach (var _ in ItemsSource)
-				{
-					count++;
-				}
-			}
-			return count;
 		}
 
 		private bool TryGetItem(int position, out object item)

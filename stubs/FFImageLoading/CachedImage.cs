@@ -1,9 +1,8 @@
 // Stand-in for Xamarin.FFImageLoading.Forms (not served here): an Image that reads its source's bytes,
 // keeps them in ImageService's cache under the key from CacheKeyFactory, reads the image size from the
-// PNG or JPEG header and runs SuccessCommand. It draws nothing. Not the real library.
+// PNG header and runs SuccessCommand. Only stream sources are read. It draws nothing. Not the real library.
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -53,7 +52,7 @@ namespace FFImageLoading.Forms
 				return;
 			}
 
-			var key = CacheKeyFactory?.GetKey(source, BindingContext) ?? (source as UriImageSource)?.Uri?.ToString() ?? (source as FileImageSource)?.File;
+			var key = CacheKeyFactory?.GetKey(source, BindingContext);
 			byte[] data = null;
 			if (key == null || !ImageService.Instance.TryGet(key, out data))
 			{
@@ -92,20 +91,13 @@ namespace FFImageLoading.Forms
 						await stream.CopyToAsync(memory);
 						return memory.ToArray();
 					}
-				case FileImageSource fileSource when File.Exists(fileSource.File):
-					return File.ReadAllBytes(fileSource.File);
-				case UriImageSource uriSource when uriSource.Uri != null:
-					using (var client = new HttpClient())
-					{
-						return await client.GetByteArrayAsync(uriSource.Uri);
-					}
 				default:
 					return null;
 			}
 		}
 
 		/// <summary>
-		/// Width and height from a PNG IHDR chunk or a JPEG start-of-frame marker; 0 x 0 otherwise.
+		/// Width and height from a PNG IHDR chunk; 0 x 0 otherwise.
 		/// </summary>
 		private static ImageInformation ReadSize(byte[] data)
 		{
@@ -114,22 +106,6 @@ namespace FFImageLoading.Forms
 			{
 				info.OriginalWidth = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 				info.OriginalHeight = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-			}
-			else if (data.Length >= 4 && data[0] == 0xFF && data[1] == 0xD8)
-			{
-				int i = 2;
-				while (i + 9 < data.Length && data[i] == 0xFF)
-				{
-					byte marker = data[i + 1];
-					int length = (data[i + 2] << 8) | data[i + 3];
-					if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-					{
-						info.OriginalHeight = (data[i + 5] << 8) | data[i + 6];
-						info.OriginalWidth = (data[i + 7] << 8) | data[i + 8];
-						break;
-					}
-					i += 2 + length;
-				}
 			}
 			return info;
 		}

@@ -2,7 +2,6 @@
 // cache key, with the members Shared.Core calls. Not the real library.
 using System;
 using System.Collections.Concurrent;
-using System.Linq;
 using System.Threading.Tasks;
 using FFImageLoading.Cache;
 
@@ -19,17 +18,13 @@ namespace FFImageLoading
 		internal void Add(string key, byte[] data) => _cache[key] = data;
 
 		/// <summary>
-		/// Drops the entry under key; with removeSimilar also every entry whose key starts with it.
+		/// Drops the entry under key; removeSimilar is not handled (the callers pass false).
 		/// </summary>
 		public Task InvalidateCacheEntryAsync(string key, CacheType cacheType, bool removeSimilar = false)
 		{
 			if (key != null)
 			{
-				var keys = removeSimilar ? _cache.Keys.Where(k => k.StartsWith(key, StringComparison.Ordinal)).ToList() : new[] { key }.ToList();
-				foreach (var k in keys)
-				{
-					_cache.TryRemove(k, out _);
-				}
+				_cache.TryRemove(key, out _);
 			}
 			return Task.CompletedTask;
 		}

@@ -2,16 +2,13 @@
 // Activities live on the one main looper (Android.OS.Looper.MainLooper). StartActivity(intent) posts the
 // launch to it: the activity of the intent's type is created (parameterless constructor), given the
 // intent and its OnCreate(null) is run. With ActivityFlags.ClearTop a running activity of the same type and
-// every activity started after it are finished first. Finish() marks the activity finishing and takes it
-// off the running list.
+// every activity started after it are finished first. Finish() takes the activity off the running list.
 //
 // Host side (what Android itself does on a phone; for the start example and tests):
 //   Android.App.Application.Context                the application context (one Application object)
 //   Android.App.Application.Launch(Type activity)  from any thread but the main one: starts the main looper
 //                                                  if needed, launches the activity on it as StartActivity
 //                                                  does, waits until its OnCreate has returned, returns it
-//   Android.App.Application.Run(Type activity)     Launch, then block until Looper.MainLooper.Quit()
-//   Android.App.Application.Activities             the running (not finished) activities, oldest first
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -30,20 +27,14 @@ namespace Android.App
 
 		public Intent Intent { get; set; }
 
-		public bool IsFinishing { get; private set; }
-
-		/// <summary>The layout resource id last given to SetContentView.</summary>
-		internal int ContentViewLayoutId { get; private set; }
-
 		protected virtual void OnCreate (Bundle savedInstanceState) { }
 
 		internal void PerformCreate (Bundle savedInstanceState) => OnCreate (savedInstanceState);
 
-		public virtual void SetContentView (int layoutResID) => ContentViewLayoutId = layoutResID;
+		public virtual void SetContentView (int layoutResID) { }
 
 		public virtual void Finish ()
 		{
-			IsFinishing = true;
 			lock (Application.running)
 				Application.running.Remove (this);
 		}
@@ -59,14 +50,6 @@ namespace Android.App
 
 		public static Context Context => application.Value;
 
-		public static IReadOnlyList<Activity> Activities
-		{
-			get {
-				lock (running)
-					return running.ToArray ();
-			}
-		}
-
 		public static Activity Launch (Type activityType)
 		{
 			if (Looper.MainLooper.IsCurrentThread)
@@ -74,12 +57,6 @@ namespace Android.App
 			var intent = new Intent (Context, activityType);
 			intent.AddFlags (ActivityFlags.NewTask);
 			return StartActivityOnMainLooper (intent).GetAwaiter ().GetResult ();
-		}
-
-		public static void Run (Type activityType)
-		{
-			Launch (activityType);
-			Looper.MainLooper.Stopped.Wait ();
 		}
 
 		internal static Task<Activity> StartActivityOnMainLooper (Intent intent)

@@ -1,5 +1,6 @@
 // Stand-in for Android.Content and Android.Content.PM of Mono.Android (Context, Intent, flags): not the real library.
-// Context.StartActivity(intent) starts the intent's activity on the main looper (see Android.App.cs).
+// Context.StartActivity(intent) starts the intent's activity on the main looper (see Android.App.cs); an
+// intent naming no activity of this app (view, dial, send-to) is for another app, and none is installed here.
 using System;
 using Android.Runtime;
 
@@ -14,9 +15,7 @@ namespace Android.Content
 
 		public virtual void StartActivity (Intent intent)
 		{
-			if (intent.ComponentType == null)
-				Android.App.Application.SendToOtherApp (intent); // an action intent (view, dial, send-to): see Android.Device.cs
-			else
+			if (intent.ComponentType != null)
 				Android.App.Application.StartActivityOnMainLooper (intent);
 		}
 	}

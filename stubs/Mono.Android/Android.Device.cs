@@ -3,10 +3,9 @@
 // accessibility and build info. Not the real library.
 // The device's data partition is $ANDROID_DATA (default: <temp>/android-data); an app's private files
 // are under <data>/data/<package>/files. The package is the launched app's assembly name, lower case.
-// Intents for other apps (view, dial, send-to, market) go to Application.IntentsToOtherApps, since no other
-// app is installed here; PackageManager knows only this app.
+// No other app is installed here: intents for other apps (view, dial, send-to, market) go nowhere, and
+// PackageManager knows only this app.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -21,10 +20,6 @@ namespace Android.Content
 		public const string ActionDial = "android.intent.action.DIAL";
 		public const string ActionSendto = "android.intent.action.SENDTO";
 		public const string ActionMain = "android.intent.action.MAIN";
-		public const string ExtraSubject = "android.intent.extra.SUBJECT";
-		public const string ExtraText = "android.intent.extra.TEXT";
-
-		readonly Dictionary<string, string> extras = new Dictionary<string, string> ();
 
 		public Intent (string action)
 		{
@@ -49,14 +44,6 @@ namespace Android.Content
 			Flags = flags;
 			return this;
 		}
-
-		public Intent PutExtra (string name, string value)
-		{
-			extras[name] = value;
-			return this;
-		}
-
-		public string GetStringExtra (string name) => extras.TryGetValue (name, out var value) ? value : null;
 	}
 
 	public partial class Context
@@ -111,7 +98,6 @@ namespace Android.Content.PM
 	{
 		public string PackageName { get; set; }
 		public string VersionName { get; set; }
-		public long LongVersionCode { get; set; }
 	}
 
 	public class PackageManager
@@ -136,7 +122,7 @@ namespace Android.Content.PM
 			if (packageName != ownPackage)
 				throw new NameNotFoundException (packageName);
 			var version = Android.App.Application.LauncherActivity?.Assembly.GetName ().Version ?? new Version (1, 0);
-			return new PackageInfo { PackageName = packageName, VersionName = version.ToString (3), LongVersionCode = version.Major * 10000 + version.Minor * 100 + version.Build };
+			return new PackageInfo { PackageName = packageName, VersionName = version.ToString (3) };
 		}
 
 		public class NameNotFoundException : Exception
@@ -214,8 +200,6 @@ namespace Android.App
 
 	public partial class Application
 	{
-		static readonly List<Android.Content.Intent> intentsToOtherApps = new List<Android.Content.Intent> ();
-
 		/// <summary>The MainLauncher activity of the app (the one with [Activity(MainLauncher = true)] in the launched assembly).</summary>
 		internal static Type LauncherActivity
 		{
@@ -231,21 +215,6 @@ namespace Android.App
 		}
 
 		internal static string PackageNameOfApp => (LauncherActivity?.Assembly.GetName ().Name ?? "app").ToLowerInvariant ();
-
-		/// <summary>Intents that name no activity of this app: on a phone another app would take them.</summary>
-		public static IReadOnlyList<Android.Content.Intent> IntentsToOtherApps
-		{
-			get {
-				lock (intentsToOtherApps)
-					return intentsToOtherApps.ToArray ();
-			}
-		}
-
-		internal static void SendToOtherApp (Android.Content.Intent intent)
-		{
-			lock (intentsToOtherApps)
-				intentsToOtherApps.Add (intent);
-		}
 	}
 }
 
@@ -285,8 +254,6 @@ namespace Android.Net
 
 		public string Scheme => text.IndexOf (':') > 0 ? text.Substring (0, text.IndexOf (':')) : null;
 
-		public string SchemeSpecificPart => text.IndexOf (':') > 0 ? text.Substring (text.IndexOf (':') + 1) : text;
-
 		public override string ToString () => text;
 	}
 
@@ -321,13 +288,7 @@ namespace Java.IO
 	{
 		public File (string path) { AbsolutePath = Path.GetFullPath (path); }
 
-		public File (File parent, string name) : this (Path.Combine (parent.AbsolutePath, name)) { }
-
 		public string AbsolutePath { get; }
-
-		public string Name => Path.GetFileName (AbsolutePath);
-
-		public bool Exists () => System.IO.File.Exists (AbsolutePath) || Directory.Exists (AbsolutePath);
 	}
 }
 
@@ -354,10 +315,6 @@ namespace Java.Util
 				return new Locale (parts[0], parts.Length > 1 ? parts[parts.Length - 1] : "");
 			}
 		}
-
-		public string Language => language;
-
-		public string Country => country;
 
 		public override string ToString () => country.Length > 0 ? language + "_" + country : language;
 	}

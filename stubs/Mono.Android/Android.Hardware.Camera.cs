@@ -1,9 +1,7 @@
 // Stand-in for Android.Hardware.Camera of Mono.Android (the device camera): not the real library.
-// The device has one back camera; a picture is a blank (white) image of the camera's picture size,
-// encoded as PNG, handed to the callback on the main looper.
+// The device has one back camera; a picture is a small blank (white) PNG, handed to the callback on the
+// main looper.
 using System;
-using System.IO;
-using System.IO.Compression;
 using Android.OS;
 
 namespace Android.Hardware
@@ -18,10 +16,6 @@ namespace Android.Hardware
 
 		public static Camera Open () => new Camera ();
 
-		public int PictureWidth { get; set; } = 1600;
-
-		public int PictureHeight { get; set; } = 1200;
-
 		public interface IPictureCallback
 		{
 			void OnPictureTaken (byte[] data, Camera camera);
@@ -31,7 +25,7 @@ namespace Android.Hardware
 		{
 			if (released)
 				throw new InvalidOperationException ("Camera is being used after Camera.release() was called");
-			var image = BlankPng (PictureWidth, PictureHeight);
+			var image = (byte[]) BlankPng.Clone ();
 			new Handler (Looper.MainLooper).Post (() => {
 				raw?.OnPictureTaken (null, this);
 				jpeg?.OnPictureTaken (image, this);
@@ -40,55 +34,13 @@ namespace Android.Hardware
 
 		public void Release () => released = true;
 
-		static byte[] BlankPng (int width, int height)
-		{
-			using (var png = new MemoryStream ()) {
-				png.Write (new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
-				var header = new MemoryStream ();
-				WriteInt (header, width);
-				WriteInt (header, height);
-				header.Write (new byte[] { 8, 0, 0, 0, 0 }, 0, 5); // 8-bit greyscale
-				WriteChunk (png, "IHDR", header.ToArray ());
-				var pixels = new MemoryStream ();
-				using (var z = new ZLibStream (pixels, CompressionLevel.Optimal, true)) {
-					var row = new byte[width + 1];
-					for (int i = 1; i < row.Length; i++)
-						row[i] = 0xFF;
-					for (int y = 0; y < height; y++)
-						z.Write (row, 0, row.Length);
-				}
-				WriteChunk (png, "IDAT", pixels.ToArray ());
-				WriteChunk (png, "IEND", new byte[0]);
-				return png.ToArray ();
-			}
-		}
-
-		static void WriteInt (Stream s, int v)
-		{
-			s.WriteByte ((byte) (v >> 24)); s.WriteByte ((byte) (v >> 16)); s.WriteByte ((byte) (v >> 8)); s.WriteByte ((byte) v);
-		}
-
-		static void WriteChunk (Stream s, string type, byte[] data)
-		{
-			WriteInt (s, data.Length);
-			var typeBytes = System.Text.Encoding.ASCII.GetBytes (type);
-			s.Write (typeBytes, 0, 4);
-			s.Write (data, 0, data.Length);
-			uint crc = 0xFFFFFFFF;
-			foreach (var b in Concat (typeBytes, data)) {
-				crc ^= b;
-				for (int k = 0; k < 8; k++)
-					crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			WriteInt (s, (int) (crc ^ 0xFFFFFFFF));
-		}
-
-		static byte[] Concat (byte[] a, byte[] b)
-		{
-			var r = new byte[a.Length + b.Length];
-			Buffer.BlockCopy (a, 0, r, 0, a.Length);
-			Buffer.BlockCopy (b, 0, r, a.Length, b.Length);
-			return r;
-		}
+		/// <summary>A blank (white) 4 x 3 greyscale PNG: the placeholder picture, of the 4:3 shape of a phone camera's.</summary>
+		static readonly byte[] BlankPng = {
+			0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0x00, 0x00, 0x00, 0x0D, 0x49, 0x48, 0x44, 0x52,
+			0x00, 0x00, 0x00, 0x04, 0x00, 0x00, 0x00, 0x03, 0x08, 0x00, 0x00, 0x00, 0x00, 0x91, 0x9F, 0xF1,
+			0x1A, 0x00, 0x00, 0x00, 0x0E, 0x49, 0x44, 0x41, 0x54, 0x78, 0xDA, 0x63, 0xF8, 0x0F, 0x04, 0x0C,
+			0x70, 0x02, 0x00, 0x59, 0xB5, 0x0B, 0xF5, 0xA8, 0x36, 0x2F, 0x46, 0x00, 0x00, 0x00, 0x00, 0x49,
+			0x45, 0x4E, 0x44, 0xAE, 0x42, 0x60, 0x82,
+		};
 	}
 }

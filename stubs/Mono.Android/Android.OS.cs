@@ -3,12 +3,11 @@
 // Looper.MainLooper. That thread carries a SynchronizationContext posting to the looper, so an await in
 // code running on it (e.g. an async OnCreate) continues on the main thread, as on Android.
 // An exception escaping a message is written to stderr as "FATAL EXCEPTION: main" and the loop goes on
-// (on a phone the app would close). Looper.Quit ends the loop after the message running now.
+// (on a phone the app would close).
 //
 //   Android.OS.Looper.MainLooper            the main looper (its thread starts on first use)
 //   Android.OS.Looper.MyLooper()            the looper of the calling thread, or null
 //   looper.IsCurrentThread                  true on the looper's own thread
-//   looper.Quit()                           stops the loop
 //   new Android.OS.Handler(looper).Post(Action) / .PostDelayed(Action, long delayMillis)
 using System;
 using System.Collections.Generic;
@@ -29,10 +28,6 @@ namespace Android.OS
 		readonly Stopwatch clock = Stopwatch.StartNew ();
 		readonly Thread thread;
 		long sequence;
-		bool quitting;
-
-		/// <summary>Set once the loop has ended (after Quit).</summary>
-		internal readonly ManualResetEventSlim Stopped = new ManualResetEventSlim ();
 
 		Looper (string name)
 		{
@@ -46,19 +41,9 @@ namespace Android.OS
 
 		public bool IsCurrentThread => Thread.CurrentThread == thread;
 
-		public void Quit ()
-		{
-			lock (queue) {
-				quitting = true;
-				Monitor.PulseAll (queue);
-			}
-		}
-
 		internal bool Enqueue (Action action, long delayMillis)
 		{
 			lock (queue) {
-				if (quitting)
-					return false;
 				queue.Add ((clock.ElapsedMilliseconds + Math.Max (0, delayMillis), ++sequence), action);
 				Monitor.PulseAll (queue);
 				return true;
@@ -73,10 +58,6 @@ namespace Android.OS
 				Action next;
 				lock (queue) {
 					while (true) {
-						if (quitting) {
-							Stopped.Set ();
-							return;
-						}
 						if (queue.Count > 0) {
 							var first = default (KeyValuePair<(long Due, long Sequence), Action>);
 							foreach (var entry in queue) { first = entry; break; }

@@ -54,12 +54,6 @@ namespace Android.Webkit
 			}
 		}
 
-		public bool HasCookies ()
-		{
-			lock (cookiesByHost)
-				return cookiesByHost.Values.Any (c => c.Count > 0);
-		}
-
 		public void RemoveAllCookies (IValueCallback callback)
 		{
 			bool removed;
@@ -112,7 +106,6 @@ namespace Android.Webkit
 	{
 		static readonly HttpClient http = new HttpClient (new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false });
 		readonly Handler main = new Handler (Looper.MainLooper);
-		readonly List<string> history = new List<string> ();
 		WebViewClient client = new WebViewClient ();
 		int loadNumber;
 
@@ -132,21 +125,7 @@ namespace Android.Webkit
 		/// <summary>The HTML of the page last loaded (stand-in only: what a phone would draw).</summary>
 		public string PageHtml { get; private set; }
 
-		public int Progress { get; private set; }
-
 		public void SetWebViewClient (WebViewClient webViewClient) => client = webViewClient ?? new WebViewClient ();
-
-		public bool CanGoBack () => history.Count > 1;
-
-		public void GoBack ()
-		{
-			if (!CanGoBack ())
-				return;
-			history.RemoveAt (history.Count - 1);
-			var previous = history[history.Count - 1];
-			history.RemoveAt (history.Count - 1);
-			LoadUrl (previous);
-		}
 
 		/// <summary>A user's tap on a link of the page (stand-in only: what a phone's touch does): the client may take the address, else it loads.</summary>
 		public void TapLink (string href)
@@ -162,26 +141,10 @@ namespace Android.Webkit
 				LoadUrl (Url);
 		}
 
-		public void StopLoading () => loadNumber++;
-
 		public void LoadUrl (string url)
 		{
 			int load = ++loadNumber;
-			Progress = 0;
 			Task.Run (() => Fetch (url, load));
-		}
-
-		public void LoadDataWithBaseURL (string baseUrl, string data, string mimeType, string encoding, string historyUrl)
-		{
-			int load = ++loadNumber;
-			var url = baseUrl ?? "about:blank";
-			main.Post (() => {
-				if (load != loadNumber)
-					return;
-				client.OnPageStarted (this, url, null);
-				ShowPage (url, data);
-				client.OnPageFinished (this, url);
-			});
 		}
 
 		/// <summary>No JavaScript engine runs here: the callback gets "null", as for a script with no result.</summary>
@@ -196,8 +159,6 @@ namespace Android.Webkit
 			PageHtml = html;
 			var title = html == null ? null : Regex.Match (html, "<title[^>]*>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			Title = title != null && title.Success ? System.Net.WebUtility.HtmlDecode (title.Groups[1].Value.Trim ()) : url;
-			history.Add (url);
-			Progress = 100;
 		}
 
 		async Task Fetch (string url, int load)

@@ -1,7 +1,8 @@
 // Stand-in for the PCLCrypto package: only the RSA members the app calls (Models/DeviceSettings.cs),
-// handed on to System.Security.Cryptography. Not the real library.
+// handed on to System.Security.Cryptography (keys, signing, the CAPI public key blob) and System.Formats.Asn1
+// (the DER of the PKCS#1 private key blob). Not the real library.
 using System;
-using System.IO;
+using System.Formats.Asn1;
 using System.Security.Cryptography;
 
 namespace PCLCrypto
@@ -98,32 +99,14 @@ namespace PCLCrypto
         }
 
         /// <summary>
-        /// CAPI PUBLICKEYBLOB: BLOBHEADER (type 0x06, version 2, CALG_RSA_KEYX), RSAPUBKEY ("RSA1",
-        /// bit length, public exponent), then the modulus, all little-endian.
+        /// CAPI PUBLICKEYBLOB (BLOBHEADER, RSAPUBKEY, modulus), as RSACryptoServiceProvider writes it.
         /// </summary>
         public byte[] ExportPublicKey(CryptographicPublicKeyBlobType blobType)
         {
-            var p = Rsa.ExportParameters(false);
-            using (var stream = new MemoryStream())
-            using (var writer = new BinaryWriter(stream))
+            using (var csp = new RSACryptoServiceProvider())
             {
-                writer.Write((byte)0x06);
-                writer.Write((byte)0x02);
-                writer.Write((ushort)0);
-                writer.Write(0x0000A400);
-                writer.Write(0x31415352);
-                writer.Write(p.Modulus.Length * 8);
-                var exponent = new byte[4];
-                for (int i = 0; i < p.Exponent.Length && i < 4; i++)
-                {
-                    exponent[i] = p.Exponent[p.Exponent.Length - 1 - i];
-                }
-                writer.Write(exponent);
-                var modulus = (byte[])p.Modulus.Clone();
-                Array.Reverse(modulus);
-                writer.Write(modulus);
-                writer.Flush();
-                return stream.ToArray();
+                csp.ImportParameters(Rsa.ExportParameters(false));
+                return csp.ExportCspBlob(false);
             }
         }
     }
@@ -135,104 +118,49 @@ namespace PCLCrypto
     {
         internal static byte[] Write(RSAParameters p)
         {
-            using (var body = new MemoryStream())
+            var writer = new AsnWriter(AsnEncodingRules.DER);
+            writer.PushSequence();
+            writer.WriteInteger(0);
+            foreach (var value in new[] { p.Modulus, p.Exponent, p.D, p.P, p.Q, p.DP, p.DQ, p.InverseQ })
             {
-                foreach (var value in new[] { new byte[] { 0 }, p.Modulus, p.Exponent, p.D, p.P, p.Q, p.DP, p.DQ, p.InverseQ })
-                {
-                    var trimmed = TrimLeadingZeros(value);
-                    var content = trimmed.Length == 0 || (trimmed[0] & 0x80) != 0 ? Prepend0(trimmed) : trimmed;
-                    WriteTag(body, 0x02, content);
-                }
-                using (var result = new MemoryStream())
-                {
-                    WriteTag(result, 0x30, body.ToArray());
-                    return result.ToArray();
-                }
+                // AsnWriter takes the shortest big-endian form; RSAParameters may carry leading zeros.
+                int start = 0;
+                while (start < value.Length - 1 && value[start] == 0) start++;
+                writer.WriteIntegerUnsigned(value.AsSpan(start));
             }
+            writer.PopSequence();
+            return writer.Encode();
         }
 
         internal static RSAParameters Read(byte[] der)
         {
-            int pos = 0;
-            var sequence = ReadTag(der, ref pos, 0x30);
-            pos = 0;
-            var values = new byte[9][];
-            for (int i = 0; i < values.Length; i++)
-            {
-                values[i] = TrimLeadingZeros(ReadTag(sequence, ref pos, 0x02));
-            }
-            int n = values[1].Length;
-            int half = (n + 1) / 2;
+            var sequence = new AsnReader(der, AsnEncodingRules.DER).ReadSequence();
+            sequence.ReadIntegerBytes(); // version
+            var modulus = Unsigned(sequence, 0);
+            int half = (modulus.Length + 1) / 2;
             return new RSAParameters
             {
-                Modulus = values[1],
-                Exponent = values[2],
-                D = Pad(values[3], n),
-                P = Pad(values[4], half),
-                Q = Pad(values[5], half),
-                DP = Pad(values[6], half),
-                DQ = Pad(values[7], half),
-                InverseQ = Pad(values[8], half)
+                Modulus = modulus,
+                Exponent = Unsigned(sequence, 0),
+                D = Unsigned(sequence, modulus.Length),
+                P = Unsigned(sequence, half),
+                Q = Unsigned(sequence, half),
+                DP = Unsigned(sequence, half),
+                DQ = Unsigned(sequence, half),
+                InverseQ = Unsigned(sequence, half)
             };
         }
 
-        private static void WriteTag(Stream stream, byte tag, byte[] content)
+        /// <summary>
+        /// The next INTEGER without its sign byte, left-padded with zeros to length (RSAParameters
+        /// wants D as long as the modulus and the CRT values half as long).
+        /// </summary>
+        private static byte[] Unsigned(AsnReader reader, int length)
         {
-            stream.WriteByte(tag);
-            if (content.Length < 0x80)
-            {
-                stream.WriteByte((byte)content.Length);
-            }
-            else
-            {
-                var length = BitConverter.GetBytes(content.Length);
-                if (BitConverter.IsLittleEndian) Array.Reverse(length);
-                length = TrimLeadingZeros(length);
-                stream.WriteByte((byte)(0x80 | length.Length));
-                stream.Write(length, 0, length.Length);
-            }
-            stream.Write(content, 0, content.Length);
-        }
-
-        private static byte[] ReadTag(byte[] data, ref int pos, byte tag)
-        {
-            if (data[pos++] != tag)
-                throw new CryptographicException("Not a PKCS#1 RSA private key.");
-            int length = data[pos++];
-            if ((length & 0x80) != 0)
-            {
-                int count = length & 0x7F;
-                length = 0;
-                for (int i = 0; i < count; i++)
-                    length = (length << 8) | data[pos++];
-            }
-            var content = new byte[length];
-            Array.Copy(data, pos, content, 0, length);
-            pos += length;
-            return content;
-        }
-
-        private static byte[] TrimLeadingZeros(byte[] value)
-        {
-            int i = 0;
-            while (i < value.Length && value[i] == 0) i++;
-            var result = new byte[value.Length - i];
-            Array.Copy(value, i, result, 0, result.Length);
-            return result;
-        }
-
-        private static byte[] Prepend0(byte[] value)
-        {
-            var result = new byte[value.Length + 1];
-            Array.Copy(value, 0, result, 1, value.Length);
-            return result;
-        }
-
-        private static byte[] Pad(byte[] value, int length)
-        {
-            if (value.Length >= length) return value;
-            var result = new byte[length];
-            Array.Copy(value, 0, result, length - value.Length, value.Length);
+            var value = reader.ReadIntegerBytes().Span;
+            if (value.Length > 1 && value[0] == 0) value = value.Slice(1);
+            var result = new byte[Math.Max(length, value.Length)];
+            value.CopyTo(result.AsSpan(result.Length - value.Length));
             return result;
         }
     }

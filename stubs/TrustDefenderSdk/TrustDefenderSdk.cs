@@ -13,7 +13,7 @@
 //   doProfileRequest  makes a session id (32 hex digits), returns a Profile naming it at once, and on a thread
 //                     of its own calls the notifier's complete(Profile$Result) with THM_OK and that id;
 //                     before a successful init the result is THM_NOT_YET with no session id.
-//   THMStatusCode     the SDK's status constants (static fields, valueOf, values).
+//   THMStatusCode     the SDK's status constants (static fields and valueOf).
 // ProfilingService.Sessions records each session made (session id -> org id), as the service's own records.
 using System;
 using System.Collections.Concurrent;
@@ -168,7 +168,6 @@ namespace TrustDefenderSdk
 		internal sealed class Constant
 		{
 			public string Name;
-			public int Ordinal;
 			public override string ToString () => Name;
 		}
 
@@ -176,7 +175,7 @@ namespace TrustDefenderSdk
 			"THM_NOT_YET", "THM_OK", "THM_CONNECTION_ERROR", "THM_HOST_NOT_FOUND_ERROR", "THM_NETWORK_TIMEOUT_ERROR",
 			"THM_HOST_VERIFICATION_ERROR", "THM_INTERRUPTED_ERROR", "THM_PARTIAL_PROFILE", "THM_CONFIGURATION_ERROR",
 			"THM_CERTIFICATE_MISMATCH", "THM_END_NOTIFIER_NOT_FOUND",
-		}.Select ((name, i) => new Constant { Name = name, Ordinal = i }).ToArray ();
+		}.Select (name => new Constant { Name = name }).ToArray ();
 
 		public THMStatusCodeClass () : base ("com/solvinia/TrustDefender/THMStatusCode", typeof (Constant)) { }
 
@@ -185,13 +184,7 @@ namespace TrustDefenderSdk
 
 		public override object GetField (object self, string name, string signature) => self == null ? Get (name) : null;
 
-		public override object Invoke (object self, string name, string signature, object[] args)
-		{
-			switch (name) {
-			case "valueOf": return Get ((string) args[0]);
-			case "values": return constants.Cast<object> ().ToArray ();
-			}
-			return null;
-		}
+		public override object Invoke (object self, string name, string signature, object[] args) =>
+			name == "valueOf" ? Get ((string) args[0]) : null;
 	}
 }

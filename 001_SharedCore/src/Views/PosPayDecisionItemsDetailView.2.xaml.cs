@@ -1,0 +1,13 @@
+using Shared.Core.Models.Dtos.PosPay;
+using Shared.Core.Services;
+using Shared.Core.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Shared.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class PosPayDecisionItemsDetailView : BaseDetailCarouselView<PosPayDecisionItemsDetailViewModel>
+    {
+	}
+}
