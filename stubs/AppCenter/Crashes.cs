@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.AppCenter.Crashes: only the members the app calls. Nothing is sent;
-// tracked errors are kept in memory. An unhandled exception after start is written as the crash
+// TrackError keeps nothing. An unhandled exception after start is written as the crash
 // report to <ANDROID_DATA, else the user's local app data>/Microsoft.AppCenter/<entry assembly name>/
 // crash-report.txt (line 1: the crashing thread's name, then the exception's text). The next start
 // (in a later process) reads it as the last session's crash and handles it as pending: the
@@ -63,8 +63,6 @@ namespace Microsoft.AppCenter.Crashes
 
     public static class Crashes
     {
-        private static readonly List<KeyValuePair<Exception, IDictionary<string, string>>> _trackedErrors =
-            new List<KeyValuePair<Exception, IDictionary<string, string>>>();
         private static ErrorReport _crashReport;
         private static ErrorReport _pendingReport;
 
@@ -76,20 +74,8 @@ namespace Microsoft.AppCenter.Crashes
         public static ShouldAwaitUserConfirmationCallback ShouldAwaitUserConfirmation { get; set; }
         public static GetErrorAttachmentsCallback GetErrorAttachments { get; set; }
 
-        /// <summary>
-        /// The errors given to TrackError, with their properties, in the order tracked.
-        /// </summary>
-        public static IReadOnlyList<KeyValuePair<Exception, IDictionary<string, string>>> TrackedErrors
-        {
-            get { lock (_trackedErrors) return _trackedErrors.ToArray(); }
-        }
-
         public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
         {
-            lock (_trackedErrors)
-            {
-                _trackedErrors.Add(new KeyValuePair<Exception, IDictionary<string, string>>(exception, properties));
-            }
         }
 
         public static Task<bool> HasCrashedInLastSessionAsync()

@@ -1,6 +1,6 @@
 // Stand-in for the bank's mobile API server (not the real server): the endpoints the app's jobs call.
 // Session and device calls answer in the {Status, Data} envelope; the business REST calls answer with
-// bare JSON, and errors as {Code, Message, Target, Details} with a non-2xx status.
+// bare JSON, and errors as {Message, Details} with a non-2xx status.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,7 +69,7 @@ namespace BankServer
         }
 
         /// <summary>One endpoint: reads the JSON body, finds the session, runs under the state lock.
-        /// rest: the business REST form (needs a signed-on session, errors as {Code, Message, ...}).</summary>
+        /// rest: the business REST form (needs a signed-on session, errors as {Message, Details}).</summary>
         static void On(RouteGroupBuilder g, BankState s, string verb, string pattern, bool rest, Func<Req, object> h, bool touch = true) =>
             g.MapMethods(pattern, new[] { verb }, async (HttpContext c) =>
             {
@@ -82,22 +82,18 @@ namespace BankServer
                     var r = new Req { Http = c, S = s, Session = s.Find(c), Body = body };
                     try
                     {
-                        if (rest && r.User == null) throw new ApiError(401, "SessionNotValid", "Your session has ended. Please sign on again.");
+                        if (rest && r.User == null) throw new ApiError(401, "Your session has ended. Please sign on again.");
                         if (r.Session != null && touch) r.Session.LastSeen = DateTime.UtcNow;
                         result = h(r);
                     }
                     catch (ApiError e)
                     {
                         status = e.Status;
-                        result = new
-                        {
-                            e.Code, e.Message, Target = e.Details?.FirstOrDefault().Target,
-                            Details = (e.Details ?? new List<(string, string)>()).Select(d => new { e.Code, Message = d.Message, Target = d.Target }).ToList(),
-                        };
+                        result = new { e.Message, Details = e.Details?.Select(m => new { Message = m }) };
                     }
                     catch (Exception e)
                     {
-                        status = 500; result = new { Code = "ServerError", e.Message, Target = (string)null, Details = new object[0] };
+                        status = 500; result = new { e.Message };
                     }
                     if (result is not byte[] && result is not IResult) json = JsonSerializer.Serialize(result, Out);
                 }
@@ -117,13 +113,13 @@ namespace BankServer
                 Status = status ?? (r.User != null ? 25 : 15),
                 NewUrl = newUrl,
                 MaintenanceStatus = Int(r.S.Seed, "MaintenanceStatus"),
-                Messages = error == null ? new object[0] : new object[] { new { Code = 100, Type = "Error", Message = error } },
+                Messages = error == null ? new object[0] : new object[] { new { Type = "Error", Message = error } },
             },
             Data = data,
         };
 
-        static ApiError NotFound(string what) => new ApiError(404, "NotFound", $"The {what} was not found.");
-        static ApiError Invalid(List<(string, string)> details) => new ApiError(400, "ValidationFailed", "Please correct the highlighted fields.", details);
+        static ApiError NotFound(string what) => new ApiError(404, $"The {what} was not found.");
+        static ApiError Invalid(List<string> details) => new ApiError(400, "Please correct the highlighted fields.", details);
 
         // ---- session, device, menu, marketing, review --------------------------------------
 
@@ -137,7 +133,7 @@ namespace BankServer
                 return Env(r, new
                 {
                     CookieName = s.CookieName, MaintenanceStatus = maint, MaintenanceText = maint < 0 ? Str(s.Seed, "MaintenanceText") : null,
-                    AppUpdateStatus = 0, AppUpdateStatusText = (string)null, ValidateToken = 0, AdditionalHosts = new string[0], FeatureFlags = 0,
+                    AdditionalHosts = new string[0], FeatureFlags = 0,
                     ReviewPromptDayThreshold = Int(s.Seed, "ReviewPromptDayThreshold"), ReviewPromptDayInterval = Int(s.Seed, "ReviewPromptDayInterval"),
                 });
             });
@@ -189,8 +185,8 @@ namespace BankServer
                 bool tasks = Values(user, "SignOnTasks").Any();
                 return Env(r, new
                 {
-                    Success = true, SecurityText = (string)null, SecurityImageURL = (string)null, InitialPageURL = s.AppPath + "/account/index",
-                    UserToken = (string)null, BiometricContinueToken = (string)null, BiometricStatus = 0, SavedUserName = Str(user, "SignOnName"),
+                    InitialPageURL = s.AppPath + "/account/index",
+                    UserToken = (string)null, BiometricContinueToken = (string)null, SavedUserName = Str(user, "SignOnName"),
                     LastLoginUtc = lastLogin, FirstName = Str(user, "FirstName"), LastName = Str(user, "LastName"), Service = Str(user, "Service"),
                     SignOnToken = r.Session.Id.Substring(0, 16),
                     Attributes = new object[]
@@ -202,10 +198,7 @@ namespace BankServer
             });
 
             On(g, s, "POST", "/api/Auth/CheckSession", false, r =>
-            {
-                var left = r.User == null ? TimeSpan.Zero : TimeSpan.FromMinutes(Int(s.Seed, "SessionTimeoutMinutes")) - (DateTime.UtcNow - r.Session.LastSeen);
-                return Env(r, new { CheckAfter = r.User == null ? -1 : Int(s.Seed, "CheckAfterSeconds"), DisplayWarning = r.User != null && left < TimeSpan.FromMinutes(2) });
-            }, touch: false);
+                Env(r, new { CheckAfter = r.User == null ? -1 : Int(s.Seed, "CheckAfterSeconds") }), touch: false);
 
             On(g, s, "POST", "/Api/Auth/SignOut", false, r =>
             {

@@ -20,10 +20,8 @@ namespace BankServer
             Rest(g, s, "GET", "/api/returns/initialData", r => new JsonObject
             {
                 ["ShowRemitter"] = Bool(s.Seed, "Returns.ShowRemitter"), ["ShowCustomFields"] = Bool(s.Seed, "Returns.ShowCustomFields"),
-                ["ShowDepositDate"] = Bool(s.Seed, "Returns.ShowDepositDate"), ["CurrentDate"] = Now,
-                ["ReturnReasons"] = At(s.Seed, "Returns.ReturnReasons").DeepClone(),
-                ["ViewReturnsAccounts"] = new JsonArray(s.UserAccounts(r.User).Select(a => (JsonNode)s.AccountWire(a)).ToArray()),
-                ["Status"] = new JsonObject { ["IsReady"] = Bool(s.Seed, "Returns.IsReady"), ["ItemCount"] = NewReturns(s, r) },
+                ["ShowDepositDate"] = Bool(s.Seed, "Returns.ShowDepositDate"),
+                ["Status"] = new JsonObject { ["IsReady"] = Bool(s.Seed, "Returns.IsReady") },
                 ["Dispositions"] = At(s.Seed, "Returns.Dispositions").DeepClone(),
             });
             Func<Req, object> search = r =>
@@ -39,7 +37,6 @@ namespace BankServer
             };
             Rest(g, s, "GET", "/api/returns/returnedItems", search);
             Rest(g, s, "POST", "/api/returns/returnedItems/search", search);
-            Rest(g, s, "GET", "/api/returns/returnedItems/{key}", r => Returned(s, r).FirstOrDefault(i => Str(i, "Key") == r.R("key")) ?? throw NotFound("item"));
 
             Rest(g, s, "GET", "/api/user/dailySummary", r =>
             {
@@ -52,7 +49,7 @@ namespace BankServer
                 return new JsonObject
                 {
                     ["PositivePaySummary"] = pp, ["AchPositivePaySummary"] = ach,
-                    ["ReturnItemsSummary"] = new JsonObject { ["IsReady"] = Bool(s.Seed, "Returns.IsReady"), ["ItemCount"] = NewReturns(s, r), ["Actions"] = 0 },
+                    ["ReturnItemsSummary"] = new JsonObject { ["ItemCount"] = NewReturns(s, r), ["Actions"] = 0 },
                 };
             });
         }
@@ -83,7 +80,6 @@ namespace BankServer
         static JsonObject ItemOut(BankState s, JsonObject deposit, JsonObject i, bool withImages)
         {
             var o = i.DeepClone().AsObject();
-            o["Status"] = new JsonObject { ["Id"] = s.E("CheckDepositItemStatusEnum", Bool(i, "Deleted") ? "Deleted" : "Accepted"), ["Key"] = "Accepted", ["Label"] = "Accepted", ["DetailName"] = "Accepted" };
             o["ValidatedAmount"] = Dec(i, "Amount"); o["Valid"] = true; o["ValidationMessages"] = new JsonArray();
             o["Images"] = new JsonArray(Arr(s.Seed, "RemoteDeposit.Images").Where(m => Str(m, "ItemKey") == Str(i, "Key")).Select(m =>
             {
@@ -96,22 +92,22 @@ namespace BankServer
         /// <summary>Checks and copies a deposit's location, account and custom fields from the request.</summary>
         static void ApplyDeposit(BankState s, Req r, JsonObject d)
         {
-            var b = r.Body; var errors = new List<(string, string)>();
+            var b = r.Body; var errors = new List<string>();
             var location = Arr(s.Seed, "RemoteDeposit.Locations").FirstOrDefault(l => Str(l, "Key") == Str(b, "Location.Key"));
-            if (location == null) errors.Add(("Location", "Location is required."));
+            if (location == null) errors.Add("Location is required.");
             var account = location == null ? null : Arr(location, "Accounts").FirstOrDefault(a => Str(a, "Key") == Str(b, "Account.Key") && Sees(r.User, a));
-            if (account == null) errors.Add(("Account", "Account is required."));
+            if (account == null) errors.Add("Account is required.");
             var fields = new JsonArray();
             foreach (var cf in Arr(s.Seed, "RemoteDeposit.CustomFields"))
             {
                 var value = Str(Arr(b, "CustomFields").FirstOrDefault(x => Str(x, "Key") == Str(cf, "Key")), "Value");
-                if (Bool(cf, "Validation.Required") && string.IsNullOrWhiteSpace(value)) errors.Add((Str(cf, "Key"), Str(cf, "Label") + " is required."));
-                else if (Int(cf, "Validation.MaxLength") > 0 && (value ?? "").Length > Int(cf, "Validation.MaxLength")) errors.Add((Str(cf, "Key"), Str(cf, "Validation.ErrorMessage")));
+                if (Bool(cf, "Validation.Required") && string.IsNullOrWhiteSpace(value)) errors.Add(Str(cf, "Label") + " is required.");
+                else if (Int(cf, "Validation.MaxLength") > 0 && (value ?? "").Length > Int(cf, "Validation.MaxLength")) errors.Add(Str(cf, "Validation.ErrorMessage"));
                 var f = cf.DeepClone().AsObject(); f["Value"] = value; fields.Add(f);
             }
             if (errors.Count > 0) throw Invalid(errors);
             d["Location"] = new JsonObject { ["Key"] = Str(location, "Key"), ["Id"] = Int(location, "Id"), ["Label"] = Str(location, "Label") };
-            d["Account"] = account.DeepClone(); d["CustomFields"] = fields; d["Updated"] = Audit("Updated", r.User);
+            d["Account"] = account.DeepClone(); d["CustomFields"] = fields;
         }
 
         static void MapDeposit(RouteGroupBuilder g, BankState s)
@@ -127,7 +123,7 @@ namespace BankServer
             };
             Rest(g, s, "POST", "/api/remotedeposit/initialData", r => new JsonObject
             {
-                ["UIOptions"] = 0, ["DepositPermissions"] = DepositPermissions(s, r.User),
+                ["DepositPermissions"] = DepositPermissions(s, r.User),
                 ["CustomFields"] = At(s.Seed, "RemoteDeposit.CustomFields").DeepClone(), ["DepositList"] = list(r),
                 ["CustomerServiceNumber"] = Str(s.Seed, "CustomerServiceNumber"),
                 ["Locations"] = new JsonArray(Arr(s.Seed, "RemoteDeposit.Locations").Where(l => Arr(l, "Accounts").Any(a => Sees(r.User, a))).Select(l =>
@@ -141,7 +137,7 @@ namespace BankServer
             Func<Req, string, JsonObject> find = (r, key) => Deposits(s, r).FirstOrDefault(d => Str(d, "Key") == key) ?? throw NotFound("deposit");
             Action<Req, int> need = (r, permission) =>
             {
-                if ((DepositPermissions(s, r.User) & permission) != permission) throw new ApiError(403, "Forbidden", "You are not permitted to do this for deposits.");
+                if ((DepositPermissions(s, r.User) & permission) != permission) throw new ApiError(403, "You are not permitted to do this for deposits.");
             };
             int create = s.E("CheckDepositPermission", "CanCreateDeposit"), approve = s.E("CheckDepositPermission", "CanApproveDeposit");
             Rest(g, s, "POST", "/api/remotedeposit/deposit", r =>
@@ -151,7 +147,7 @@ namespace BankServer
                 var d = new JsonObject
                 {
                     ["Key"] = s.NewKey("DP"), ["Id"] = all.Count + 1, ["Number"] = (all.Select(x => long.TryParse(Str(x, "Number"), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1).ToString(),
-                    ["Version"] = "1", ["Created"] = Audit("Created", r.User), ["Status"] = s.E("CheckDepositStatusEnum", "Open"), ["Deleted"] = false,
+                    ["Status"] = s.E("CheckDepositStatusEnum", "Open"), ["Deleted"] = false,
                 };
                 ApplyDeposit(s, r, d);
                 List(s.Seed, "RemoteDeposit.Deposits").Insert(0, d);
@@ -161,23 +157,23 @@ namespace BankServer
             Rest(g, s, "PUT", "/api/remotedeposit/deposit/{key}", r =>
             {
                 need(r, create); var d = find(r, r.R("key"));
-                if (!IsStatus(s, d, "Open")) throw new ApiError(400, "InvalidState", "Only an open deposit can be changed.");
-                ApplyDeposit(s, r, d); d["Version"] = (Int(d, "Version") + 1).ToString();
+                if (!IsStatus(s, d, "Open")) throw new ApiError(400, "Only an open deposit can be changed.");
+                ApplyDeposit(s, r, d);
                 return DepositOut(s, r, d);
             });
             Rest(g, s, "DELETE", "/api/remotedeposit/deposit/{key}", r =>
             {
                 need(r, create); var d = find(r, r.R("key"));
-                if (!IsStatus(s, d, "Open,InReview")) throw new ApiError(400, "InvalidState", "A deposit being processed cannot be deleted.");
+                if (!IsStatus(s, d, "Open,InReview")) throw new ApiError(400, "A deposit being processed cannot be deleted.");
                 d["Deleted"] = true;
                 return DepositOut(s, r, d);
             });
             Func<Req, string, string, string, int, object> move = (r, from, to, error, permission) =>
             {
                 need(r, permission); var d = find(r, r.R("key"));
-                if (!IsStatus(s, d, from)) throw new ApiError(400, "InvalidState", error);
-                if (!DepositItems(s, d).Any()) throw new ApiError(400, "NoItems", "Add at least one check to the deposit first.");
-                d["Status"] = s.E("CheckDepositStatusEnum", to); d["Updated"] = Audit(to, r.User);
+                if (!IsStatus(s, d, from)) throw new ApiError(400, error);
+                if (!DepositItems(s, d).Any()) throw new ApiError(400, "Add at least one check to the deposit first.");
+                d["Status"] = s.E("CheckDepositStatusEnum", to);
                 return DepositOut(s, r, d);
             };
             Rest(g, s, "POST", "/api/remotedeposit/deposit/{key}/approve", r => move(r, "Open,InReview", "Processing", "Only an open or in-review deposit can be approved.", approve));
@@ -199,13 +195,13 @@ namespace BankServer
             Action<JsonObject, Req> openOnly = (d, r) =>
             {
                 need(r, create);
-                if (!IsStatus(s, d, "Open")) throw new ApiError(400, "InvalidState", "Items can be changed only while the deposit is open.");
+                if (!IsStatus(s, d, "Open")) throw new ApiError(400, "Items can be changed only while the deposit is open.");
             };
             Action<Req, JsonObject> applyItem = (r, i) =>
             {
                 var amount = Dec(r.Body, "Amount");
-                if (amount == null || amount <= 0) throw Invalid(new List<(string, string)> { ("Amount", "Amount is required.") });
-                i["Amount"] = amount; i["CustomFields"] = At(r.Body, "CustomFields")?.DeepClone() ?? new JsonArray(); i["Updated"] = Audit("Updated", r.User);
+                if (amount == null || amount <= 0) throw Invalid(new List<string> { "Amount is required." });
+                i["Amount"] = amount; i["CustomFields"] = At(r.Body, "CustomFields")?.DeepClone() ?? new JsonArray();
             };
             Func<JsonObject, JsonNode, JsonObject> storeImage = (item, img) =>
             {
@@ -221,11 +217,11 @@ namespace BankServer
                 var images = Arr(r.Body, "Images").Where(m => !string.IsNullOrEmpty(Str(m, "Data"))).ToList();
                 var i = new JsonObject
                 {
-                    ["Key"] = s.NewKey("DI"), ["DepositKey"] = Str(d, "Key"), ["Number"] = (DepositItems(s, d).Count() + 1).ToString(), ["Created"] = Audit("Created", r.User),
+                    ["Key"] = s.NewKey("DI"), ["DepositKey"] = Str(d, "Key"), ["Number"] = (DepositItems(s, d).Count() + 1).ToString(),
                     ["ItemType"] = "Check", ["IsVirtualCredit"] = false, ["Deleted"] = false,
                 };
                 if (!new[] { "Front", "Back" }.All(f => images.Any(m => s.EnumOf(At(m, "Face"), "ImageFace") == s.E("ImageFace", f))))
-                    throw Invalid(new List<(string, string)> { ("Images", "Front and back images of the check are required.") });
+                    throw Invalid(new List<string> { "Front and back images of the check are required." });
                 applyItem(r, i);
                 List(s.Seed, "RemoteDeposit.Items").Add(i);
                 foreach (var m in images) storeImage(i, m);
@@ -249,14 +245,14 @@ namespace BankServer
             Rest(g, s, "POST", "/api/remotedeposit/image", r =>
             {
                 var (i, d) = findItem(r, Str(r.Body, "ItemKey")); openOnly(d, r);
-                if (string.IsNullOrEmpty(Str(r.Body, "Data"))) throw Invalid(new List<(string, string)> { ("Data", "The image is empty.") });
+                if (string.IsNullOrEmpty(Str(r.Body, "Data"))) throw Invalid(new List<string> { "The image is empty." });
                 return storeImage(i, r.Body);
             });
             Rest(g, s, "PUT", "/api/remotedeposit/image/{key}", r =>
             {
                 var old = Arr(s.Seed, "RemoteDeposit.Images").FirstOrDefault(m => Str(m, "Key") == r.R("key")) ?? throw NotFound("image");
                 var (i, d) = findItem(r, Str(old, "ItemKey")); openOnly(d, r);
-                if (string.IsNullOrEmpty(Str(r.Body, "Data"))) throw Invalid(new List<(string, string)> { ("Data", "The image is empty.") });
+                if (string.IsNullOrEmpty(Str(r.Body, "Data"))) throw Invalid(new List<string> { "The image is empty." });
                 old["Data"] = Str(r.Body, "Data"); old["Face"] = s.EnumOf(At(r.Body, "Face"), "ImageFace");
                 return old;
             });

@@ -69,8 +69,6 @@ namespace BankServer
             });
             Page(g, s, "/ExternalContent/AppInfo", false, (c, u) => { string nm = c.Request.Query["nm"]; return Html("Get the App", $"<p>{H(nm)} is not installed on this device.</p>\n<a id=\"store\" href=\"market://details?id={H(Uri.EscapeDataString(nm ?? ""))}\">Get it from the app store</a>"); });
             Page(g, s, "/Content/DiagnosticsContentTest.html", false, (c, u) => Html("Diagnostics", $"<p id=\"served\">Content served {Now}</p>"));
-            Page(g, s, "/auth/timeout", false, (c, u) => Html("Session Ended", "<p>Your session has ended. Please sign on again.</p>"));
-            Page(g, s, "/auth/signout", false, (c, u) => Html("Signed Out", "<p>You have signed out.</p>"));
         }
     }
 }

@@ -22,10 +22,8 @@ namespace BankServer
         {
             var open = DateTime.Today + TimeSpan.Parse(Str(s.Seed, area + ".DecisionWindowOpen"), CultureInfo.InvariantCulture);
             var close = DateTime.Today + TimeSpan.Parse(Str(s.Seed, area + ".DecisionWindowClose"), CultureInfo.InvariantCulture);
-            status["DecisionWindowOpen"] = open.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ");
             status["DecisionWindowClose"] = close.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ");
             status["IsDecisionWindowOpen"] = DateTime.Now >= open && DateTime.Now <= close;
-            status["IsDecisionDay"] = true;
             status["IsReady"] = true;
             return status;
         }
@@ -33,7 +31,7 @@ namespace BankServer
         static void CheckWindow(BankState s, string area)
         {
             if (!Bool(Window(s, area, new JsonObject()), "IsDecisionWindowOpen"))
-                throw new ApiError(409, "DecisionWindowClosed", "The decision window is closed for today.");
+                throw new ApiError(409, "The decision window is closed for today.");
         }
 
         static List<int> Enums(BankState s, JsonNode filter, string path, string type) => Values(filter, path).Select(v => s.EnumOf(v, type)).ToList();
@@ -90,11 +88,10 @@ namespace BankServer
             Rest(g, s, "POST", "/api/pospay/decisionItems/search", r => Page(search(r).Select(i => PPOut(s, r, i)), r.Skip, r.Take));
 
             Func<Req, JsonObject> find = r => PPItems(s, r).FirstOrDefault(i => Str(i, "Key") == r.R("key")) ?? throw NotFound("item");
-            Rest(g, s, "GET", "/api/pospay/decisionItems/{key}", r => PPOut(s, r, find(r)));
             Func<Req, string, JsonObject, object> decide = (r, decision, reason) =>
             {
                 var i = find(r);
-                if (!Manages(r.User, i["Account"])) throw new ApiError(403, "Forbidden", "You are not permitted to decision items on this account.");
+                if (!Manages(r.User, i["Account"])) throw new ApiError(403, "You are not permitted to decision items on this account.");
                 CheckWindow(s, "PosPay");
                 i["Decision"] = s.EnumModel("PosPayDecisionItemStatus", s.E("PosPayDecisionItemStatus", decision));
                 i["ReturnReason"] = reason?.DeepClone();
@@ -103,7 +100,7 @@ namespace BankServer
             Rest(g, s, "POST", "/api/pospay/decisionItems/{key}/pay", r => decide(r, "Pay", null));
             Rest(g, s, "POST", "/api/pospay/decisionItems/{key}/return/{reason}", r => decide(r, "Return",
                 Arr(s.Seed, "PosPay.ReturnReasons").FirstOrDefault(x => Str(x, "Key") == r.R("reason"))
-                ?? throw new ApiError(400, "InvalidReturnReason", "Choose a valid return reason.")));
+                ?? throw new ApiError(400, "Choose a valid return reason.")));
         }
 
         // ---- Positive Pay issued items and batches ------------------------------------------
@@ -134,8 +131,7 @@ namespace BankServer
             o.Remove("BatchKey");
             o["Status"] = Glyph(s, "PosPayIssuedItemStatusEnum", st);
             o["SummaryStatus"] = Glyph(s, "PosPayIssuedItemSummaryStatusEnum", SummaryOf(s, st));
-            o["ProcessedStatus"] = new JsonObject { ["Id"] = 0 };
-            o["BatchName"] = Str(b, "BatchName"); o["BatchFileName"] = Str(b, "FileName"); o["FileName"] = Str(b, "FileName");
+            o["BatchFileName"] = Str(b, "FileName");
             o["Actions"] = IssuedActions(s, r, i["Account"]);
             return o;
         }
@@ -147,18 +143,13 @@ namespace BankServer
             ["SummaryStatus"] = Glyph(s, "PosPayIssuedItemSummaryStatusEnum", SummaryOf(s, Int(i, "Status"))),
         };
 
-        static JsonObject BatchSummaryOut(BankState s, JsonObject b)
+        static JsonObject BatchSummaryOut(BankState s, JsonObject b) => new JsonObject
         {
-            var items = BatchItems(s, b).ToList();
-            return new JsonObject
-            {
-                ["Key"] = Str(b, "Key"), ["ItemType"] = s.EnumModel("PosPayIssuedItemSummaryTypeEnum", s.E("PosPayIssuedItemSummaryTypeEnum", "Batch")),
-                ["BatchName"] = Str(b, "BatchName"), ["BatchFileName"] = Str(b, "FileName"), ["ItemDate"] = Str(b, "Created.ActionDate"),
-                ["BatchTotal"] = items.Sum(i => Dec(i, "Amount") ?? 0), ["BatchItemCount"] = items.Count,
-                ["BatchFailedCount"] = items.Count(i => Int(i, "Status") == s.E("PosPayIssuedItemStatusEnum", "Failed")),
-                ["SummaryStatus"] = Glyph(s, "PosPayIssuedItemSummaryStatusEnum", BatchSummary(s, b)),
-            };
-        }
+            ["Key"] = Str(b, "Key"), ["ItemType"] = s.EnumModel("PosPayIssuedItemSummaryTypeEnum", s.E("PosPayIssuedItemSummaryTypeEnum", "Batch")),
+            ["BatchFileName"] = Str(b, "FileName"), ["ItemDate"] = Str(b, "Created.ActionDate"),
+            ["BatchTotal"] = BatchItems(s, b).Sum(i => Dec(i, "Amount") ?? 0),
+            ["SummaryStatus"] = Glyph(s, "PosPayIssuedItemSummaryStatusEnum", BatchSummary(s, b)),
+        };
 
         static JsonObject BatchOut(BankState s, Req r, JsonObject b)
         {
@@ -167,8 +158,6 @@ namespace BankServer
             o["Status"] = Glyph(s, "PosPayIssuedItemStatusEnum", Int(b, "Status"));
             o["SummaryStatus"] = Glyph(s, "PosPayIssuedItemSummaryStatusEnum", BatchSummary(s, b));
             o["ItemType"] = s.EnumModel("PosPayIssuedItemTypeEnum", issued);
-            o["ProcessedStatus"] = new JsonObject { ["Id"] = 0 };
-            o["Total"] = items.Sum(i => Dec(i, "Amount") ?? 0); o["ItemCount"] = items.Count;
             o["Actions"] = items.All(i => Manages(r.User, i["Account"])) ? IssuedActions(s, r, items.FirstOrDefault()?["Account"]) : 0;
             o["AccountSummaries"] = new JsonArray(items.GroupBy(i => Str(i, "Account.Key")).Select(grp =>
             {
@@ -177,8 +166,6 @@ namespace BankServer
                 {
                     ["Account"] = grp.First()["Account"].DeepClone(), ["TotalItems"] = iss.Count, ["TotalAmount"] = iss.Sum(i => Dec(i, "Amount") ?? 0),
                     ["TotalVoidItems"] = voids.Count, ["TotalVoidAmount"] = voids.Sum(i => Dec(i, "Amount") ?? 0),
-                    ["TotalFileItems"] = grp.Count(), ["TotalFileAmount"] = grp.Sum(i => Dec(i, "Amount") ?? 0),
-                    ["InvalidAccount"] = false, ["ReversePosPayAccount"] = false, ["MinDateViolations"] = 0, ["MaxDateViolations"] = 0,
                 };
             }).ToArray());
             return o;
@@ -187,32 +174,32 @@ namespace BankServer
         /// <summary>Checks and copies the editable fields of an issued item from the request.</summary>
         static void ApplyIssued(BankState s, Req r, JsonObject item)
         {
-            var b = r.Body; var errors = new List<(string, string)>();
+            var b = r.Body; var errors = new List<string>();
             var account = s.UserAccounts(r.User, true).FirstOrDefault(a => Str(a, "Key") == Str(b, "Account.Key"));
-            if (account == null) errors.Add(("Account", "Choose an account you can manage."));
+            if (account == null) errors.Add("Choose an account you can manage.");
             int type = s.EnumOf(At(b, "ItemType.Id"), "PosPayIssuedItemTypeEnum");
             if (type == 0) type = s.E("PosPayIssuedItemTypeEnum", "Issued");
             var check = Str(b, "CheckNumber")?.Trim();
-            if (string.IsNullOrEmpty(check)) errors.Add(("CheckNumber", "Check number is required."));
-            else if (!check.All(char.IsDigit) || check.Length > 12) errors.Add(("CheckNumber", "Check number must be 1 to 12 digits."));
+            if (string.IsNullOrEmpty(check)) errors.Add("Check number is required.");
+            else if (!check.All(char.IsDigit) || check.Length > 12) errors.Add("Check number must be 1 to 12 digits.");
             else if (account != null && Arr(s.Seed, "PosPay.IssuedItems").Any(i => i != item && !Bool(i, "Deleted") && Str(i, "Account.Key") == Str(account, "Key") && Str(i, "CheckNumber") == check))
-                errors.Add(("CheckNumber", "An item with this check number is already on file for the account."));
+                errors.Add("An item with this check number is already on file for the account.");
             var amount = Dec(b, "Amount");
-            if (type == s.E("PosPayIssuedItemTypeEnum", "Issued") && amount == null) errors.Add(("Amount", "Amount is required for an issued check."));
-            else if (amount != null && amount <= 0) errors.Add(("Amount", "Amount must be greater than zero."));
+            if (type == s.E("PosPayIssuedItemTypeEnum", "Issued") && amount == null) errors.Add("Amount is required for an issued check.");
+            else if (amount != null && amount <= 0) errors.Add("Amount must be greater than zero.");
             int past = Int(s.Seed, "PosPay.IssuedItemMaxDaysPast"), future = Int(s.Seed, "PosPay.IssuedItemMaxDaysFuture");
             var date = Date(b, "ItemDate");
-            if (date == null) errors.Add(("ItemDate", "Date is required."));
+            if (date == null) errors.Add("Date is required.");
             else if (date.Value.Date < DateTime.Today.AddDays(-past) || date.Value.Date > DateTime.Today.AddDays(future))
-                errors.Add(("ItemDate", $"Date must be between {past} days ago and {future} days from today."));
+                errors.Add($"Date must be between {past} days ago and {future} days from today.");
             int maxPayee = Int(s.Seed, "PosPay.IssuedMaxLengthPayee");
             foreach (var p in new[] { "Payee1", "Payee2" })
-                if ((Str(b, p) ?? "").Length > maxPayee) errors.Add((p, $"Payee is at most {maxPayee} characters."));
+                if ((Str(b, p) ?? "").Length > maxPayee) errors.Add($"Payee is at most {maxPayee} characters.");
             if (errors.Count > 0) throw Invalid(errors);
             item["Account"] = s.AccountWire(account); item["CheckNumber"] = check; item["Amount"] = amount;
             item["ItemType"] = s.EnumModel("PosPayIssuedItemTypeEnum", type);
             item["ItemDate"] = date.Value.ToString("yyyy-MM-ddT00:00:00"); item["Payee1"] = Str(b, "Payee1"); item["Payee2"] = Str(b, "Payee2");
-            item["Status"] = s.E("PosPayIssuedItemStatusEnum", "InReview"); item["Approvals"] = new JsonArray();
+            item["Status"] = s.E("PosPayIssuedItemStatusEnum", "InReview");
         }
 
         static void MapIssued(RouteGroupBuilder g, BankState s)
@@ -238,8 +225,8 @@ namespace BankServer
 
             Rest(g, s, "POST", "/api/pospay/issuedItems", r =>
             {
-                if (!Has(r.User, "PosPayIssued")) throw new ApiError(403, "Forbidden", "You are not permitted to add issued items.");
-                var item = new JsonObject { ["Key"] = s.NewKey("IS"), ["BatchKey"] = null, ["Department"] = Str(r.Body, "Department"), ["Created"] = Audit("Created", r.User), ["Deleted"] = false };
+                if (!Has(r.User, "PosPayIssued")) throw new ApiError(403, "You are not permitted to add issued items.");
+                var item = new JsonObject { ["Key"] = s.NewKey("IS"), ["BatchKey"] = null, ["Deleted"] = false };
                 ApplyIssued(s, r, item);
                 List(s.Seed, "PosPay.IssuedItems").Insert(0, item);
                 return IssuedOut(s, r, item);
@@ -249,18 +236,15 @@ namespace BankServer
             Func<Req, string, string, Action<JsonObject>, object> act = (r, from, error, change) =>
             {
                 var i = find(r);
-                if (IssuedActions(s, r, i["Account"]) == 0) throw new ApiError(403, "Forbidden", "You are not permitted to change issued items on this account.");
-                if (!from.Split(',').Contains(s.Name("PosPayIssuedItemStatusEnum", Int(i, "Status")))) throw new ApiError(400, "InvalidState", error);
+                if (IssuedActions(s, r, i["Account"]) == 0) throw new ApiError(403, "You are not permitted to change issued items on this account.");
+                if (!from.Split(',').Contains(s.Name("PosPayIssuedItemStatusEnum", Int(i, "Status")))) throw new ApiError(400, error);
                 change(i);
                 return IssuedOut(s, r, i);
             };
             Rest(g, s, "GET", "/api/pospay/issuedItems/{key}", r => IssuedOut(s, r, find(r)));
             Rest(g, s, "PUT", "/api/pospay/issuedItems/{key}", r => act(r, "InReview,Approved", "This item can no longer be changed.", i => ApplyIssued(s, r, i)));
             Rest(g, s, "DELETE", "/api/pospay/issuedItems/{key}", r => act(r, "InReview,Approved,Pending,Failed", "A processed item cannot be deleted.", i => i["Deleted"] = true));
-            Rest(g, s, "POST", "/api/pospay/issuedItems/{key}/approve", r => act(r, "InReview", "Only items in review can be approved.", i =>
-            {
-                i["Status"] = s.E("PosPayIssuedItemStatusEnum", "Approved"); List(i, "Approvals").Add(Audit("Approved", r.User));
-            }));
+            Rest(g, s, "POST", "/api/pospay/issuedItems/{key}/approve", r => act(r, "InReview", "Only items in review can be approved.", i => i["Status"] = s.E("PosPayIssuedItemStatusEnum", "Approved")));
             Rest(g, s, "POST", "/api/pospay/issuedItems/{key}/cancel", r => act(r, "InReview", "Only items in review can be cancelled.", i =>
             {
                 i["Status"] = s.E("PosPayIssuedItemStatusEnum", "Cancelled"); i["Deleted"] = true;
@@ -271,13 +255,12 @@ namespace BankServer
             Func<Req, string, string, string, object> batchAct = (r, from, to, error) =>
             {
                 var b = findBatch(r);
-                if (BatchItems(s, b).Any(i => IssuedActions(s, r, i["Account"]) == 0)) throw new ApiError(403, "Forbidden", "You are not permitted to change this batch.");
-                if (!from.Split(',').Contains(s.Name("PosPayIssuedItemStatusEnum", Int(b, "Status")))) throw new ApiError(400, "InvalidState", error);
+                if (BatchItems(s, b).Any(i => IssuedActions(s, r, i["Account"]) == 0)) throw new ApiError(403, "You are not permitted to change this batch.");
+                if (!from.Split(',').Contains(s.Name("PosPayIssuedItemStatusEnum", Int(b, "Status")))) throw new ApiError(400, error);
                 foreach (var x in BatchItems(s, b).Append(b).ToList())
                 {
                     x["Status"] = s.E("PosPayIssuedItemStatusEnum", to);
                     if (to == "Cancelled") x["Deleted"] = true;
-                    if (to == "Approved") List(x, "Approvals").Add(Audit("Approved", r.User));
                 }
                 return BatchOut(s, r, b);
             };
@@ -335,19 +318,19 @@ namespace BankServer
         /// <summary>Checks and copies the editable fields of a pre-authorization (filter) from the request.</summary>
         static void ApplyPreAuth(BankState s, Req r, JsonObject p)
         {
-            var b = r.Body; var errors = new List<(string, string)>();
+            var b = r.Body; var errors = new List<string>();
             var account = s.UserAccounts(r.User, true).FirstOrDefault(a => Str(a, "Key") == Str(b, "Account.Key"));
-            if (account == null) errors.Add(("Account", "Choose an account you can manage."));
+            if (account == null) errors.Add("Choose an account you can manage.");
             var name = Str(b, "Company.Name")?.Trim(); var id = Str(b, "Company.Id")?.Trim();
-            if (string.IsNullOrEmpty(name)) errors.Add(("Company.Name", "Company name is required."));
-            else if (name.Length > 16) errors.Add(("Company.Name", "Company name is at most 16 characters."));
-            if (string.IsNullOrEmpty(id)) errors.Add(("Company.Id", "Company ID is required."));
-            else if (id.Length > 10) errors.Add(("Company.Id", "Company ID is at most 10 characters."));
+            if (string.IsNullOrEmpty(name)) errors.Add("Company name is required.");
+            else if (name.Length > 16) errors.Add("Company name is at most 16 characters.");
+            if (string.IsNullOrEmpty(id)) errors.Add("Company ID is required.");
+            else if (id.Length > 10) errors.Add("Company ID is at most 10 characters.");
             bool noMax = Bool(b, "NoMaxAmount"), noExp = Bool(b, "NoExpirationDate");
             var max = Dec(b, "MaxAmount"); var exp = Date(b, "ExpirationDate");
-            if (!noMax && (max == null || max < 0.01m || max > 999999999m)) errors.Add(("MaxAmount", "Maximum amount must be between 0.01 and 999,999,999.00."));
+            if (!noMax && (max == null || max < 0.01m || max > 999999999m)) errors.Add("Maximum amount must be between 0.01 and 999,999,999.00.");
             if (!noExp && (exp == null || exp.Value.Date <= DateTime.Today || exp.Value.Date > DateTime.Today.AddYears(20)))
-                errors.Add(("ExpirationDate", "Expiration date must be after today and within 20 years."));
+                errors.Add("Expiration date must be after today and within 20 years.");
             if (errors.Count > 0) throw Invalid(errors);
             p["Account"] = s.AccountWire(account); p["Company"] = new JsonObject { ["Id"] = id, ["Name"] = name };
             p["NoMaxAmount"] = noMax; p["MaxAmount"] = noMax ? null : max;
@@ -359,14 +342,11 @@ namespace BankServer
             Rest(g, s, "GET", "/api/achpospay/status", r => AchStatus(s, r));
             Rest(g, s, "GET", "/api/achpospay/initialData", r =>
             {
-                Func<bool, JsonArray> map = manage => new JsonArray(s.UserAccounts(r.User, manage).Select(a => (JsonNode)new JsonObject
-                { ["Key"] = Str(a, "Key"), ["Name"] = Str(a, "Name"), ["Number"] = Str(a, "Number"), ["IsHiddenFromUser"] = false }).ToArray());
-                bool accounts = !string.Equals(r.Q("GetAccounts"), "false", StringComparison.OrdinalIgnoreCase);
+                bool accounts = !string.Equals(r.Q("GetAccounts"), "false", StringComparison.OrdinalIgnoreCase) && Has(r.User, "AchPreAuth");
                 return new JsonObject
                 {
-                    ["ViewDecisionAccounts"] = map(false), ["ManageDecisionAccounts"] = map(true),
-                    ["ViewPreAuthorizationAccounts"] = accounts ? map(false) : new JsonArray(),
-                    ["ManagePreAuthorizationAccounts"] = accounts && Has(r.User, "AchPreAuth") ? map(true) : new JsonArray(),
+                    ["ManagePreAuthorizationAccounts"] = new JsonArray((accounts ? s.UserAccounts(r.User, true) : Enumerable.Empty<JsonObject>()).Select(a => (JsonNode)new JsonObject
+                    { ["Key"] = Str(a, "Key"), ["Name"] = Str(a, "Name"), ["Number"] = Str(a, "Number") }).ToArray()),
                     ["ReturnReasons"] = At(s.Seed, "AchPosPay.ReturnReasons").DeepClone(), ["Status"] = AchStatus(s, r),
                     ["PreauthorizationName"] = At(s.Seed, "AchPosPay.PreauthorizationName").DeepClone(), ["UiOptions"] = Int(s.Seed, "AchPosPay.UiOptions"),
                 };
@@ -392,18 +372,17 @@ namespace BankServer
             Func<Req, string, JsonObject, object> decide = (r, decision, reason) =>
             {
                 var i = find(r);
-                if (!Manages(r.User, i["Account"])) throw new ApiError(403, "Forbidden", "You are not permitted to decision items on this account.");
+                if (!Manages(r.User, i["Account"])) throw new ApiError(403, "You are not permitted to decision items on this account.");
                 CheckWindow(s, "AchPosPay");
-                var d = s.EnumModel("AchPosPayDecisionItemStatusEnum", s.E("AchPosPayDecisionItemStatusEnum", decision));
-                d["ActionType"] = decision; d["ActionDate"] = Now; d["ActionBy"] = Str(r.User, "SignOnName");
-                i["Decision"] = d; i["ReturnReason"] = reason?.DeepClone();
+                i["Decision"] = s.EnumModel("AchPosPayDecisionItemStatusEnum", s.E("AchPosPayDecisionItemStatusEnum", decision));
+                i["ReturnReason"] = reason?.DeepClone();
                 return AchOut(s, r, i);
             };
             Rest(g, s, "POST", "/api/achpospay/decisionItems/{key}/pay", r => decide(r, "Pay", null));
             Rest(g, s, "POST", "/api/achpospay/decisionItems/{key}/return/{reason?}", r =>
             {
                 var reason = Arr(s.Seed, "AchPosPay.ReturnReasons").FirstOrDefault(x => Str(x, "Key") == r.R("reason"));
-                if (reason == null && AchOption(s, "ShowDecisionReturnReason")) throw new ApiError(400, "InvalidReturnReason", "Choose a valid return reason.");
+                if (reason == null && AchOption(s, "ShowDecisionReturnReason")) throw new ApiError(400, "Choose a valid return reason.");
                 return decide(r, "Return", reason);
             });
 
@@ -424,8 +403,8 @@ namespace BankServer
             Rest(g, s, "POST", "/api/achpospay/preauthorizations/search", r => Page(listed(r).Select(p => PAOut(s, r, p)), r.Skip, r.Take));
             Rest(g, s, "POST", "/api/achpospay/preauthorizations", r =>
             {
-                if (!Has(r.User, "AchPreAuth")) throw new ApiError(403, "Forbidden", "You are not permitted to add filters.");
-                var p = new JsonObject { ["Key"] = s.NewKey("PA"), ["Created"] = Audit("Created", r.User), ["Deleted"] = false };
+                if (!Has(r.User, "AchPreAuth")) throw new ApiError(403, "You are not permitted to add filters.");
+                var p = new JsonObject { ["Key"] = s.NewKey("PA"), ["Deleted"] = false };
                 ApplyPreAuth(s, r, p);
                 p["Status"] = dual() ? st("InReview") : st("Active"); p["Pending"] = dual() ? "Create" : null;
                 List(s.Seed, "AchPosPay.PreAuthorizations").Insert(0, p);
@@ -435,14 +414,14 @@ namespace BankServer
             Func<Req, Action<JsonObject>, object> change = (r, a) =>
             {
                 var p = findPA(r);
-                if (!Has(r.User, "AchPreAuth") || !Manages(r.User, p["Account"])) throw new ApiError(403, "Forbidden", "You are not permitted to change this filter.");
+                if (!Has(r.User, "AchPreAuth") || !Manages(r.User, p["Account"])) throw new ApiError(403, "You are not permitted to change this filter.");
                 a(p);
                 return PAOut(s, r, p);
             };
             Rest(g, s, "GET", "/api/achpospay/preauthorizations/{key}", r => PAOut(s, r, findPA(r)));
             Rest(g, s, "PUT", "/api/achpospay/preauthorizations/{key}", r => change(r, p =>
             {
-                if (Bool(p, "Deleted")) throw new ApiError(400, "InvalidState", "A deleted filter cannot be changed.");
+                if (Bool(p, "Deleted")) throw new ApiError(400, "A deleted filter cannot be changed.");
                 var before = new JsonObject();
                 foreach (var k in new[] { "Account", "Company", "MaxAmount", "NoMaxAmount", "ExpirationDate", "NoExpirationDate" }) before[k] = p[k]?.DeepClone();
                 ApplyPreAuth(s, r, p);
@@ -455,12 +434,12 @@ namespace BankServer
             }));
             Rest(g, s, "POST", "/api/achpospay/preauthorizations/{key}/undelete", r => change(r, p =>
             {
-                if (!Bool(p, "Deleted")) throw new ApiError(400, "InvalidState", "The filter is not deleted.");
+                if (!Bool(p, "Deleted")) throw new ApiError(400, "The filter is not deleted.");
                 p["Deleted"] = false; p["Pending"] = null; p["Status"] = st("Active");
             }));
             Func<Req, bool, object> review = (r, approve) => change(r, p =>
             {
-                var pending = Str(p, "Pending") ?? throw new ApiError(400, "InvalidState", "The filter has no change waiting for review.");
+                var pending = Str(p, "Pending") ?? throw new ApiError(400, "The filter has no change waiting for review.");
                 if (!approve && pending == "Create") p["Deleted"] = true;
                 if (!approve && pending == "Delete") p["Deleted"] = false;
                 if (!approve && pending == "Edit") foreach (var kv in p["Previous"].AsObject().ToList()) p[kv.Key] = kv.Value?.DeepClone();

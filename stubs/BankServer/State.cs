@@ -22,12 +22,12 @@ namespace BankServer
         public bool KnownDevice;
     }
 
-    /// <summary>A REST error: sent as {Code, Message, Target, Details} with a non-2xx status.</summary>
+    /// <summary>A REST error: sent as {Message, Details} with a non-2xx status.</summary>
     public sealed class ApiError : Exception
     {
-        public int Status; public string Code; public List<(string Target, string Message)> Details;
-        public ApiError(int status, string code, string message, List<(string, string)> details = null) : base(message)
-        { Status = status; Code = code; Details = details; }
+        public int Status; public List<string> Details;
+        public ApiError(int status, string message, List<string> details = null) : base(message)
+        { Status = status; Details = details; }
     }
 
     public sealed class BankState
@@ -76,7 +76,7 @@ namespace BankServer
             var table = Seed["Enums"][type].AsObject();
             int v = 0;
             foreach (var name in members.Split('|', ',').Select(x => x.Trim()).Where(x => x.Length > 0))
-                v |= table[name] != null ? table[name].GetValue<int>() : throw new ApiError(400, "BadRequest", $"Unknown {type} value '{name}'.");
+                v |= table[name] != null ? table[name].GetValue<int>() : throw new ApiError(400, $"Unknown {type} value '{name}'.");
             return v;
         }
 
@@ -157,8 +157,6 @@ namespace BankServer
         public static IEnumerable<JsonNode> Values(JsonNode n, string path) => (At(n, path) as JsonArray)?.Where(x => x != null) ?? Enumerable.Empty<JsonNode>();
         public static JsonArray List(JsonNode n, string path) => (JsonArray)At(n, path);
         public static string Now => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
-        public static JsonObject Audit(string type, JsonObject user) =>
-            new JsonObject { ["ActionType"] = type, ["ActionBy"] = Str(user, "SignOnName"), ["ActionDate"] = Now };
 
         /// <summary>Pages a list by the search's PagerInfo (Skip/Take, else Page/PageSize); 15 a page by default.</summary>
         public static JsonObject Page(IEnumerable<JsonNode> items, int skip, int take)
@@ -169,7 +167,6 @@ namespace BankServer
             {
                 ["Items"] = new JsonArray(all.Skip(Math.Max(skip, 0)).Take(take).Select(x => x.DeepClone()).ToArray()),
                 ["TotalCount"] = all.Count,
-                ["TotalPages"] = (all.Count + take - 1) / take,
             };
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for Android.App of Mono.Android (Activity, Application, [Activity]): not the real library.
 // Activities live on the one main looper (Android.OS.Looper.MainLooper). StartActivity(intent) posts the
-// launch to it: the activity of the intent's type is created (parameterless constructor), given the
-// intent and its OnCreate(null) is run. With ActivityFlags.ClearTop a running activity of the same type and
+// launch to it: the activity of the intent's type is created (parameterless constructor) and its
+// OnCreate(null) is run. With ActivityFlags.ClearTop a running activity of the same type and
 // every activity started after it are finished first. Finish() takes the activity off the running list.
 //
 // Host side (what Android itself does on a phone; for the start example and tests):
@@ -23,10 +23,6 @@ namespace Android.App
 	[Register ("android/app/Activity", DoNotGenerateAcw = true)]
 	public partial class Activity : Context
 	{
-		public Activity () { }
-
-		public Intent Intent { get; set; }
-
 		protected virtual void OnCreate (Bundle savedInstanceState) { }
 
 		internal void PerformCreate (Bundle savedInstanceState) => OnCreate (savedInstanceState);
@@ -45,8 +41,6 @@ namespace Android.App
 	{
 		static readonly Lazy<Application> application = new Lazy<Application> (() => new Application ());
 		internal static readonly List<Activity> running = new List<Activity> ();
-
-		public Application () { }
 
 		public static Context Context => application.Value;
 
@@ -74,7 +68,6 @@ namespace Android.App
 								stack[i].Finish ();
 					}
 					var activity = (Activity) Activator.CreateInstance (intent.ComponentType);
-					activity.Intent = intent;
 					lock (running)
 						running.Add (activity);
 					activity.PerformCreate (null);

@@ -25,13 +25,10 @@ namespace Android.Content
 	{
 		public Intent (Context packageContext, Type type)
 		{
-			PackageContext = packageContext;
 			ComponentType = type;
 		}
 
 		protected Intent (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-
-		internal Context PackageContext { get; }
 
 		/// <summary>The activity class the intent names.</summary>
 		internal Type ComponentType { get; }

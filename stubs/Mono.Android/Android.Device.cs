@@ -3,8 +3,8 @@
 // accessibility and build info. Not the real library.
 // The device's data partition is $ANDROID_DATA (default: <temp>/android-data); an app's private files
 // are under <data>/data/<package>/files. The package is the launched app's assembly name, lower case.
-// No other app is installed here: intents for other apps (view, dial, send-to, market) go nowhere, and
-// PackageManager knows only this app.
+// No other app is installed here: intents for other apps (view, dial, send-to, market) go nowhere and keep
+// neither action nor data, and PackageManager knows only this app.
 using System;
 using System.IO;
 using System.Linq;
@@ -21,23 +21,9 @@ namespace Android.Content
 		public const string ActionSendto = "android.intent.action.SENDTO";
 		public const string ActionMain = "android.intent.action.MAIN";
 
-		public Intent (string action)
-		{
-			Action = action;
-		}
+		public Intent (string action) { }
 
-		public Intent (string action, Android.Net.Uri uri)
-		{
-			Action = action;
-			Data = uri;
-		}
-
-		public string Action { get; set; }
-
-		public Android.Net.Uri Data { get; set; }
-
-		/// <summary>The package an intent from GetLaunchIntentForPackage opens.</summary>
-		public string Package { get; set; }
+		public Intent (string action, Android.Net.Uri uri) { }
 
 		public Intent SetFlags (ActivityFlags flags)
 		{
@@ -91,12 +77,10 @@ namespace Android.Content.PM
 		Unspecified = -1,
 		Landscape = 0,
 		Portrait = 1,
-		Sensor = 4,
 	}
 
 	public class PackageInfo
 	{
-		public string PackageName { get; set; }
 		public string VersionName { get; set; }
 	}
 
@@ -112,9 +96,7 @@ namespace Android.Content.PM
 			if (packageName != ownPackage)
 				return null;
 			var launcher = Android.App.Application.LauncherActivity;
-			var intent = launcher != null ? new Intent (Android.App.Application.Context, launcher) : new Intent (Intent.ActionMain);
-			intent.Package = packageName;
-			return intent;
+			return launcher != null ? new Intent (Android.App.Application.Context, launcher) : new Intent (Intent.ActionMain);
 		}
 
 		public PackageInfo GetPackageInfo (string packageName, int flags)
@@ -122,7 +104,7 @@ namespace Android.Content.PM
 			if (packageName != ownPackage)
 				throw new NameNotFoundException (packageName);
 			var version = Android.App.Application.LauncherActivity?.Assembly.GetName ().Version ?? new Version (1, 0);
-			return new PackageInfo { PackageName = packageName, VersionName = version.ToString (3) };
+			return new PackageInfo { VersionName = version.ToString (3) };
 		}
 
 		public class NameNotFoundException : Exception
@@ -136,7 +118,6 @@ namespace Android.Content.Res
 {
 	public enum Orientation
 	{
-		Undefined = 0,
 		Portrait = 1,
 		Landscape = 2,
 	}
@@ -157,7 +138,7 @@ namespace Android.Content.Res
 
 		internal void Rotate (Orientation orientation)
 		{
-			if (orientation == Orientation.Undefined || orientation == Configuration.Orientation)
+			if (orientation == Configuration.Orientation)
 				return;
 			Configuration.Orientation = orientation;
 			int w = DisplayMetrics.WidthPixels, h = DisplayMetrics.HeightPixels;
@@ -182,14 +163,10 @@ namespace Android.App
 {
 	public partial class Activity
 	{
-		Android.Content.PM.ScreenOrientation requestedOrientation = Android.Content.PM.ScreenOrientation.Unspecified;
-
-		/// <summary>Asking for portrait or landscape turns the screen that way.</summary>
+		/// <summary>Asking for portrait or landscape turns the screen that way (the app only sets it).</summary>
 		public virtual Android.Content.PM.ScreenOrientation RequestedOrientation
 		{
-			get => requestedOrientation;
 			set {
-				requestedOrientation = value;
 				if (value == Android.Content.PM.ScreenOrientation.Portrait)
 					Android.Content.Res.Resources.System.Rotate (Android.Content.Res.Orientation.Portrait);
 				else if (value == Android.Content.PM.ScreenOrientation.Landscape)
@@ -244,17 +221,12 @@ namespace Android.OS
 
 namespace Android.Net
 {
+	/// <summary>Only handed to intents for other apps, which keep nothing of it.</summary>
 	public sealed class Uri
 	{
-		readonly string text;
+		Uri () { }
 
-		Uri (string text) { this.text = text; }
-
-		public static Uri Parse (string uriString) => new Uri (uriString);
-
-		public string Scheme => text.IndexOf (':') > 0 ? text.Substring (0, text.IndexOf (':')) : null;
-
-		public override string ToString () => text;
+		public static Uri Parse (string uriString) => new Uri ();
 	}
 
 	public class NetworkInfo

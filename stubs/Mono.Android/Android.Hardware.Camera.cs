@@ -1,15 +1,12 @@
 // Stand-in for Android.Hardware.Camera of Mono.Android (the device camera): not the real library.
-// The device has one back camera; a picture is a small blank (white) PNG, handed to the callback on the
+// The device has one back camera; a picture is a small blank (white) PNG, handed to the jpeg callback on the
 // main looper.
-using System;
 using Android.OS;
 
 namespace Android.Hardware
 {
 	public class Camera
 	{
-		bool released;
-
 		Camera () { }
 
 		public static int NumberOfCameras => 1;
@@ -23,16 +20,11 @@ namespace Android.Hardware
 
 		public void TakePicture (object shutter, IPictureCallback raw, IPictureCallback jpeg)
 		{
-			if (released)
-				throw new InvalidOperationException ("Camera is being used after Camera.release() was called");
 			var image = (byte[]) BlankPng.Clone ();
-			new Handler (Looper.MainLooper).Post (() => {
-				raw?.OnPictureTaken (null, this);
-				jpeg?.OnPictureTaken (image, this);
-			});
+			new Handler (Looper.MainLooper).Post (() => jpeg?.OnPictureTaken (image, this));
 		}
 
-		public void Release () => released = true;
+		public void Release () { }
 
 		/// <summary>A blank (white) 4 x 3 greyscale PNG: the placeholder picture, of the 4:3 shape of a phone camera's.</summary>
 		static readonly byte[] BlankPng = {

@@ -126,6 +126,5 @@ namespace Android.OS
 	[Register ("android/os/Bundle", DoNotGenerateAcw = true)]
 	public sealed partial class Bundle : Java.Lang.Object
 	{
-		public Bundle () { }
 	}
 }

@@ -1,11 +1,14 @@
 // Stand-in for the Android Java runtime's JNI layer (Mono.Android, Android.Runtime.JNIEnv): not the real library.
 // There is no JVM here. "Java objects" are plain .NET objects kept in a handle table (JavaVM.cs):
-// a handle (IntPtr) names one table entry; NewGlobalRef/NewLocalRef give a new handle to the same object,
+// a handle (IntPtr) names one table entry; NewGlobalRef gives a new handle to the same object,
 // DeleteLocalRef/DeleteGlobalRef drop a handle. Strings are System.String, arrays are .NET arrays, a Java
 // class is a JavaVM.ClassRecord. Method and field IDs name (class, name, signature).
-// Calls on classes that a Java library stand-in registers (Java.Interop.JavaClassImplementation) go to it;
+// Calls and field reads on classes that a Java library stand-in registers (Java.Interop.JavaClassImplementation) go to it;
 // calls on a managed peer (a Java.Lang.Object subclass written in C#) go to its [Register] connector, as
 // Java calling into an Android Callable Wrapper would; calls on any other class return defaults (0, false, null).
+// No library stand-in keeps fields that Java code sets: SetField drops the value.
+// Only the members the binding (004_Com) calls are here; JValue carries the argument types its signatures
+// use (boolean, int, long, double, object).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +19,6 @@ namespace Android.Runtime
 	{
 		DoNotTransfer = 0,
 		TransferLocalRef = 1,
-		TransferGlobalRef = 2,
 	}
 
 	public static unsafe class JNIEnv
@@ -47,10 +49,10 @@ namespace Android.Runtime
 		public static bool GetBooleanField (IntPtr jobject, IntPtr jfieldID) => Convert.ToBoolean (JavaVM.GetField (jobject, jfieldID) ?? false);
 		public static IntPtr GetStaticObjectField (IntPtr jclass, IntPtr jfieldID) => JavaVM.NewRef (JavaVM.GetField (jclass, jfieldID));
 
-		public static void SetField (IntPtr jobject, IntPtr jfieldID, IntPtr val) => JavaVM.SetField (jobject, jfieldID, JavaVM.Target (val));
-		public static void SetField (IntPtr jobject, IntPtr jfieldID, int val) => JavaVM.SetField (jobject, jfieldID, val);
-		public static void SetField (IntPtr jobject, IntPtr jfieldID, long val) => JavaVM.SetField (jobject, jfieldID, val);
-		public static void SetField (IntPtr jobject, IntPtr jfieldID, bool val) => JavaVM.SetField (jobject, jfieldID, val);
+		public static void SetField (IntPtr jobject, IntPtr jfieldID, IntPtr val) { }
+		public static void SetField (IntPtr jobject, IntPtr jfieldID, int val) { }
+		public static void SetField (IntPtr jobject, IntPtr jfieldID, long val) { }
+		public static void SetField (IntPtr jobject, IntPtr jfieldID, bool val) { }
 
 		public static IntPtr NewString (string text) => JavaVM.NewRef (text);
 
@@ -63,7 +65,6 @@ namespace Android.Runtime
 		}
 
 		public static IntPtr NewGlobalRef (IntPtr jobject) => JavaVM.NewRef (JavaVM.Target (jobject));
-		public static IntPtr NewLocalRef (IntPtr jobject) => JavaVM.NewRef (JavaVM.Target (jobject));
 		public static void DeleteLocalRef (IntPtr jobject) => JavaVM.DeleteRef (jobject);
 		public static void DeleteGlobalRef (IntPtr jobject) => JavaVM.DeleteRef (jobject);
 
@@ -79,7 +80,7 @@ namespace Android.Runtime
 
 		public static string GetJniName (Type type) => JavaVM.JniNameOf (type);
 
-		public static IntPtr ToLocalJniHandle (IJavaObject value) => value == null ? IntPtr.Zero : NewLocalRef (value.Handle);
+		public static IntPtr ToLocalJniHandle (IJavaObject value) => value == null ? IntPtr.Zero : JavaVM.NewRef (JavaVM.Target (value.Handle));
 
 		// Calls: the method ID says which class, name and signature; the arguments are read after it.
 		public static IntPtr CallObjectMethod (IntPtr jobject, IntPtr jmethod) => JavaVM.NewRef (JavaVM.Call (jobject, jmethod, null));
@@ -156,12 +157,8 @@ namespace Android.Runtime
 	public struct JValue
 	{
 		[System.Runtime.InteropServices.FieldOffset (0)] internal bool z;
-		[System.Runtime.InteropServices.FieldOffset (0)] internal sbyte b;
-		[System.Runtime.InteropServices.FieldOffset (0)] internal char c;
-		[System.Runtime.InteropServices.FieldOffset (0)] internal short s;
 		[System.Runtime.InteropServices.FieldOffset (0)] internal int i;
 		[System.Runtime.InteropServices.FieldOffset (0)] internal long j;
-		[System.Runtime.InteropServices.FieldOffset (0)] internal float f;
 		[System.Runtime.InteropServices.FieldOffset (0)] internal double d;
 		[System.Runtime.InteropServices.FieldOffset (0)] internal IntPtr l;
 

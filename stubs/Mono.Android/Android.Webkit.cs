@@ -54,14 +54,11 @@ namespace Android.Webkit
 			}
 		}
 
+		/// <summary>The app passes no callback.</summary>
 		public void RemoveAllCookies (IValueCallback callback)
 		{
-			bool removed;
-			lock (cookiesByHost) {
-				removed = cookiesByHost.Count > 0;
+			lock (cookiesByHost)
 				cookiesByHost.Clear ();
-			}
-			callback?.OnReceiveValue (removed ? "true" : "false");
 		}
 
 		public void Flush ()
@@ -71,15 +68,6 @@ namespace Android.Webkit
 
 	public interface IValueCallback
 	{
-		void OnReceiveValue (string value);
-	}
-
-	public enum ClientError
-	{
-		Unknown = -1,
-		HostLookup = -2,
-		Connect = -6,
-		Timeout = -8,
 	}
 
 	public class WebViewClient
@@ -89,8 +77,6 @@ namespace Android.Webkit
 		public virtual void OnPageStarted (WebView view, string url, Android.Graphics.Bitmap favicon) { }
 
 		public virtual void OnPageFinished (WebView view, string url) { }
-
-		public virtual void OnReceivedError (WebView view, ClientError errorCode, string description, string failingUrl) { }
 	}
 
 	public class WebSettings
@@ -109,12 +95,7 @@ namespace Android.Webkit
 		WebViewClient client = new WebViewClient ();
 		int loadNumber;
 
-		public WebView (Context context)
-		{
-			Context = context;
-		}
-
-		public Context Context { get; }
+		public WebView (Context context) { }
 
 		public WebSettings Settings { get; } = new WebSettings ();
 
@@ -147,11 +128,8 @@ namespace Android.Webkit
 			Task.Run (() => Fetch (url, load));
 		}
 
-		/// <summary>No JavaScript engine runs here: the callback gets "null", as for a script with no result.</summary>
-		public void EvaluateJavascript (string script, IValueCallback resultCallback)
-		{
-			main.Post (() => resultCallback?.OnReceiveValue ("null"));
-		}
+		/// <summary>No JavaScript engine runs here; the app passes no result callback.</summary>
+		public void EvaluateJavascript (string script, IValueCallback resultCallback) { }
 
 		void ShowPage (string url, string html)
 		{
@@ -190,19 +168,15 @@ namespace Android.Webkit
 						var html = await response.Content.ReadAsStringAsync ().ConfigureAwait (false);
 						var finalUrl = url;
 						PostIfCurrent (load, () => {
-							if (!response.IsSuccessStatusCode)
-								client.OnReceivedError (this, ClientError.Unknown, ((int) response.StatusCode) + " " + response.ReasonPhrase, finalUrl);
 							ShowPage (finalUrl, html);
 							client.OnPageFinished (this, finalUrl);
 						});
 						return;
 					}
 				}
-			} catch (Exception e) {
+			} catch (Exception) {
 				var failed = url;
-				var error = e is TaskCanceledException ? ClientError.Timeout : e is HttpRequestException ? ClientError.Connect : ClientError.Unknown;
 				PostIfCurrent (load, () => {
-					client.OnReceivedError (this, error, e.Message, failed);
 					ShowPage (failed, null);
 					client.OnPageFinished (this, failed);
 				});

@@ -3,20 +3,13 @@
 // JavaClassImplementation, and a binding assembly names the assembly that holds them with
 // [assembly: JavaLibrary("AssemblyName")] (see JavaVM.cs for how they are found).
 using System;
-using System.Collections.Generic;
 
 namespace Java.Interop
 {
 	public static class TypeManager
 	{
-		static readonly List<(string Package, Converter<string, Type> Lookup)> packages = new List<(string, Converter<string, Type>)> ();
-
-		public static void RegisterPackages (string[] packages, Converter<string, Type>[] lookups)
-		{
-			lock (TypeManager.packages)
-				for (int i = 0; i < packages.Length; i++)
-					TypeManager.packages.Add ((packages[i], lookups[i]));
-		}
+		// Peers are made from the managed type that asks (GetObject<T>), so the packages' lookups are not kept.
+		public static void RegisterPackages (string[] packages, Converter<string, Type>[] lookups) { }
 
 		/// <summary>Finds "javaType:Managed.Name" in mappings; a Java "$" stands as "/" on the managed side, returned as the "+" of a nested type name.</summary>
 		public static string LookupTypeMapping (string[] mappings, string javaType)
@@ -60,8 +53,6 @@ namespace Java.Interop
 		public virtual object Invoke (object self, string name, string signature, object[] args) => null;
 
 		public virtual object GetField (object self, string name, string signature) => null;
-
-		public virtual void SetField (object self, string name, string signature, object value) { }
 
 		/// <summary>Java code calling a method on any Java object: another library class, or a managed peer (through its [Register] connector).</summary>
 		public static object CallMethod (object target, string name, string signature, params object[] args) =>

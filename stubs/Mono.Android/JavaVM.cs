@@ -206,12 +206,8 @@ namespace Android.Runtime
 			for (int i = 0; i < args.Length; i++) {
 				switch (types[i][0]) {
 				case 'Z': args[i] = parms[i].z; break;
-				case 'B': args[i] = parms[i].b; break;
-				case 'C': args[i] = parms[i].c; break;
-				case 'S': args[i] = parms[i].s; break;
 				case 'I': args[i] = parms[i].i; break;
 				case 'J': args[i] = parms[i].j; break;
-				case 'F': args[i] = parms[i].f; break;
 				case 'D': args[i] = parms[i].d; break;
 				default: args[i] = Target (parms[i].l); break;
 				}
@@ -335,14 +331,6 @@ namespace Android.Runtime
 			object target = m.IsStatic ? null : Target (self);
 			var impl = ImplementationOf (target) ?? m.Class.Implementation;
 			return impl?.GetField (target, m.Name, m.Signature);
-		}
-
-		internal static void SetField (IntPtr self, IntPtr fieldId, object value)
-		{
-			var m = Member (fieldId);
-			object target = m.IsStatic ? null : Target (self);
-			var impl = ImplementationOf (target) ?? m.Class.Implementation;
-			impl?.SetField (target, m.Name, m.Signature, value);
 		}
 
 		/// <summary>A Java value as the managed type asks: strings and primitives as they are, Java objects as their peers.</summary>

@@ -1,5 +1,4 @@
-// Stand-in for Mono.Android namespaces that the app head imports with `using` but takes no type from:
-// not the real library. An internal anchor type makes each namespace exist.
-namespace Android.Util { internal static class NamespaceAnchor { } }
-namespace Android.Views { internal static class NamespaceAnchor { } }
+// Stand-in for a Mono.Android namespace that the app head imports with `using` but takes no type from:
+// not the real library. An internal anchor type makes it exist (Android.Util and Android.Views exist through
+// the types in Android.Device.cs).
 namespace Android.Widget { internal static class NamespaceAnchor { } }

@@ -8,8 +8,8 @@
 // JavaClassImplementation below as that Java class; the binding's own JNI calls then land here.
 // What it does:
 //   Config            keeps org id, fingerprint server and context (setters return the same Config).
-//   TrustDefender     getInstance() is one object; init(Config) keeps the config's org id, server and context
-//                     and answers THM_OK, or THM_CONFIGURATION_ERROR when one of them is missing.
+//   TrustDefender     getInstance() is one object; init(Config) keeps the config's org id and answers THM_OK,
+//                     or THM_CONFIGURATION_ERROR when its org id, server or context is missing.
 //   doProfileRequest  makes a session id (32 hex digits), returns a Profile naming it at once, and on a thread
 //                     of its own calls the notifier's complete(Profile$Result) with THM_OK and that id;
 //                     before a successful init the result is THM_NOT_YET with no session id.
@@ -64,8 +64,6 @@ namespace TrustDefenderSdk
 		internal sealed class Instance
 		{
 			public string OrgId;
-			public string FPServer;
-			public object Context;
 			public bool Initialised;
 		}
 
@@ -90,8 +88,6 @@ namespace TrustDefenderSdk
 		{
 			lock (sdk) {
 				sdk.OrgId = config.OrgId;
-				sdk.FPServer = config.FPServer;
-				sdk.Context = config.Context;
 				sdk.Initialised = !string.IsNullOrEmpty (config.OrgId) && !string.IsNullOrEmpty (config.FPServer) && config.Context != null;
 				return THMStatusCodeClass.Get (sdk.Initialised ? "THM_OK" : "THM_CONFIGURATION_ERROR");
 			}
@@ -168,7 +164,6 @@ namespace TrustDefenderSdk
 		internal sealed class Constant
 		{
 			public string Name;
-			public override string ToString () => Name;
 		}
 
 		static readonly Constant[] constants = new[] {

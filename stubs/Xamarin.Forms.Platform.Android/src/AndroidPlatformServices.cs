@@ -54,31 +54,20 @@ namespace Xamarin.Forms.Platform.Android
 			}
 		}
 
-		// Android's text sizes in sp (the platform's text appearances).
+		// Android's text sizes in sp (the platform's text appearances), for the sizes asked here: Forms'
+		// default and the system styles' (ResourcesProvider). The app gives its font sizes in numbers.
 		public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
 		{
 			switch (size)
 			{
 				case NamedSize.Default:
 					return 14;
-				case NamedSize.Micro:
-					return 10;
 				case NamedSize.Small:
 					return 12;
 				case NamedSize.Medium:
-					return useOldSizes ? 14 : 16;
-				case NamedSize.Large:
-					return useOldSizes ? 18 : 22;
-				case NamedSize.Body:
-					return 14;
-				case NamedSize.Caption:
-					return 12;
-				case NamedSize.Header:
-					return 96;
-				case NamedSize.Subtitle:
 					return 16;
-				case NamedSize.Title:
-					return 24;
+				case NamedSize.Large:
+					return 22;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(size));
 			}

@@ -10,9 +10,9 @@ namespace Xamarin.Forms
 {
 	public static class Forms
 	{
-		public static Context Context { get; private set; }
+		static bool s_initialized;
 
-		public static bool IsInitialized { get; private set; }
+		public static Context Context { get; private set; }
 
 		/// <summary>
 		/// Installs the platform services (main-thread dispatch on the main looper, timers, ticker,
@@ -22,7 +22,7 @@ namespace Xamarin.Forms
 		public static void Init(Context activity, Bundle bundle)
 		{
 			Context = activity;
-			if (IsInitialized)
+			if (s_initialized)
 				return;
 
 			Device.PlatformServices = new AndroidPlatformServices(activity);
@@ -35,7 +35,7 @@ namespace Xamarin.Forms
 			// Scans Device.GetAssemblies() for ExportRenderer attributes and hands the same assemblies
 			// to DependencyService, which registers their [assembly: Dependency] types.
 			Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
-			IsInitialized = true;
+			s_initialized = true;
 		}
 	}
 }

@@ -6,7 +6,6 @@ namespace Xamarin.Forms.Platform.Android
 {
 	public class FormsAppCompatActivity : global::Android.App.Activity
 	{
-		Application _application;
 		Platform _platform;
 
 		/// <summary>
@@ -17,7 +16,6 @@ namespace Xamarin.Forms.Platform.Android
 			if (application == null)
 				throw new ArgumentNullException(nameof(application));
 
-			_application = application;
 			Application.SetCurrentApplication(application);
 			_platform = new Platform(this, application);
 			application.SendStart();

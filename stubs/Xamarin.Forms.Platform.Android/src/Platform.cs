@@ -17,13 +17,11 @@ namespace Xamarin.Forms.Platform.Android
 		static readonly List<ActionSheetArguments> s_actionSheets = new List<ActionSheetArguments>();
 
 		readonly Context _context;
-		readonly Application _application;
 		Page _page;
 
 		internal Platform(Context context, Application application)
 		{
 			_context = context;
-			_application = application;
 
 			application.DescendantAdded += (sender, e) => AttachTree(e.Element);
 			application.DescendantRemoved += (sender, e) => DetachTree(e.Element);
