@@ -101,6 +101,7 @@ namespace Shared.Core
 		private DateTime _pausedDateUtc;
 		private Boolean _Paused;
 		private Boolean _timerRunning;
+		private int _timerGeneration;
 		private CancellationTokenSource _swapUserCompleteToken;
 		public CancellationTokenSource SwapUserCompleteToken
 		{
@@ -264,7 +265,8 @@ namespace Shared.Core
 			// Each swap gets a fresh token, and cancelling it ends the wait below early. After the
 			// wait it is disposed and set to null, so SwapUserCompleteToken is null outside a
 			// swap.
-			_swapUserCompleteToken = new CancellationTokenSource();
+			var swapToken = new CancellationTokenSource();
+			_swapUserCompleteToken = swapToken;
 			// Both the page form and the route form of the sign-on task URL match in any letter
 			// case. A null redirect goes to the account index.
 			if(redirectUrl != null && (redirectUrl.ToLower().Contains("signontasks.aspx") || redirectUrl.ToLower().Contains("/signontasks/")))
@@ -282,11 +284,12 @@ namespace Shared.Core
 				// Waits up to 60 seconds (60000 ms), or less if SwapUserCompleteToken is
 				// cancelled. Cancellation throws, and the empty catch absorbs it so the spinner
 				// and swap notice are still hidden.
-				await Task.Delay(60000, _swapUserCompleteToken.Token);
+				await Task.Delay(60000, swapToken.Token);
 			}
 			catch { }
-			_swapUserCompleteToken.Dispose();
-			_swapUserCompleteToken = null;
+			swapToken.Dispose();
+			if(_swapUserCompleteToken == swapToken)
+				_swapUserCompleteToken = null;
 
 			LayoutManager.HideSpinner();
 			LayoutManager.HideSwappingUser();
@@ -340,11 +343,14 @@ namespace Shared.Core
 
 			_Paused = false;
 			_timerRunning = true;
+			int generation = ++_timerGeneration;
 
 			// Ticks every 30 seconds. _Paused is read only at each tick, and returning false ends
 			// the timer.
 			Device.StartTimer(TimeSpan.FromSeconds(30), () =>
 			{
+				if(generation != _timerGeneration)
+					return false;
 				if(_Paused)
 				{
 					_timerRunning = false;
