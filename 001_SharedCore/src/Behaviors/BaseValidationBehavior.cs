@@ -378,6 +378,7 @@ namespace Shared.Core.Behaviors
                     var contentParent = _parent as ContentView;
                     if (contentParent != null)
                     {
+                        contentParent.Content = null;
                         contentParent.Content = Draw(bindable);
                     }
                 }
