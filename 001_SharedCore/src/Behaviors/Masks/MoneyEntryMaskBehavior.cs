@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Shared.Core.Extensions;
@@ -71,7 +72,7 @@ namespace Shared.Core.Behaviors.Masks
             {
                 // Example: "123456" becomes "1234.56", formatted as "1,234.56"; the commas are
                 // stripped on the next change.
-                amount = string.Format("{0:#,0.00}", Convert.ToDecimal(amount));
+                amount = string.Format(CultureInfo.InvariantCulture, "{0:#,0.00}", Convert.ToDecimal(amount, CultureInfo.InvariantCulture));
             }
 
             // Setting the same text would refire TextChanged, so the equal case returns.
