@@ -44,9 +44,9 @@ namespace Shared.Core.Behaviors.Validation.Rules
 
             if (model.MinLength > 0)
             {
-                // An optional null field passes; a required field reaching here is non-empty, so
+                // An optional null or empty field passes; a required field reaching here is non-empty, so
                 // text.Length is safe.
-                isValid = (!model.Required && text == null) || !(text.Length < model.MinLength);
+                isValid = (!model.Required && string.IsNullOrEmpty(text)) || !(text.Length < model.MinLength);
 
                 if (!AssertValidity(behavior, model, isValid, string.Format(MinlengthErrorMessage, model.MinLength)))
                 {
