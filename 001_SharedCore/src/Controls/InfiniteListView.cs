@@ -34,7 +34,8 @@ namespace Shared.Core.Controls
             BindableProperty.Create("ItemTappedCommandProperty", typeof(ICommand), typeof(InfiniteListView), null, BindingMode.TwoWay);
 
         public static readonly BindableProperty HasAlternatingRowsProperty =
-            BindableProperty.Create("HasAlternatingRows", typeof(bool), typeof(InfiniteListView), true, BindingMode.TwoWay);
+            BindableProperty.Create("HasAlternatingRows", typeof(bool), typeof(InfiniteListView), true, BindingMode.TwoWay,
+            propertyChanged: OnHasAlternatingRowsChanged);
 
         public static readonly BindableProperty HasSelectedHighlightProperty =
             BindableProperty.Create("HasSelectedHighlight", typeof(bool), typeof(InfiniteListView), true, BindingMode.TwoWay);
@@ -52,6 +53,9 @@ namespace Shared.Core.Controls
         protected object PreviousSelectedItem;
 
         private bool _isScrolling;
+
+        Func<bool> _idleTick;
+        bool _idleTimerRunning;
 
         public bool HasAlternatingRows
         {
@@ -128,14 +132,39 @@ namespace Shared.Core.Controls
             listView?.SetLoading((bool)newValue);
         }
 
+        static void OnHasAlternatingRowsChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var listView = bindable as InfiniteListView;
+            if (listView == null)
+            {
+                return;
+            }
+
+            var existing = listView.Behaviors.OfType<AlternatingRowsBehavior>().ToList();
+            if ((bool)newValue)
+            {
+                if (existing.Count == 0)
+                {
+                    listView.Behaviors.Add(new AlternatingRowsBehavior());
+                }
+            }
+            else
+            {
+                foreach (var behavior in existing)
+                {
+                    listView.Behaviors.Remove(behavior);
+                }
+            }
+        }
+
         /// <summary>
         /// Called from the constructor, so an override runs before the body of a derived class's
         /// constructor.
         /// </summary>
         protected virtual void Initialize()
         {
-            // This is read only once, during construction. Changing HasAlternatingRows later
-            // neither adds nor removes the behavior.
+            // This adds the behavior for the default value. Changing HasAlternatingRows later
+            // adds or removes the behavior.
             if (HasAlternatingRows)
             {
                 Behaviors.Add(new AlternatingRowsBehavior());
@@ -151,12 +180,11 @@ namespace Shared.Core.Controls
             ItemDisappearing += InfiniteListView_ItemDisappearing;
 
             // Execute FinishedScrollingCommand & Stopped Scrolling
-            Device.StartTimer(new TimeSpan(0, 0, 1), () =>
+            _idleTick = () =>
             {
-                // The timer ticks once per second and never stops, because the callback returns
-                // true. After a reset to 0, ticks one and two raise the count to 2, and tick three
-                // fires. While no row disappears, the command then fires again on every second
-                // tick.
+                // The timer ticks once per second. After a reset to 0, ticks one and two raise
+                // the count to 2, and tick three fires and stops the timer. Scrolling starts it
+                // again.
                 if (_noScrollElapsedTime >= 2)
                 {
                     IsScrolling = false;
@@ -164,13 +192,27 @@ namespace Shared.Core.Controls
                     {
                         FinishedScrollingCommand.Execute(null);
                     }
-                    // Reset before the increment below, so the next idle run starts from 1.
+                    // Reset so the next idle run starts from 0.
                     _noScrollElapsedTime = 0;
+                    _idleTimerRunning = false;
+                    return false;
                 }
                     
                 _noScrollElapsedTime++;
                 return true;
-            });
+            };
+            StartIdleTimer();
+        }
+
+        private void StartIdleTimer()
+        {
+            if (_idleTimerRunning)
+            {
+                return;
+            }
+
+            _idleTimerRunning = true;
+            Device.StartTimer(new TimeSpan(0, 0, 1), _idleTick);
         }
 
         /// <summary>
@@ -233,7 +275,7 @@ namespace Shared.Core.Controls
 
         protected virtual void OnItemTapped(object sender, ItemTappedEventArgs e)
         {
-            if (e.Item != null && ItemTappedCommand != null && ItemTappedCommand.CanExecute(e))
+            if (e.Item != null && ItemTappedCommand != null && ItemTappedCommand.CanExecute(e.Item))
             {
                 ItemTappedCommand.Execute(e.Item);
             }
@@ -291,6 +333,7 @@ namespace Shared.Core.Controls
             if (IsScrolling == false)
             {
                 IsScrolling = true;
+                StartIdleTimer();
 
                 // Execute BeginScrollingCommand
                 if (BeginScrollingCommand != null && BeginScrollingCommand.CanExecute(null))
