@@ -137,6 +137,7 @@ namespace Shared.Core.Controls
 
         void Render()
         {
+            Children.Clear();
             RowDefinitions = new RowDefinitionCollection
             {
                 new RowDefinition() { Height = 2 },
