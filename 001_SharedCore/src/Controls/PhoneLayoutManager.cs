@@ -44,7 +44,7 @@ namespace Shared.Core.Controls
                 HideMenu();
             }
 
-            var oldPanel = ContentPanelList.FirstOrDefault();
+            var oldPanel = ContentPanelList.FirstOrDefault(p => p.ViewTarget == target);
             var newPanel = new ContentPanel
             {
                 ViewTarget = target,
@@ -96,7 +96,7 @@ namespace Shared.Core.Controls
                     newPanel.TranslationX = 0;
                     newPanel.IsOpen = true;
                     
-                    // The previous first panel is removed only after the new one covers the
+                    // The previous panel with the same target is removed only after the new one covers the
                     // screen, so nothing flashes between them.
                     RemoveContentPanel(oldPanel);
                 }
@@ -439,7 +439,7 @@ namespace Shared.Core.Controls
 
             if (panel != null)
             {
-                panel.TranslateTo(-Width, 0, 300, Easing.Linear);
+                panel.TranslateTo(0, 0, 300, Easing.Linear);
             }
 
             ShowEnvironmentOverlay();
