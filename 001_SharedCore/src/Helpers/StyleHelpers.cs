@@ -11,7 +11,7 @@ namespace Shared.Core.Helpers
         /// </summary>
         public static T GetStyleValue<T>(string styleName, string propertyName, T defaultValue)
         {
-            return GetValue<T>((Style) App.Current.Resources[styleName], propertyName, defaultValue);
+            return GetValue<T>(App.Current.Resources.TryGetValue(styleName, out var resource) ? (Style) resource : null, propertyName, defaultValue);
         }
 
         public static T GetValue<T>(this Style style, string propertyName, T defaultValue)
