@@ -57,45 +57,52 @@ namespace Shared.Core.Models
 
             Task.Run(async () =>
             {
-                MobileResponse response = null;
+                try
+                {
+                    MobileResponse response = null;
 
-                // Any status at or above LoggedInGuid counts as signed in, so the numeric
-                // order of SessionStatus matters here.
-                bool isAuthenticated = (int)Session.SessionStatus >= (int)SessionStatus.LoggedInGuid;
-                if (!isAuthenticated)
-                {
-                    // Dropping the signed-in menu on sign-out stops GetMenuList from handing it
-                    // back later.
-                    _AuthenList = null;
-                }
-                // The signed-out menu is fetched only once, while the signed-in menu is fetched
-                // again on every call.
-                if (_NonAuthenList == null || isAuthenticated)
-                {
-                    var rs = await this.Session.SendApiRequestAsync<MenuModel>(
-                          "/api/Menu/GetMenu", HttpMethod.Post, null);
-                    // On an error the stored list is left as it was, so the previous menu or the
-                    // fallback menu stays in use.
-                    if(!rs.Item1.HasError)
+                    // Any status at or above LoggedInGuid counts as signed in, so the numeric
+                    // order of SessionStatus matters here.
+                    bool isAuthenticated = (int)Session.SessionStatus >= (int)SessionStatus.LoggedInGuid;
+                    if (!isAuthenticated)
                     {
-                        if (isAuthenticated)
-                            _AuthenList = rs.Item2;
-                        else _NonAuthenList = rs.Item2;
-                        
+                        // Dropping the signed-in menu on sign-out stops GetMenuList from handing it
+                        // back later.
+                        _AuthenList = null;
                     }
-                    // The response is passed on whether or not it has an error, so callers must
-                    // check HasError.
-                    response = rs.Item1;
-                }
-                else
-                {
-                    // This path is a cache hit that makes no request and reports success.
-                    response = new MobileResponse() { HasError = false };
-                }
+                    // The signed-out menu is fetched only once, while the signed-in menu is fetched
+                    // again on every call.
+                    if (_NonAuthenList == null || isAuthenticated)
+                    {
+                        var rs = await this.Session.SendApiRequestAsync<MenuModel>(
+                              "/api/Menu/GetMenu", HttpMethod.Post, null);
+                        // On an error the stored list is left as it was, so the previous menu or the
+                        // fallback menu stays in use.
+                        if(!rs.Item1.HasError)
+                        {
+                            if (isAuthenticated)
+                                _AuthenList = rs.Item2;
+                            else _NonAuthenList = rs.Item2;
+                        
+                        }
+                        // The response is passed on whether or not it has an error, so callers must
+                        // check HasError.
+                        response = rs.Item1;
+                    }
+                    else
+                    {
+                        // This path is a cache hit that makes no request and reports success.
+                        response = new MobileResponse() { HasError = false };
+                    }
 
-                // The task completes only through this call, so an exception thrown above leaves
-                // the returned task pending forever.
-                taskComplete.TrySetResult(response);
+                    // The task completes through this call, or with an error response when the load
+                    // throws, so the caller takes its failed-menu path.
+                    taskComplete.TrySetResult(response);
+                }
+                catch (Exception)
+                {
+                    taskComplete.TrySetResult(new MobileResponse() { HasError = true });
+                }
             });
 
             return taskComplete.Task;
