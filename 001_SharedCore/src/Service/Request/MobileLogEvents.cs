@@ -10,19 +10,18 @@ namespace Shared.Core.Service.Request
         public List<LogEvent> LogEvents { get; set; }
 
         /// <summary>
-        /// Its members have no access modifier, so they are private to this class and only
-        /// reflection-based serializers can read or set them.
+        /// Its members are public so callers can set them and serializers can read them.
         /// </summary>
         public class LogEvent
         {
-            string HResult { get; set; }
-            string StackTrace { get; set; }
-            string Message { get; set; }
-            string Source { get; set; }
-            string Method { get; set; }
-            string Module { get; set; }
-            string SessionId { get; set; }
-            int EventCode { get; set; }
+            public string HResult { get; set; }
+            public string StackTrace { get; set; }
+            public string Message { get; set; }
+            public string Source { get; set; }
+            public string Method { get; set; }
+            public string Module { get; set; }
+            public string SessionId { get; set; }
+            public int EventCode { get; set; }
         }
     }
 }
