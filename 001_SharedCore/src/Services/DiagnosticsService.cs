@@ -31,8 +31,12 @@ namespace Shared.Core.Services {
 
 		public Task<object> SendAsync(IDiagnosticData model) {
 			var taskComplete = new TaskCompletionSource<object>();
-			Task.Run(() => {
-				taskComplete.TrySetResult(SendAsync(model, false));
+			Task.Run(async () => {
+				try {
+					taskComplete.TrySetResult(await SendAsync(model, false));
+				} catch (Exception ex) {
+					taskComplete.TrySetException(ex);
+				}
 			});
 			return taskComplete.Task;
 		}
