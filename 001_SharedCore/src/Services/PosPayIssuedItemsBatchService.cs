@@ -31,19 +31,25 @@ namespace Shared.Core.Services
         {
             TaskCompletionSource<PosPayIssuedItemBatch> taskComplete = new TaskCompletionSource<PosPayIssuedItemBatch>();
 
-            // If the request throws, the completion source is never set and the returned task
-            // never completes.
+            // If the request throws, the result is null.
             Task.Run(async () =>
             {
-                var (serverResponse, item) = await _session.SendRestApiRequestAsync<PosPayIssuedItemBatch>(
-                string.Format(Resources.Urls.PosPayIssuedItemsBatchGetItem, key),
-                HttpMethod.Get);
-
-                if (item != null && !serverResponse.HasError)
+                try
                 {
-                    taskComplete.TrySetResult(item);
+                    var (serverResponse, item) = await _session.SendRestApiRequestAsync<PosPayIssuedItemBatch>(
+                    string.Format(Resources.Urls.PosPayIssuedItemsBatchGetItem, key),
+                    HttpMethod.Get);
+
+                    if (item != null && !serverResponse.HasError)
+                    {
+                        taskComplete.TrySetResult(item);
+                    }
+                    else
+                    {
+                        taskComplete.TrySetResult(null);
+                    }
                 }
-                else
+                catch (Exception)
                 {
                     taskComplete.TrySetResult(null);
                 }
