@@ -67,7 +67,7 @@ namespace Shared.Core.Services
 
         /// <summary>
         /// The request runs on a thread-pool task. The result is null when the server reports an
-        /// error or returns no item. If the request throws, the task never completes.
+        /// error or returns no item, or when the request throws.
         /// </summary>
         public Task<PosPayIssuedItem> GetItemAsync(string key)
         {
@@ -75,15 +75,22 @@ namespace Shared.Core.Services
 
             Task.Run(async () =>
             {
-                var (serverResponse, issuedItem) = await _session.SendRestApiRequestAsync<PosPayIssuedItem>(
-                string.Format(Resources.Urls.PosPayIssuedItemsGetItem, key),
-                HttpMethod.Get);
-
-                if (issuedItem != null && !serverResponse.HasError)
+                try
                 {
-                    taskComplete.TrySetResult(issuedItem);
+                    var (serverResponse, issuedItem) = await _session.SendRestApiRequestAsync<PosPayIssuedItem>(
+                    string.Format(Resources.Urls.PosPayIssuedItemsGetItem, key),
+                    HttpMethod.Get);
+
+                    if (issuedItem != null && !serverResponse.HasError)
+                    {
+                        taskComplete.TrySetResult(issuedItem);
+                    }
+                    else
+                    {
+                        taskComplete.TrySetResult(null);
+                    }
                 }
-                else
+                catch (Exception)
                 {
                     taskComplete.TrySetResult(null);
                 }
