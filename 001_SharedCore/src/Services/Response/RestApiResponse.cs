@@ -130,7 +130,7 @@ namespace Shared.Core.Services.Response
         {
             _hasError = true;
             // Deserializing an empty or non-JSON body gives null or throws a JsonException, which
-            // escapes because this call is outside any catch.
+            // is left for the caller to handle.
             var errorResponse = JsonConvert.DeserializeObject<RestApiErrorResponse>(responseString);
             if (errorResponse != null)
             {
@@ -179,7 +179,14 @@ namespace Shared.Core.Services.Response
                 AppCenterHelper.TrackError(e);
 
                 // Service did not return the expected data, so pass through the erorr response object instead
-                HandleError(responseString);
+                try
+                {
+                    HandleError(responseString);
+                }
+                catch (JsonException)
+                {
+                    _hasError = true;
+                }
             }
             return myResponse;
         }
