@@ -220,9 +220,10 @@ namespace Shared.Core.Services
                     if (response.Item2.LastLoginUtc != null)
                     {
                         // The server time is parsed with the device culture and then marked as UTC
-                        // without conversion. A string that cannot be parsed throws inside the
-                        // task.
-                        LastLoginUtc = DateTime.SpecifyKind(DateTime.Parse(response.Item2.LastLoginUtc), DateTimeKind.Utc);
+                        // without conversion. A string that cannot be parsed gives
+                        // DateTime.MinValue.
+                        DateTime lastLogin;
+                        LastLoginUtc = DateTime.TryParse(response.Item2.LastLoginUtc, out lastLogin) ? DateTime.SpecifyKind(lastLogin, DateTimeKind.Utc) : DateTime.MinValue;
                     }
                     else
                     {
@@ -286,9 +287,9 @@ namespace Shared.Core.Services
 
                 var response = await SendApiRequestAsync<ApiSignOnIDResponse>("/api/auth/SignonStep2", HttpMethod.Post, new SignOnStep() { Password = password, RequestSaveUser = saveUser }, SIGNON_TIMEOUT);
 
-                // Unlike SignOn, this checks only the error flag and not whether data came back,
-                // so a successful reply with no data throws when Item2 is read.
-                if (!response.Item1.HasError)
+                // Like SignOn, session fields change only when data came back and no error is
+                // reported.
+                if (response.Item2 != null && !response.Item1.HasError)
                 {
                     // The security image and text from step 1 are cleared once step 2 succeeds, so
                     // they are not shown again for the next sign-on.
@@ -312,7 +313,8 @@ namespace Shared.Core.Services
                     
                     if(response.Item2.LastLoginUtc != null)
                     {
-                        this.LastLoginUtc = DateTime.SpecifyKind(DateTime.Parse(response.Item2.LastLoginUtc), DateTimeKind.Utc);
+                        DateTime lastLogin;
+                        this.LastLoginUtc = DateTime.TryParse(response.Item2.LastLoginUtc, out lastLogin) ? DateTime.SpecifyKind(lastLogin, DateTimeKind.Utc) : DateTime.MinValue;
                     }
                     else 
                     {
