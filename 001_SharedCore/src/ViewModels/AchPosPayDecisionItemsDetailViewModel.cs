@@ -26,8 +26,8 @@ namespace Shared.Core.ViewModels
         public static readonly BindableProperty InitialDataProperty = BindableProperty.Create("InitialData", typeof(AchPosPayInitialData), typeof(AchPosPayDecisionItemsDetailViewModel), null, defaultBindingMode: BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
         {
             // Copies the return reasons only when the new value really is initial data.
-            // newValue.GetType() is called before the null check on InitialData.
-            if (!(bindable is AchPosPayDecisionItemsDetailViewModel viewModel) || newValue.GetType() != typeof(AchPosPayInitialData) || viewModel.InitialData == null) return;
+            // The type of newValue is checked before the null check on InitialData.
+            if (!(bindable is AchPosPayDecisionItemsDetailViewModel viewModel) || newValue?.GetType() != typeof(AchPosPayInitialData) || viewModel.InitialData == null) return;
             viewModel.ReturnReasons = viewModel.InitialData.ReturnReasons;
         }, validateValue: null, propertyChanging: null, coerceValue: null, defaultValueCreator: null);
 
