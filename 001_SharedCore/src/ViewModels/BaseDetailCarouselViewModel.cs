@@ -196,6 +196,8 @@ namespace Shared.Core.ViewModels
           SelectedItem = null;
           _previousKey = string.Empty;
         }
+        Position = -1;
+        return;
       }
       if (position > -1)
       {
@@ -281,7 +283,7 @@ namespace Shared.Core.ViewModels
 
     protected bool CheckIsBusy()
     {
-      return ItemsSource.IsBusy || IsBusy;
+      return ItemsSource?.IsBusy == true || IsBusy;
     }
     
     /// <summary>
