@@ -21,6 +21,7 @@ namespace Shared.Core.ViewModels
     where TFilter : class
   {
     private bool _filtersApplied;
+    private bool _reloadPending;
 
     public ICommand FiltersUpdatedCommand { get; set; }
     
@@ -93,6 +94,7 @@ namespace Shared.Core.ViewModels
       {
         _filtersApplied = false;
       }
+      if (IsBusy) _reloadPending = true;
       await LoadSearchResults(true);
     }
     
@@ -141,6 +143,7 @@ namespace Shared.Core.ViewModels
         if (results == null || results.Items == null)
         {
           IsBusy = false;
+          await RunPendingReload();
           return;
         }
         
@@ -154,6 +157,14 @@ namespace Shared.Core.ViewModels
       }
 
       IsBusy = false;
+      await RunPendingReload();
+    }
+
+    private async Task RunPendingReload()
+    {
+      if (!_reloadPending) return;
+      _reloadPending = false;
+      await LoadSearchResults(true);
     }
   }
 }
