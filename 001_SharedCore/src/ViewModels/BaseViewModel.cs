@@ -22,7 +22,7 @@ namespace Shared.Core.ViewModels
 
         public static readonly BindableProperty CanDisappearProperty = BindableProperty.Create(propertyName: nameof(CanDisappear), returnType: typeof(bool), declaringType: typeof(BaseViewModel), defaultValue: true, defaultBindingMode: BindingMode.OneWayToSource);
 
-        public static readonly BindableProperty TitleProperty = BindableProperty.Create(propertyName: "TitleProperty", returnType: typeof(string), declaringType: typeof(BaseViewModel), defaultValue: default(string), defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty TitleProperty = BindableProperty.Create(propertyName: nameof(Title), returnType: typeof(string), declaringType: typeof(BaseViewModel), defaultValue: default(string), defaultBindingMode: BindingMode.TwoWay);
 
         /// <summary>
         /// Evaluated once, when the type is first initialised.
