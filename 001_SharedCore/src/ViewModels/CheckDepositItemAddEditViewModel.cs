@@ -301,16 +301,24 @@ namespace Shared.Core.ViewModels {
             Task.Run(async () =>
             {
                 // Fetch image in background
-                var itemImage = item?.Images?.FirstOrDefault(x => x.Face == side);
-                var imageAtSide = await _checkDepositService.GetDepositImageAsync(itemImage?.Key);
-                itemImage.Data = imageAtSide?.Data;
+                string data = null;
+                try {
+                    var itemImage = item?.Images?.FirstOrDefault(x => x.Face == side);
+                    if (itemImage != null) {
+                        var imageAtSide = await _checkDepositService.GetDepositImageAsync(itemImage.Key);
+                        itemImage.Data = imageAtSide?.Data;
+                        data = itemImage.Data;
+                    }
+                } catch (Exception) {
+                    data = null;
+                }
                 // Bring back to Main thread to update view
                 Device.BeginInvokeOnMainThread(() => {
                     if (side == ImageFace.Front) {
-                        CheckImageFront = itemImage.Data;
+                        CheckImageFront = data;
                         IsLoadingFrontImage = false;
                     } else {
-                        CheckImageBack = itemImage.Data;
+                        CheckImageBack = data;
                         IsLoadingBackImage = false;
                     }
                 });
