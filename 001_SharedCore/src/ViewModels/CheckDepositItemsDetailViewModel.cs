@@ -120,7 +120,10 @@ namespace Shared.Core.ViewModels
         {
             // Dereferences item before any null check, so callers must pass a non-null deposit.
             if (_loadingItemKey == item.Key)
+            {
+                callback?.Invoke(item);
                 return;
+            }
 
             _loadingItemKey = item.Key;
 
@@ -132,28 +135,42 @@ namespace Shared.Core.ViewModels
                 // bound properties and the spinner.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    var depositItem = await _checkDepositService.GetDepositAsync(item?.Key);
+                    try
+                    {
+                        var depositItem = await _checkDepositService.GetDepositAsync(item?.Key);
 
-                    // If the user moved to another deposit while this fetch ran, the key no longer
-                    // matches and the stale result is not applied.
-                    if (_loadingItemKey != item.Key)
-                        return;
+                        // If the user moved to another deposit while this fetch ran, the key no longer
+                        // matches and the stale result is not applied.
+                        if (_loadingItemKey != item.Key)
+                            return;
 
-                    item?.ApplyFrom(depositItem);
+                        item?.ApplyFrom(depositItem);
 
-                    // Rewraps the merged items in a fresh ObservableCollection so add and remove
-                    // calls raise change notifications; an absent list becomes empty.
-                    item.Items = item.Items ?? new Pager<CheckDepositItem>();
-                    item.Items.Items = new ObservableCollection<CheckDepositItem>(
-                        item?.Items?.Items ?? new System.Collections.Generic.List<CheckDepositItem>());
+                        // Rewraps the merged items in a fresh ObservableCollection so add and remove
+                        // calls raise change notifications; an absent list becomes empty.
+                        item.Items = item.Items ?? new Pager<CheckDepositItem>();
+                        item.Items.Items = new ObservableCollection<CheckDepositItem>(
+                            item?.Items?.Items ?? new System.Collections.Generic.List<CheckDepositItem>());
 
-                    _layoutManager.HideSpinner();
+                        _layoutManager.HideSpinner();
 
-                    item.DetailsLoaded = true;
-                    IsBusy = false;
-                    _loadingItemKey = null;
-
-                    callback?.Invoke(item);
+                        item.DetailsLoaded = true;
+                        IsBusy = false;
+                        _loadingItemKey = null;
+                    }
+                    catch (Exception)
+                    {
+                        if (_loadingItemKey == item.Key)
+                        {
+                            _layoutManager.HideSpinner();
+                            IsBusy = false;
+                            _loadingItemKey = null;
+                        }
+                    }
+                    finally
+                    {
+                        callback?.Invoke(item);
+                    }
                 });
             });
         }
@@ -293,18 +310,23 @@ namespace Shared.Core.ViewModels
 
                 IsBusy = true;
 
-                // The callback handles list and count changes; the returned deposit is then merged
-                // into the shown instance and its totals recomputed.
-                var newItem = await _checkDepositService.RejectDepositAsync(item, true, (newItem2) =>
+                try
                 {
-                    ActionCallback(item, newItem2);
-                });
+                    // The callback handles list and count changes; the returned deposit is then merged
+                    // into the shown instance and its totals recomputed.
+                    var newItem = await _checkDepositService.RejectDepositAsync(item, true, (newItem2) =>
+                    {
+                        ActionCallback(item, newItem2);
+                    });
 
-                item?.ApplyFrom(newItem);
+                    item?.ApplyFrom(newItem);
 
-                RefreshCountsAndTotals(SelectedItem);
-
-                IsBusy = false;
+                    RefreshCountsAndTotals(SelectedItem);
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             });
 
             CompleteCheckDepositCommand = new Command<CheckDeposit>(async (CheckDeposit item) =>
@@ -314,20 +336,25 @@ namespace Shared.Core.ViewModels
 
                 IsBusy = true;
 
-                var newItem = await _checkDepositService.CompleteDepositAsync(
-                    item,
-                    InitialData.DepositPermissions.HasFlag(CheckDepositPermission.CanApproveDeposit),
-                    true,
-                    (newItem2) =>
-                    {
-                        ActionCallback(item, newItem2);
-                    });
+                try
+                {
+                    var newItem = await _checkDepositService.CompleteDepositAsync(
+                        item,
+                        InitialData.DepositPermissions.HasFlag(CheckDepositPermission.CanApproveDeposit),
+                        true,
+                        (newItem2) =>
+                        {
+                            ActionCallback(item, newItem2);
+                        });
 
-                item?.ApplyFrom(newItem);
+                    item?.ApplyFrom(newItem);
 
-                RefreshCountsAndTotals(SelectedItem);
-
-                IsBusy = false;
+                    RefreshCountsAndTotals(SelectedItem);
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             });
 
             ApproveCheckDepositCommand = new Command<CheckDeposit>(async (CheckDeposit item) =>
@@ -337,16 +364,21 @@ namespace Shared.Core.ViewModels
 
                 IsBusy = true;
 
-                var newItem = await _checkDepositService.ApproveDepositAsync(item, true, (newItem2) =>
+                try
                 {
-                    ActionCallback(item, newItem2);
-                });
+                    var newItem = await _checkDepositService.ApproveDepositAsync(item, true, (newItem2) =>
+                    {
+                        ActionCallback(item, newItem2);
+                    });
 
-                item?.ApplyFrom(newItem);
+                    item?.ApplyFrom(newItem);
 
-                RefreshCountsAndTotals(SelectedItem);
-
-                IsBusy = false;
+                    RefreshCountsAndTotals(SelectedItem);
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             });
 
             EditCheckDepositCommand = new Command<CheckDeposit>((CheckDeposit item)=>
