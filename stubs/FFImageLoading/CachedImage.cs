@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.FFImageLoading.Forms (not served here): an Image that reads its source's bytes,
 // keeps them in ImageService's cache under the key from CacheKeyFactory, reads the image size from the
-// PNG header and runs SuccessCommand. Only stream sources are read. It draws nothing. Not the real library.
+// PNG header and runs SuccessCommand, telling whether the image came from the cache or the stream.
+// Only stream sources are read. It draws nothing. Not the real library.
 using System;
 using System.IO;
 using System.Threading;
@@ -54,8 +55,10 @@ namespace FFImageLoading.Forms
 
 			var key = CacheKeyFactory?.GetKey(source, BindingContext);
 			byte[] data = null;
+			var result = LoadingResult.MemoryCache;
 			if (key == null || !ImageService.Instance.TryGet(key, out data))
 			{
+				result = LoadingResult.Stream;
 				data = await ReadAsync(source);
 				if (data == null)
 				{
@@ -69,7 +72,7 @@ namespace FFImageLoading.Forms
 
 			var info = ReadSize(data);
 			var command = SuccessCommand;
-			var args = new SuccessEventArgs(info);
+			var args = new SuccessEventArgs(info, result);
 			if (command != null && command.CanExecute(args))
 			{
 				command.Execute(args);

@@ -46,17 +46,27 @@ namespace FFImageLoading.Work
 		public int OriginalWidth { get; internal set; }
 		public int OriginalHeight { get; internal set; }
 	}
+
+	public enum LoadingResult
+	{
+		MemoryCache,
+		DiskCache,
+		Stream
+	}
 }
 
 namespace FFImageLoading.Args
 {
 	public class SuccessEventArgs : EventArgs
 	{
-		public SuccessEventArgs(Work.ImageInformation imageInformation)
+		public SuccessEventArgs(Work.ImageInformation imageInformation, Work.LoadingResult loadingResult)
 		{
 			ImageInformation = imageInformation;
+			LoadingResult = loadingResult;
 		}
 
 		public Work.ImageInformation ImageInformation { get; }
+
+		public Work.LoadingResult LoadingResult { get; }
 	}
 }

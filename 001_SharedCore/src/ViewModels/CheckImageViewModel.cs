@@ -227,7 +227,7 @@ namespace Shared.Core.ViewModels
         }
 
         /// <summary>
-        /// IsBusy stays true on the early return; only a successful download clears it.
+        /// IsBusy stays true on the early return; only a successful download or a cache hit clears it.
         /// </summary>
         private async Task LoadCheckImage()
         {
@@ -319,6 +319,11 @@ namespace Shared.Core.ViewModels
 
             SuccessLoadingCommand = new Command<SuccessEventArgs>((args) =>
             {
+                if (args.LoadingResult == LoadingResult.MemoryCache || args.LoadingResult == LoadingResult.DiskCache)
+                {
+                    IsBusy = false;
+                }
+
                 var info = args.ImageInformation;
                 // Height over width: a 1500x600 image gives 0.4. A zero OriginalWidth makes
                 // Decimal.Divide throw.
