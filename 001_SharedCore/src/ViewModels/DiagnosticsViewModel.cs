@@ -191,7 +191,16 @@ namespace Shared.Core.ViewModels
         {
             base.SetCommands();
 
-            SendDiagnosticsCommand = new Command(async () => await OnSendDiagnosticsAsync());
+            SendDiagnosticsCommand = new Command(async () =>
+            {
+                try
+                {
+                    await OnSendDiagnosticsAsync();
+                }
+                catch (Exception)
+                {
+                }
+            });
         }
 
         public async Task OnSendDiagnosticsAsync()
@@ -199,10 +208,15 @@ namespace Shared.Core.ViewModels
             IsBusy = true;
             _layoutManager.ShowSpinner();
 
-            await _diagnosticsService.SendAsync(Data);
-
-            _layoutManager.HideSpinner();
-            IsBusy = false;
+            try
+            {
+                await _diagnosticsService.SendAsync(Data);
+            }
+            finally
+            {
+                _layoutManager.HideSpinner();
+                IsBusy = false;
+            }
         }
 
         protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
