@@ -139,7 +139,7 @@ namespace Shared.Core.ViewModels
                 var result = await _dialogService.DisplayActionSheet(null, "Cancel", null, ReturnReasons.Select(x => x.Label).ToArray());
 
                 // "Cancel" here must match the cancel button text passed above.
-                if (result != "Cancel")
+                if (result != null && result != "Cancel")
                 {
                     // Picks the reason by label, so two reasons with the same label resolve to the
                     // first.
