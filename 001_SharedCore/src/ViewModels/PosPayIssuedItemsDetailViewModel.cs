@@ -300,6 +300,7 @@ namespace Shared.Core.ViewModels
         private readonly IPosPayIssuedItemsBatchService _issuedItemBatchService;
         private readonly IPosPayIssuedItemsSummaryService _issuedItemSummaryService;
         private readonly IDialogService _dialogService;
+        private int _loadVersion;
 
         public PosPayIssuedItemsDetailViewModel(IPosPayIssuedItemsSummaryService issuedItemSummaryService,
                                                 IPosPayIssuedItemsService issuedItemService,
@@ -335,6 +336,7 @@ namespace Shared.Core.ViewModels
             {
                 return;
             }
+            int loadVersion = ++_loadVersion;
             IsLoading = true;
             if (IsShowing)
             {
@@ -348,12 +350,20 @@ namespace Shared.Core.ViewModels
             {
                 //Selected item is individual, get the item
                 PosPayIssuedItem itemContext = await _issuedItemService.GetItemAsync(item?.Key);
+                if (loadVersion != _loadVersion)
+                {
+                    return;
+                }
                 SelectedItemContext = itemContext;
             }
             else
             {
                 //Selected item is a batch, get the batch
                 PosPayIssuedItemBatch batchContext = await _issuedItemBatchService.GetBatchAsync(item?.Key);
+                if (loadVersion != _loadVersion)
+                {
+                    return;
+                }
                 SelectedItemContext = batchContext;
                 // Each new batch starts on the issued side, so the side chosen for the previous
                 // batch does not carry over.
