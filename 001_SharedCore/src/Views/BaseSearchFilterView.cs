@@ -205,8 +205,9 @@ namespace Shared.Core.Views
 			nameof(ListPicker),
 			typeof(ListViewPicker),
 			typeof(BaseSearchFilterView<TViewModel, TFilter, TEnum>),
-			new ListViewPicker(),
-			BindingMode.OneWay);
+			null,
+			BindingMode.OneWay,
+			defaultValueCreator: bindable => new ListViewPicker());
 
 		public ListViewPicker ListPicker
 		{
@@ -1085,7 +1086,13 @@ namespace Shared.Core.Views
 			}
 
 			// Both setup methods add rows and columns without clearing what is already there, so
-			// assigning Toggles again adds to the existing layout.
+			// the grids are emptied first before the layout is built again.
+			_infoContainerToggles.Children.Clear();
+			_infoContainerToggles.RowDefinitions.Clear();
+			_togglesContainer.Children.Clear();
+			_togglesContainer.ColumnDefinitions.Clear();
+			_togglesScrollContent.Children.Clear();
+			_togglesScrollContent.ColumnDefinitions.Clear();
 			SetupInfoContainerToggles();
 			SetupTogglesContainerToggles();
 		}
