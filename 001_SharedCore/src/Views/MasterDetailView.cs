@@ -19,20 +19,23 @@ namespace Shared.Core.Views
         /// </summary>
         public static readonly BindableProperty BackCommandProperty = BindableProperty.Create("BackCommand", typeof(ICommand), typeof(MasterDetailView), null, propertyChanged: (bindable, oldValue, newValue) => {
             var view = bindable as MasterDetailView;
-            if (oldValue == null && newValue != null)
-            {
-                view._header.IsMenuVisible = false;
-                view._header.BackCommand = new Command(() => {
-                    ICommand cmd = (ICommand)newValue;
-                    if (cmd != null && cmd.CanExecute(null))
-                        cmd.Execute(null);
-                    // Completion is raised even when the bound command is null or cannot execute.
-                    view.RaiseCompleted(null);
-                });
-            }
+            if (oldValue == null && newValue != null && view._header != null)
+                view.WireBackCommand((ICommand)newValue);
         });
 
+        void WireBackCommand(ICommand cmd)
+        {
+            _header.IsMenuVisible = false;
+            _header.BackCommand = new Command(() => {
+                if (cmd != null && cmd.CanExecute(null))
+                    cmd.Execute(null);
+                // Completion is raised even when the bound command is null or cannot execute.
+                RaiseCompleted(null);
+            });
+        }
+
         bool _detailIsShowing;
+        bool _isToggling;
         public NavigationHeaderView _header;
         protected readonly ILayoutManager _layoutManager;
         protected readonly IDeviceHelper _deviceHelper;
@@ -83,7 +86,7 @@ namespace Shared.Core.Views
 
         public bool CanRotate
         {
-			get { return PresentedView.CanRotate; }
+			get { return _displayBoth ? (Master.CanRotate && Detail.CanRotate) : PresentedView.CanRotate; }
 			set { }
         }
         public string Title { get; set; }
@@ -98,13 +101,16 @@ namespace Shared.Core.Views
         protected override void OnParentSet()
         {
             base.OnParentSet();
-            Initialize();
+            if (_header == null)
+                Initialize();
         }
 
         public virtual async Task<bool> Toggle()
         {
             // Tablets always show both panes, so toggling does nothing there and reports false.
             if (_displayBoth)
+                return false;
+            if (_isToggling)
                 return false;
 
             INavigationView<BindableObject> start = Master, end = Detail;
@@ -118,7 +124,15 @@ namespace Shared.Core.Views
             // The incoming pane becomes visible before the slide so it is drawn while it moves.
             // The outgoing pane is hidden only after the slide ends.
             end.IsVisible = true;
-            await Transition();
+            _isToggling = true;
+            try
+            {
+                await Transition();
+            }
+            finally
+            {
+                _isToggling = false;
+            }
             start.IsVisible = false;
 
             // The flag flips only after Transition, because Transition reads the old state to pick
@@ -199,6 +213,8 @@ namespace Shared.Core.Views
         {
             BackgroundColor = (Color)App.GetResourceValue("BackgroundColor");
             _header = BuildHeader();
+            if (BackCommand != null)
+                WireBackCommand(BackCommand);
 
             Children.Add(_header);
             // Master and Detail must be ContentView instances, because they are cast to it here
