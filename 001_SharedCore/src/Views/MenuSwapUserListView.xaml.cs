@@ -86,6 +86,9 @@ namespace Shared.Core.Views
 
 		private void BuildList()
 		{
+			_UIEntries.Clear();
+			ScrollSavedUsers.Children.Clear();
+
 			if (_savedUsers == null || _savedUsers.Count == 0)
 				return;
 
