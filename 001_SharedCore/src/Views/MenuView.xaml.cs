@@ -135,6 +135,7 @@ namespace Shared.Core.Views
 			// Hiding and lowering the overlay puts the main entries scroll back on top so it
 			// receives taps again.
 			SubEntriesScroll.IsVisible = false;
+			EntriesScroll.IsVisible = true;
 			ParentEntryLayout.LowerChild(SubEntriesScroll);
 
 		}
@@ -236,6 +237,7 @@ namespace Shared.Core.Views
 					AddSubMenuSection(i == 0, SubEntriesPanel, menuObj.Groups[i]);
 				}
 
+				_prevSubMenu = -1;
 				EntriesScroll.IsVisible = false;
 				SubEntriesPanel.IsVisible = true;
 				return;
@@ -556,6 +558,7 @@ namespace Shared.Core.Views
         {
             _groupItems?.Clear();
             _groupItems = null;
+            _prevSubMenu = -1;
             BuildMenu();
         }
 
