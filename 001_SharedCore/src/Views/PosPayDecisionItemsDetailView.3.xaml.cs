@@ -39,7 +39,8 @@ namespace Shared.Core.Views
             };
             // Attaches the binding proxy that the check image reads its current item from.
             // Removing it leaves the image view without an item.
-            root.Behaviors.Add(new BindingProxyBehavior());
+            var bindingProxyBehavior = new BindingProxyBehavior();
+            root.Behaviors.Add(bindingProxyBehavior);
             root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
@@ -172,10 +173,10 @@ namespace Shared.Core.Views
             // context, alongside the current item, so it can track which cheque is shown.
             checkImageView.SetBinding(CheckImageView.ItemsProperty, new Binding("BindingContext.ItemsSource", source: CarouselView));
             checkImageView.SetBinding(CheckImageView.SelectedItemProperty, new Binding("BindingContext.SelectedItem", source: CarouselView));
-            // The per-item data comes from the resource keyed "BindingProxyBehavior" rather than
-            // from this cell's binding context. That depends on the proxy behaviour attached to
+            // The per-item data comes from the proxy behaviour attached to the root grid rather
+            // than from this cell's binding context. That depends on the proxy behaviour attached to
             // the root grid, so keep that registration in place.
-            checkImageView.SetBinding(CheckImageView.ItemProperty, new Binding("Data", source: GetResource<object>("BindingProxyBehavior")));
+            checkImageView.SetBinding(CheckImageView.ItemProperty, new Binding("Data", source: bindingProxyBehavior));
             imageContainer.Content = checkImageView;
             contentGrid.Children.Add(imageContainer);
 
