@@ -106,7 +106,8 @@ namespace Shared.Core.ViewModels
 
                     // An item already marked Return gets no second return request.
                     if (item.Decision.Id == AchPosPayDecisionItemStatusEnum.Return) return;
-                    result = await _dialogService.DisplayActionSheet(null, "Cancel", null, ReturnReasons.Select(x => x.Label).ToArray());
+                    // A sheet dismissed without a choice gives null and counts as "Cancel".
+                    result = await _dialogService.DisplayActionSheet(null, "Cancel", null, ReturnReasons.Select(x => x.Label).ToArray()) ?? "Cancel";
                     // Matching is by label text; a cancelled sheet finds no reason.
                     itemReturnReason = ReturnReasons?.FirstOrDefault(x => x.Label == result);
                 }
@@ -143,7 +144,7 @@ namespace Shared.Core.ViewModels
 
                 var result = await _dialogService.DisplayActionSheet(null, "Cancel", null, options.ToArray());
 
-                if (result != "Cancel")
+                if (result != null && result != "Cancel")
                 {
                     // Payment is requested before the filter editor opens, so cancelling the
                     // editor does not undo the payment.
