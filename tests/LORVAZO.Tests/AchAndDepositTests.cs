@@ -32,7 +32,13 @@ namespace LORVAZO.Tests
 
 				// The row opens its card; the card's Pay offers the filter options, the item is paid, then the filter form opens.
 				TapRow(Until(() => Tree().OfType<ListView>().FirstOrDefault(l => In(l, decisions))), item);
-				Tap(Until(() => Tree().OfType<Button>().FirstOrDefault(b => b.AutomationId == "PayButton" && b.BindingContext == item)));
+				var pay = Until(() => Tree().OfType<Button>().FirstOrDefault(b => b.AutomationId == "PayButton" && b.BindingContext == item));
+				// A sheet dismissed without a choice (back key, a tap beside it) pays nothing.
+				Tap(pay);
+				ChooseAction(null);
+				System.Threading.Thread.Sleep(2000);
+				Assert.Equal(AchPosPayDecisionItemStatusEnum.Undecided, OnMain(() => item.Decision.Id));
+				Tap(pay);
 				ChooseAction("Authorize & Create Filter");
 				Until(() => item.Decision.Id == AchPosPayDecisionItemStatusEnum.Pay && list.RemainingCount == remaining - 1);
 				Until(() => Find<Button>("SaveAchFilter"));

@@ -41,6 +41,15 @@ namespace LORVAZO.Tests
 
 				// A row opens its card in the carousel; Pay decides it.
 				TapRow(rows, items[0]);
+
+				// Its check image, tapped, opens full-screen from the images already loaded; the spinner goes once it shows.
+				var image = Until(() => Tree().OfType<CheckImageView>().FirstOrDefault(c => c.Item == items[0] && !c.ViewModel.IsBusy));
+				Tap(Until(() => Tree().OfType<Image>().FirstOrDefault(i => i.AutomationId == "CheckImage" && In(i, image))));
+				var full = Until(() => Tree().OfType<CheckImageView>().FirstOrDefault(c => c.IsFullView));
+				Until(() => !full.ViewModel.IsBusy);
+				Tap(Until(() => Tree().OfType<Button>().FirstOrDefault(b => b.AutomationId == "CloseCheckImage" && In(b, full))));
+				Until(() => !Tree().Contains(full));
+
 				Tap(Until(() => Tree().OfType<Button>().FirstOrDefault(b => b.AutomationId == "PayButton" && b.BindingContext == items[0])));
 				Until(() => Texts().Contains("Item successfully marked as paid") && items[0].Decision.Id == PosPayDecisionItemStatus.Pay);
 
