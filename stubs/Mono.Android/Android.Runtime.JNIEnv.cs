@@ -7,7 +7,7 @@
 // calls on a managed peer (a Java.Lang.Object subclass written in C#) go to its [Register] connector, as
 // Java calling into an Android Callable Wrapper would; calls on any other class return defaults (0, false, null).
 // No library stand-in keeps fields that Java code sets: SetField drops the value.
-// Only the members the binding (004_Com) calls are here; JValue carries the argument types its signatures
+// Only the members the binding (SolviNiaBinding) calls are here; JValue carries the argument types its signatures
 // use (boolean, int, long, double, object).
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stand-in for the Java side of the TrustDefender SDK (com/solvinia/TrustDefender/*), the device-profiling
-// (fraud) service that 004_Com binds: a plain stand-in, not the SDK rebuilt. It profiles nothing and
+// (fraud) service that SolviNiaBinding binds: a plain stand-in, not the SDK rebuilt. It profiles nothing and
 // sends nothing.
 // How it is reached: 004's project references this assembly and marks itself with
 // [assembly: Java.Interop.JavaLibrary("TrustDefenderSdk")] (an AssemblyAttribute in SolviNiaBinding.csproj, in
