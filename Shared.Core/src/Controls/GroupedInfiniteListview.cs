@@ -28,15 +28,15 @@ namespace Shared.Core.Controls
             // list.
             var groupIndex = 0;
 
-            foreach (var a in (IEnumerable<Cell>)TemplatedItemsList)
+            foreach (var a in TemplatedItemsList)
             {
                 // Matches by reference on BindingContext, so an equal but distinct object is not
                 // found.
-                var _item = ((IEnumerable<Cell>)TemplatedItemsList.GetGroup(groupIndex)).FirstOrDefault(x => x.BindingContext == item);
+                var cell = TemplatedItemsList.GetGroup(groupIndex).FirstOrDefault(x => x.BindingContext == item);
 
-                if (_item != null)
+                if (cell != null)
                 {
-                    return _item;
+                    return cell;
                 }
 
                 groupIndex++;

@@ -442,7 +442,7 @@ namespace Shared.Core.Controls
       return !IsPhone || (iNav != null && iNav.CanRotate);
     }
 
-    private void PresentedContentPropertyChanged(object sender, PropertyChangedEventArgs e)
+    private void OnSpinnerTargetPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       var view = sender as View;
       // Only geometry properties move the spinner layout to follow the view it covers.
@@ -472,7 +472,7 @@ namespace Shared.Core.Controls
         // spinner layout.
         if (_prevSpinnerLayout != null)
         {
-          _prevSpinnerLayout.PropertyChanged -= PresentedContentPropertyChanged;
+          _prevSpinnerLayout.PropertyChanged -= OnSpinnerTargetPropertyChanged;
           _prevSpinnerLayout = null;
         }
 
@@ -500,7 +500,7 @@ namespace Shared.Core.Controls
           bounds = spinnerTarget.Bounds;
           flags = AbsoluteLayoutFlags.None;
           _prevSpinnerLayout = spinnerTarget;
-          spinnerTarget.PropertyChanged += PresentedContentPropertyChanged;
+          spinnerTarget.PropertyChanged += OnSpinnerTargetPropertyChanged;
         }
         AbsoluteLayout.SetLayoutBounds(_spinnerLayout, bounds);
         AbsoluteLayout.SetLayoutFlags(_spinnerLayout, flags);
@@ -544,7 +544,7 @@ namespace Shared.Core.Controls
 
         if (_prevSpinnerLayout != null)
         {
-          _prevSpinnerLayout.PropertyChanged -= PresentedContentPropertyChanged;
+          _prevSpinnerLayout.PropertyChanged -= OnSpinnerTargetPropertyChanged;
           _prevSpinnerLayout = null;
         }
       });
@@ -984,7 +984,7 @@ namespace Shared.Core.Controls
       ContentView header = GetNavigationHeader(content, target, hasMenu);
       // Row 0 sizes to the header and row 1 takes the rest; without a header, row 0 collapses to
       // zero height.
-      Grid stack = new Grid
+      Grid container = new Grid
       {
         BackgroundColor = (Color)App.GetResourceValue("BackgroundColor"),
         HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -1005,13 +1005,13 @@ namespace Shared.Core.Controls
       if (header != null)
       {
         header.Margin = new Thickness(.0, topOffset, .0, .0);
-        stack.Children.Add(header);
+        container.Children.Add(header);
         Grid.SetRow(header, 0);
       }
-      stack.Children.Add(content);
+      container.Children.Add(content);
 
       Grid.SetRow(content, 1);
-      return stack;
+      return container;
     }
 
     public void RemoveContentPanel(ContentPanel contentPanel)
@@ -1240,15 +1240,15 @@ namespace Shared.Core.Controls
               }
               else
               {
-                var str = string.Empty;
+                var messagesText = string.Empty;
                 foreach (var r in (response.Messages ?? Enumerable.Empty<EventMessage>()).Where(m => !string.IsNullOrWhiteSpace(m.Message)))
                 {
-                  str += r.Message.Replace("\r\n", "") + " ";
+                  messagesText += r.Message.Replace("\r\n", "") + " ";
                 }
                 // A message containing a single quote has it replaced with &quot; so it cannot
                 // close the script's string literal early; each message also has its line breaks
                 // removed and gains a trailing space.
-                script = "DepositCheckStatus(" + (!response.HasError).ToString().ToLower() + ",'" + str.Replace("'", "&quot;") + "');";
+                script = "DepositCheckStatus(" + (!response.HasError).ToString().ToLower() + ",'" + messagesText.Replace("'", "&quot;") + "');";
               }
 
               Device.BeginInvokeOnMainThread(() =>
@@ -1460,19 +1460,19 @@ namespace Shared.Core.Controls
         case BridgeAction.DailySummary:
           return new DailySummaryView();
         case BridgeAction.PosPayIssuedItemListInReview:
-          var p = new PosPayIssuedItemsMasterDetailView();
+          var inReviewIssuedView = new PosPayIssuedItemsMasterDetailView();
           // Filters are cleared before the in-review status is toggled, so that status is the only
           // one selected.
-          p.SearchFilter.ClearFiltersCommand.Execute(null);
-          p.SearchFilter.Model.ItemTypes =
+          inReviewIssuedView.SearchFilter.ClearFiltersCommand.Execute(null);
+          inReviewIssuedView.SearchFilter.Model.ItemTypes =
             Models.Enums.PosPayIssuedItemSummaryTypeEnum.AllIndividual;
-          p.SearchFilter.ToggleFilterCommand.Execute(Models.Enums.PosPayIssuedItemSummaryStatusEnum.InReview);
-          return p;
+          inReviewIssuedView.SearchFilter.ToggleFilterCommand.Execute(Models.Enums.PosPayIssuedItemSummaryStatusEnum.InReview);
+          return inReviewIssuedView;
         case BridgeAction.AchPosPayPreAuthItemListInReview:
-          var a = new AchPosPayPreAuthItemsMasterDetailView();
-          a.SearchFilter.ClearFiltersCommand.Execute(null);
-          a.SearchFilter.ToggleFilterCommand.Execute(Models.Enums.AchPosPayPreAuthItemStatusEnum.InReview);
-          return a;
+          var inReviewPreAuthView = new AchPosPayPreAuthItemsMasterDetailView();
+          inReviewPreAuthView.SearchFilter.ClearFiltersCommand.Execute(null);
+          inReviewPreAuthView.SearchFilter.ToggleFilterCommand.Execute(Models.Enums.AchPosPayPreAuthItemStatusEnum.InReview);
+          return inReviewPreAuthView;
       }
       return null;
     }

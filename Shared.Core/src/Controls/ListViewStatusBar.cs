@@ -235,7 +235,7 @@ namespace Shared.Core.Controls
                         }
                 };
 
-                var labelStyle = new Label
+                var counterLabel = new Label
                 {
                     TextColor = (Color)Application.Current.Resources["LightNeutralColor"],
                     BackgroundColor = Color.Transparent,
@@ -246,8 +246,8 @@ namespace Shared.Core.Controls
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Center
                 };
-                labelStyle.SetBinding(Label.TextProperty, new Binding(nameof(Counter), converter: new NumberAbbreviationConverter(), source: this));
-                counter.Content = labelStyle;
+                counterLabel.SetBinding(Label.TextProperty, new Binding(nameof(Counter), converter: new NumberAbbreviationConverter(), source: this));
+                counter.Content = counterLabel;
 
                 container.Children.Add(counter);
                 Grid.SetColumn(counter, 3);

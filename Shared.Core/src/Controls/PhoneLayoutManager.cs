@@ -56,7 +56,7 @@ namespace Shared.Core.Controls
             // so the closing animation stays visible until it ends.
             newPanel.RegisterClose(async panel =>
             {
-                await panel.TranslateTo(Width, 0, 300, Easing.Linear);
+                await panel.TranslateTo(Width, 0, SlideSpeed, Easing.Linear);
                 panel.IsVisible = false;
                 panel.IsOpen = false;
                 RemoveContentPanel(panel);
@@ -92,7 +92,7 @@ namespace Shared.Core.Controls
                     newPanel.Opacity = 1;
                     this.RaiseChild(newPanel);
 
-                    await newPanel.TranslateTo(0, 0, 300, Easing.Linear);
+                    await newPanel.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
                     newPanel.TranslationX = 0;
                     newPanel.IsOpen = true;
                     
@@ -149,7 +149,7 @@ namespace Shared.Core.Controls
                 }
                 navigationObject?.OnDisappearing();
 
-                await panel.TranslateTo(Width, 0, 300, Easing.Linear);
+                await panel.TranslateTo(Width, 0, SlideSpeed, Easing.Linear);
 
                 panel.IsVisible = false;
                 panel.IsOpen = false;
@@ -184,7 +184,7 @@ namespace Shared.Core.Controls
             newPanel.TranslationX = Width;
             newPanel.Opacity = 1;
 
-            await newPanel.TranslateTo(0, 0, 300, Easing.Linear);
+            await newPanel.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
             newPanel.TranslationX = 0;
 
             newPanel.IsOpen = true;
@@ -204,7 +204,7 @@ namespace Shared.Core.Controls
 
             // Captured before MainContent is replaced so the old view can be removed and told it
             // is disappearing after the fade-in.
-            View oldMainConent = MainContent;
+            View oldMainContent = MainContent;
 
             HybridWebView newWebView = App.Current.UsingScreenReader ? new AccessibleWebView() : new HybridWebView();
 
@@ -229,14 +229,14 @@ namespace Shared.Core.Controls
 
                 HideSpinner();
 
-                await newWebView.FadeTo(1, 300, Easing.Linear);
+                await newWebView.FadeTo(1, FadeSpeed, Easing.Linear);
                 newWebView.Opacity = 1;
 
                 // The old main content is removed only after the new page is fully opaque, so
                 // there is no gap showing through.
-                Children.Remove(oldMainConent);
+                Children.Remove(oldMainContent);
 
-                ExtractINavigationObject(oldMainConent)?.OnDisappearing();
+                ExtractINavigationObject(oldMainContent)?.OnDisappearing();
 
                 // Cancelling the token marks a user swap as complete. This happens only once the
                 // new main page is visible.
@@ -341,7 +341,7 @@ namespace Shared.Core.Controls
 
                 // Uses MainContent, which is this same web view at this point, set at the end of
                 // this method.
-                await MainContent.FadeTo(1, 300, Easing.Linear);
+                await MainContent.FadeTo(1, FadeSpeed, Easing.Linear);
                 MainContent.Opacity = 1;
             };
 
@@ -439,7 +439,7 @@ namespace Shared.Core.Controls
 
             if (panel != null)
             {
-                panel.TranslateTo(0, 0, 300, Easing.Linear);
+                panel.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
             }
 
             ShowEnvironmentOverlay();
@@ -468,7 +468,7 @@ namespace Shared.Core.Controls
 
                 // The menu slides out before the close strip and menu are lowered, so it stays on
                 // top while it animates away.
-                await this.MenuContent.TranslateTo(-this.Width, 0, 300, Easing.Linear);
+                await this.MenuContent.TranslateTo(-this.Width, 0, SlideSpeed, Easing.Linear);
                 this.LowerChild(MenuContent);
 
                 this.LowerChild(_closeMenuGesture);
@@ -494,7 +494,7 @@ namespace Shared.Core.Controls
                 MenuContent.IsVisible = true;
                 this.RaiseChild(MenuContent);
 
-                await this.MenuContent.TranslateTo(0, 0, 300, Easing.Linear);
+                await this.MenuContent.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
 
                 HidePanel(ViewTarget.Modal); //hide other panels
 
@@ -577,14 +577,14 @@ namespace Shared.Core.Controls
                     // snaps back closed.
                     if ((MenuContent.TranslationX + MenuContent.Width) > (MainContent.Width / 4))
                     {
-                        await this.MenuContent.TranslateTo(0, 0, 300, Easing.Linear);
+                        await this.MenuContent.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
                         this.SetMenuCloseGestureRecognizer();
 
                         this.IsMenuOpen = true;
                     }
                     else
                     {
-                        await this.MenuContent.TranslateTo(-this.MenuContent.Width, 0, 300, Easing.Linear);
+                        await this.MenuContent.TranslateTo(-this.MenuContent.Width, 0, SlideSpeed, Easing.Linear);
                         this.IsMenuOpen = false;
 
                     }
@@ -610,7 +610,7 @@ namespace Shared.Core.Controls
 
 
                 case GestureStatus.Canceled:
-                    await this.MenuContent.TranslateTo(-this.MenuContent.Width, 0, 300, Easing.Linear);
+                    await this.MenuContent.TranslateTo(-this.MenuContent.Width, 0, SlideSpeed, Easing.Linear);
                     this.IsMenuOpen = false;
 
                     break;
@@ -653,13 +653,13 @@ namespace Shared.Core.Controls
                     // example, with a 400-wide screen a drag of 20 or more closes it.
                     if (Math.Abs(MenuContent.TranslationX) < MainContent.Width * 0.05)
                     {
-                        await this.MenuContent.TranslateTo(0, 0, 300, Easing.Linear);
+                        await this.MenuContent.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
                         this.IsMenuOpen = true;
 
                     }
                     else
                     {
-                        await this.MenuContent.TranslateTo(-this.MenuContent.Width, 0, 300, Easing.Linear);
+                        await this.MenuContent.TranslateTo(-this.MenuContent.Width, 0, SlideSpeed, Easing.Linear);
                         this.LowerChild(_closeMenuGesture);
                         this.IsMenuOpen = false;
 
@@ -675,7 +675,7 @@ namespace Shared.Core.Controls
 
 
                 case GestureStatus.Canceled:
-                    await this.MenuContent.TranslateTo(0, 0, 300, Easing.Linear);
+                    await this.MenuContent.TranslateTo(0, 0, SlideSpeed, Easing.Linear);
                     this.IsMenuOpen = true;
 
                     break;

@@ -109,10 +109,10 @@ namespace Shared.Core.Controls
                 // Controls are refreshed, and the ID entry rewritten, only when a saved user is
                 // set or cleared; assigning null over null leaves the typed ID alone. The password
                 // is cleared either way so it never carries over to a different user.
-                Boolean UpdateControls = (_savedUser != null || value != null);
+                Boolean savedUserChanged = (_savedUser != null || value != null);
                 _savedUser = value;
                 PasswordEntry.Text = string.Empty;
-                UpdateUIControls(UpdateControls);
+                UpdateUIControls(savedUserChanged);
             }
         }
 
@@ -215,14 +215,14 @@ namespace Shared.Core.Controls
             TouchIDDialogView popup = new TouchIDDialogView();
             string promptMessage = "Sign in as " + SavedUser.Name;
 
-            FingerprintResult fp = await popup.ShowBioMetricDialog(promptMessage, _deviceSettings, (AbsoluteLayout)App.Current.LayoutManager);
-            if (fp.AuthenticateResult == AuthenticationResult.Success)
+            FingerprintResult fingerprintResult = await popup.ShowBioMetricDialog(promptMessage, _deviceSettings, (AbsoluteLayout)App.Current.LayoutManager);
+            if (fingerprintResult.AuthenticateResult == AuthenticationResult.Success)
             {
                 // On success the dialog's token is sent in place of a password.
-                this.SignUserIn(fp.Token);
+                this.SignUserIn(fingerprintResult.Token);
             }
-            else if (fp.AuthenticateResult == AuthenticationResult.Failed
-                    || fp.AuthenticateResult == AuthenticationResult.FailedExcess)
+            else if (fingerprintResult.AuthenticateResult == AuthenticationResult.Failed
+                    || fingerprintResult.AuthenticateResult == AuthenticationResult.FailedExcess)
 			{
 				// Both Failed and FailedExcess lock biometric sign-in. The lock is cleared only by
 				// a later password sign-in by a saved biometric user.
@@ -302,7 +302,7 @@ namespace Shared.Core.Controls
         public async void SignUserIn(byte[] passwordToken)
         {
             Boolean success = false;
-            MobileResponse audited = null;
+            MobileResponse enableBiometricResponse = null;
             MobileResponse signonResponse = null;
             FingerprintResult termsResult = null;
 
@@ -317,7 +317,7 @@ namespace Shared.Core.Controls
                 AuthenticateButtonEnabled?.Invoke(this, new AuthenticateButtonEnabledEventArgs(false));
                 App.Current.LayoutManager.ShowSpinner(null, false, 15);
                 string userName = UserNameEntry.Text;
-                string pswd = PasswordEntry.Text;
+                string password = PasswordEntry.Text;
 
                 // AuthenticateOnly checks the credentials without signing on. It never sends a
                 // biometric token and never asks to remember the user.
@@ -326,7 +326,7 @@ namespace Shared.Core.Controls
                     signonResponse = await Session.ValidateCredentials(
                                             userName,
                                             _savedUser?.Token,
-                                            pswd,
+                                            password,
                                             _rememberBioMetric);
                 }
                 else
@@ -334,7 +334,7 @@ namespace Shared.Core.Controls
                     signonResponse = await Session.SignOn(
                                             userName,
                                             _savedUser?.Token,
-                                            pswd,
+                                            password,
                                             passwordToken,
                                             _rememberUser,
                                             _rememberBioMetric);
@@ -349,7 +349,7 @@ namespace Shared.Core.Controls
                     // and then, re-enable the bio metric data for the user.
                     if (_savedUser != null
                          && _savedUser.UsingBioMetric
-                         && _deviceSettings.IsBioMetricLocked && pswd != null)
+                         && _deviceSettings.IsBioMetricLocked && password != null)
                     {
                         _deviceSettings.IsBioMetricLocked = false;
                     }
@@ -393,13 +393,13 @@ namespace Shared.Core.Controls
 
                             if (_rememberBioMetric)
                             {
-                                audited = await Session.EnableBiometric(_savedUser.Token, termsResult.Data);
+                                enableBiometricResponse = await Session.EnableBiometric(_savedUser.Token, termsResult.Data);
 
-                                if (!audited.HasError)
+                                if (!enableBiometricResponse.HasError)
                                 {
                                     // The record is marked as using biometric and saved only when
                                     // the server accepted enabling it.
-                                    _savedUser.UsingBioMetric = !audited.HasError;
+                                    _savedUser.UsingBioMetric = !enableBiometricResponse.HasError;
                                     saveUser = true;
                                 }
                                 else
@@ -416,7 +416,7 @@ namespace Shared.Core.Controls
                                 // Declining the terms yields a response with no error but a
                                 // FunctionFailed type. In AuthenticateOnly mode this is passed on
                                 // as the result.
-                                audited = new MobileResponse
+                                enableBiometricResponse = new MobileResponse
                                 {
                                     HasError = false,
                                     ErrorType = ResponseErrorType.FunctionFailed
@@ -431,7 +431,7 @@ namespace Shared.Core.Controls
                             {
                                 // From here on the host's event carries the enable-biometric
                                 // result instead of the credential check.
-                                signonResponse = audited;
+                                signonResponse = enableBiometricResponse;
                             }
                         }
                     }

@@ -20,9 +20,9 @@ namespace Shared.Core.Views
 		{
 			// The three statuses offered as filter toggles, shown in this order.
 			var undecided = new SearchToggle() { Toggle = AchPosPayDecisionItemStatusEnum.Undecided };
-            var returnd = new SearchToggle() { Toggle = AchPosPayDecisionItemStatusEnum.Return };
-            var payd = new SearchToggle() { Toggle = AchPosPayDecisionItemStatusEnum.Pay };
-            Toggles = new List<SearchToggle> { undecided, returnd, payd };
+            var returnToggle = new SearchToggle() { Toggle = AchPosPayDecisionItemStatusEnum.Return };
+            var payToggle = new SearchToggle() { Toggle = AchPosPayDecisionItemStatusEnum.Pay };
+            Toggles = new List<SearchToggle> { undecided, returnToggle, payToggle };
             // By default only Undecided is selected, so the filter first lists items still waiting
             // for a pay-or-return decision.
             DefaultToggles = new List<SearchToggle> { undecided };

@@ -20,15 +20,15 @@ namespace Shared.Core.Views
             _deviceSettings = DependencyService.Get<DeviceSettings>(DependencyFetchTarget.GlobalInstance);
             ICommand entrySelected = new Command<int>(OnEntrySelect);
 
-            Color colorSeperator = (Color)App.GetResourceValue("NeutralColor");
+            Color neutralColor = (Color)App.GetResourceValue("NeutralColor");
 
             for (int i = 0; i < App.Current.EnvironmentList.Count; i++)
             {
                 EnvironmentDefinition envDef = App.Current.EnvironmentList[i];
 
-                EnvironmentList.Children.Add(new BoxView { HeightRequest = 1, Margin = new Thickness(0, 15, 0, 0), HorizontalOptions = LayoutOptions.Fill, Color = colorSeperator });
+                EnvironmentList.Children.Add(new BoxView { HeightRequest = 1, Margin = new Thickness(0, 15, 0, 0), HorizontalOptions = LayoutOptions.Fill, Color = neutralColor });
                 EnvironmentList.Children.Add(new BoxView { WidthRequest = 150, HeightRequest = 4, Margin = new Thickness(0, 0, 0, 15), HorizontalOptions = LayoutOptions.Center, Color = envDef.OverlayColor });
-                Label label = new Label() { FontSize = 18, HorizontalOptions = LayoutOptions.Center, Text = envDef.Name, TextColor = colorSeperator };
+                Label label = new Label() { FontSize = 18, HorizontalOptions = LayoutOptions.Center, Text = envDef.Name, TextColor = neutralColor };
                 // The tap passes the loop index, so the label order must match the order of
                 // EnvironmentList.
                 label.GestureRecognizers.Add(new TapGestureRecognizer() { Command = entrySelected, CommandParameter = i });
@@ -62,11 +62,11 @@ namespace Shared.Core.Views
             App.Current.LayoutManager.ShowSpinner(null, false, 15);
 
             string code = AdminCodeEntry.Text;
-            MobileResponse data = await App.Current.Session.ValidateAdminCode(code);
+            MobileResponse response = await App.Current.Session.ValidateAdminCode(code);
 
             App.Current.LayoutManager.HideSpinner();
 
-            if (data.HasError)
+            if (response.HasError)
             {
                 bool closed = true;
 

@@ -149,23 +149,23 @@ namespace Shared.Core.Views {
 			base.SetBindings();
 
 			// The view model must derive from BindableObject, or the binding calls below throw.
-			var tempViewModel = ViewModel as BindableObject;
+			var bindableViewModel = ViewModel as BindableObject;
 
 			// Two-way, so the view model's Orientation, Title, CanDisappear and Mode stay in step
 			// with this screen.
-			tempViewModel.SetBinding( BaseViewModel.OrientationProperty, new Binding( nameof( Orientation ), BindingMode.TwoWay ) {
+			bindableViewModel.SetBinding( BaseViewModel.OrientationProperty, new Binding( nameof( Orientation ), BindingMode.TwoWay ) {
 				Source = this
 			} );
 
-			tempViewModel.SetBinding( BaseViewModel.TitleProperty, new Binding( nameof( Title ), BindingMode.TwoWay ) {
+			bindableViewModel.SetBinding( BaseViewModel.TitleProperty, new Binding( nameof( Title ), BindingMode.TwoWay ) {
 				Source = this
 			} );
 
-			tempViewModel.SetBinding( BaseViewModel.CanDisappearProperty, new Binding( nameof( CanDisappear ), BindingMode.TwoWay ) {
+			bindableViewModel.SetBinding( BaseViewModel.CanDisappearProperty, new Binding( nameof( CanDisappear ), BindingMode.TwoWay ) {
 				Source = this
 			} );
 
-			tempViewModel.SetBinding( BaseViewModel.ModeProperty, new Binding( nameof( Mode ), BindingMode.TwoWay ) {
+			bindableViewModel.SetBinding( BaseViewModel.ModeProperty, new Binding( nameof( Mode ), BindingMode.TwoWay ) {
 				Source = this
 			} );
 		}

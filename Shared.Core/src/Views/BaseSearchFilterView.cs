@@ -84,7 +84,7 @@ namespace Shared.Core.Views
 
 		public object UiOptions
 		{
-			get { return (object)GetValue(UiOptionsProperty); }
+			get { return GetValue(UiOptionsProperty); }
 			set { SetValue(UiOptionsProperty, value); }
 		}
 
@@ -197,7 +197,7 @@ namespace Shared.Core.Views
 		private bool _FilterBarEnabled = true;
 		private ICommand _toggleSearchCommand { get; set; }
 		private ICommand _toggleInfoCommand { get; set; }
-		private ICommand _scrollTogglesComand { get; set; }
+		private ICommand _scrollTogglesCommand { get; set; }
 		protected IList<TriggerBase> AddButtonTriggers { get; set; } = new List<TriggerBase>();
 		private IValueConverter _listContainsConverter = new ListContainsConverter();
 
@@ -626,7 +626,7 @@ namespace Shared.Core.Views
 			};
 			_scrollLeftContainer.GestureRecognizers.Add(new TapGestureRecognizer()
 			{
-				Command = _scrollTogglesComand,
+				Command = _scrollTogglesCommand,
 				CommandParameter = Direction.Left
 			});
 
@@ -648,7 +648,7 @@ namespace Shared.Core.Views
 			};
 			_scrollRightContainer.GestureRecognizers.Add(new TapGestureRecognizer()
 			{
-				Command = _scrollTogglesComand,
+				Command = _scrollTogglesCommand,
 				CommandParameter = Direction.Right
 			});
 			_togglesContainer = new Grid()
@@ -685,7 +685,7 @@ namespace Shared.Core.Views
 			int column = 0;
 			if (_internalToggles != null && _internalToggles.Any())
 			{
-				var textLabel = new Label()
+				var infoIconLabel = new Label()
 				{
 					VerticalOptions = LayoutOptions.Center,
 					HorizontalOptions = LayoutOptions.Center,
@@ -693,35 +693,35 @@ namespace Shared.Core.Views
 					Text = Font.IconFont.Information
 				};
 
-				var toggleContainer = new ContentView()
+				var infoButton = new ContentView()
 				{
 					BackgroundColor = Color.Transparent,
 					WidthRequest = 40,
-					Content = textLabel,
+					Content = infoIconLabel,
 					VerticalOptions = LayoutOptions.FillAndExpand
 				};
-				AutomationProperties.SetIsInAccessibleTree(toggleContainer, true);
-				AutomationProperties.SetName(toggleContainer, "Filter More Information");
+				AutomationProperties.SetIsInAccessibleTree(infoButton, true);
+				AutomationProperties.SetName(infoButton, "Filter More Information");
 
-				toggleContainer.GestureRecognizers.Add(
+				infoButton.GestureRecognizers.Add(
 					new TapGestureRecognizer()
 					{
 						Command = _toggleInfoCommand,
 					});
 
-				DataTrigger toggleTrigger = new DataTrigger(typeof(Label))
+				DataTrigger infoOpenTrigger = new DataTrigger(typeof(Label))
 				{
 					Binding = new Binding(nameof(_infoContainer.IsVisible), source: _infoContainer),
 					Value = true
 				};
-				toggleTrigger.Setters.Add(new Setter { Property = Label.TextProperty, Value = Font.IconFont.InformationFilled });
-				toggleTrigger.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = (Color)App.Current.Resources["Special4Color"] });
-				toggleTrigger.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = (Color)App.Current.Resources["PrimaryColor"] });
-				textLabel.Triggers.Add(toggleTrigger);
+				infoOpenTrigger.Setters.Add(new Setter { Property = Label.TextProperty, Value = Font.IconFont.InformationFilled });
+				infoOpenTrigger.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = (Color)App.Current.Resources["Special4Color"] });
+				infoOpenTrigger.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = (Color)App.Current.Resources["PrimaryColor"] });
+				infoIconLabel.Triggers.Add(infoOpenTrigger);
 
 				_togglesContainer.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-				_togglesContainer.Children.Add(toggleContainer);
-				Grid.SetColumn(toggleContainer, 0);
+				_togglesContainer.Children.Add(infoButton);
+				Grid.SetColumn(infoButton, 0);
 
 				var splitter = new BoxView
 				{
@@ -1036,7 +1036,7 @@ namespace Shared.Core.Views
 			// then; a command created later never reaches gestures that are already built.
 			_toggleSearchCommand = new Command(AnimateSearchToggle);
 			_toggleInfoCommand = new Command(() => AnimateInfoToggle());
-			_scrollTogglesComand = new Command<Direction>(async direction => await OnScrollToggles(direction));
+			_scrollTogglesCommand = new Command<Direction>(async direction => await OnScrollToggles(direction));
 		}
 
 		/// <summary>
@@ -1055,18 +1055,18 @@ namespace Shared.Core.Views
 			var defaults = new List<SearchToggle>();
 			foreach (var toggle in Toggles)
 			{
-				var t = new SearchToggle
+				var internalToggle = new SearchToggle
 				{
 					Toggle = toggle
 				};
 
-				var st = toggle as SearchToggle;
-				if (st != null)
+				var searchToggle = toggle as SearchToggle;
+				if (searchToggle != null)
 				{
-					t = st;
+					internalToggle = searchToggle;
 				}
 
-				_internalToggles.Add(t);
+				_internalToggles.Add(internalToggle);
 				if (typeof(EnumToggleValueGlyphModel<TEnum>).IsAssignableFrom(toggle.GetType()))
 				{
 					var enumMatchToggle = (EnumToggleValueGlyphModel<TEnum>)toggle;

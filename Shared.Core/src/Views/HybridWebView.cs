@@ -158,15 +158,15 @@ namespace Shared.Core.Views
         /// </summary>
         public bool OverridePageLoad(string url)
         {
-            var ct = Bridge.IsUrlHandled(url);
-            if (ct == null ||
-                ct.Action == BridgeAction.ViewToHandle ||
-                (IsLoading && ct.Action == BridgeAction.LandingPage)) return false;
+            var bridgeTask = Bridge.IsUrlHandled(url);
+            if (bridgeTask == null ||
+                bridgeTask.Action == BridgeAction.ViewToHandle ||
+                (IsLoading && bridgeTask.Action == BridgeAction.LandingPage)) return false;
             // NoAction is consumed without loading and without any handler.
-            if (ct.Action == BridgeAction.NoAction) return true;
+            if (bridgeTask.Action == BridgeAction.NoAction) return true;
             // The handler runs on a background task so this method returns at once. Its exceptions
             // are not observed here.
-            Task.Run(() => { App.Current.LayoutManager.HandleBridgeRequest(ct, this, null); });
+            Task.Run(() => { App.Current.LayoutManager.HandleBridgeRequest(bridgeTask, this, null); });
             return true;
         }
 

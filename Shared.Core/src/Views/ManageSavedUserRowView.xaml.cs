@@ -24,7 +24,7 @@ namespace Shared.Core.Views
         /// <summary>
         /// Requires a non-null parent; its BioMetricEnabled sets whether the switch can be used.
         /// </summary>
-        public ManageSavedUserRowView(SavedUserRecord entry, ManageSavedUsersView parent)
+        public ManageSavedUserRowView(SavedUserRecord savedUser, ManageSavedUsersView parent)
         {
             InitializeComponent();
             // Setting IsToggled from the saved record would otherwise fire OnBioMetricToggle and
@@ -32,9 +32,9 @@ namespace Shared.Core.Views
             _initializing = true;
 
             _Parent = parent;
-            _savedUser = entry;
-            UserLabel.Text = entry.Name;
-            UserBioMetricToggle.IsToggled = entry.UsingBioMetric;
+            _savedUser = savedUser;
+            UserLabel.Text = savedUser.Name;
+            UserBioMetricToggle.IsToggled = savedUser.UsingBioMetric;
             UserBioMetricToggle.IsEnabled = parent.BioMetricEnabled;
 
             _initializing = false;

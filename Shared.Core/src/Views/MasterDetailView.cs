@@ -113,17 +113,17 @@ namespace Shared.Core.Views
             if (_isToggling)
                 return false;
 
-            INavigationView<BindableObject> start = Master, end = Detail;
+            INavigationView<BindableObject> outgoing = Master, incoming = Detail;
 
             if (_detailIsShowing)
             {
-                start = Detail; end = Master;
+                outgoing = Detail; incoming = Master;
             }
 
-            start?.OnDisappearing();
+            outgoing?.OnDisappearing();
             // The incoming pane becomes visible before the slide so it is drawn while it moves.
             // The outgoing pane is hidden only after the slide ends.
-            end.IsVisible = true;
+            incoming.IsVisible = true;
             _isToggling = true;
             try
             {
@@ -133,7 +133,7 @@ namespace Shared.Core.Views
             {
                 _isToggling = false;
             }
-            start.IsVisible = false;
+            outgoing.IsVisible = false;
 
             // The flag flips only after Transition, because Transition reads the old state to pick
             // its target. Going to detail slides it onto the left bounds, and returning slides it
@@ -147,7 +147,7 @@ namespace Shared.Core.Views
             _header.SetBinding(NavigationHeaderView.TitleProperty, new Binding("Title") { Source = PresentedView });
 			_header.IsMenuVisible = _hasMenu;
 
-			end?.OnAppearing();
+			incoming?.OnAppearing();
             _layoutManager.SetOrientation(DeviceOrientation.Portrait,false); // force it into portrait
             return true;
         }
@@ -245,7 +245,7 @@ namespace Shared.Core.Views
         public void Draw()
         {
             // On Android the redraw is queued on the main thread rather than run inline.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 Device.BeginInvokeOnMainThread(InternalDraw);
                 return;

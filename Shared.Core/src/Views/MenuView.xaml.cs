@@ -27,7 +27,7 @@ namespace Shared.Core.Views
 		private readonly ICommand _tapSubCommand;
 		private readonly Thickness _titleMargin = new Thickness(10, 25, 10, 5);
 
-		private Color _seperatorColor;
+		private Color _separatorColor;
 		private Color _groupTitleColor;
 
 		private Color _iconColor;
@@ -273,7 +273,7 @@ namespace Shared.Core.Views
             // PrimaryColor falls back to a literal when the resource is missing. The other two
             // casts need their resources to exist.
             _groupTitleColor = (Color?) App.GetResourceValue("PrimaryColor") ?? Color.FromHex("#00c000");
-		    _seperatorColor = (Color) App.GetResourceValue("SecondaryColor");
+		    _separatorColor = (Color) App.GetResourceValue("SecondaryColor");
             _iconColor = (Color?) App.GetResourceValue("PrimaryColor") ?? Color.FromHex("#00afef");
             _entryTextColor = (Color) App.GetResourceValue("HeavyNeutralColor");
 
@@ -344,19 +344,19 @@ namespace Shared.Core.Views
 			{
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				HeightRequest = 1,
-				Color = _seperatorColor,
+				Color = _separatorColor,
 			});
 
-			int j = 0;
+			int column = 0;
 			Grid grid = null;
 			ContentView mainGridView = null;
 
 			foreach (var menuModel in groupModel.Items)
 			{
-				// A new row grid starts once j passes columnCount. Each row therefore holds
+				// A new row grid starts once column passes columnCount. Each row therefore holds
 				// columnCount + 1 tiles, matching the columnCount + 1 star columns added below. On
 				// a phone that is 3 tiles per row, elsewhere 4.
-				if (grid == null ||  j > columnCount)
+				if (grid == null ||  column > columnCount)
 				{
 					// The finished row is added only when it is replaced. The last row is added
 					// after the loop.
@@ -386,15 +386,13 @@ namespace Shared.Core.Views
 						grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 					}
 
-					j = 0;
+					column = 0;
 				}
 
-				//grab local copy for gesture recognizer
-				var menuModel1 = menuModel;
 				// The tap command receives this position in _menuList, so the list and the
 				// rendered tiles must be cleared and rebuilt together. BuildMenu clears both
 				// before adding sections.
-				this._menuList.Add(menuModel1);
+				this._menuList.Add(menuModel);
 				var index = this._menuList.Count - 1;
 
 				//create entry
@@ -411,11 +409,11 @@ namespace Shared.Core.Views
 				};
 
 				var glyph = "";
-				if (menuModel1.IconGlyph != null)
+				if (menuModel.IconGlyph != null)
 				{
 					// IconGlyph is a hex code point with an optional "0x" prefix, e.g. "0x41" → 65
 					// → "A". A value that is not valid hex throws a FormatException here.
-					glyph = Char.ConvertFromUtf32(int.Parse(menuModel1.IconGlyph.Replace("0x", ""), NumberStyles.HexNumber));
+					glyph = Char.ConvertFromUtf32(int.Parse(menuModel.IconGlyph.Replace("0x", ""), NumberStyles.HexNumber));
 				}
 
 				var icon = new Label
@@ -431,10 +429,10 @@ namespace Shared.Core.Views
 					FontSize = 12,
 					TextColor = this._entryTextColor,
 					HorizontalTextAlignment = TextAlignment.Center,
-					Text = menuModel1.Title.ToUpper()
+					Text = menuModel.Title.ToUpper()
 				};
 				AutomationProperties.SetIsInAccessibleTree(icon, true);
-				AutomationProperties.SetName(icon, menuModel1.Title);
+				AutomationProperties.SetName(icon, menuModel.Title);
 				AutomationProperties.SetIsInAccessibleTree(text, true);
 				row.Children.Add(icon);
 				row.Children.Add(text);
@@ -450,8 +448,8 @@ namespace Shared.Core.Views
 
 				grid.Children.Add(row);
 
-				Grid.SetColumn(row, j);
-				j++;
+				Grid.SetColumn(row, column);
+				column++;
 			}
 
 			if (mainGridView != null)
@@ -483,7 +481,7 @@ namespace Shared.Core.Views
 			{
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				HeightRequest = 1,
-				Color = _seperatorColor
+				Color = _separatorColor
 			});
 
 			foreach (var menuModel in groupModel.Items)
@@ -544,7 +542,7 @@ namespace Shared.Core.Views
 				{
 					HorizontalOptions = LayoutOptions.FillAndExpand,
 					HeightRequest = 1,
-					Color = _seperatorColor,
+					Color = _separatorColor,
 					Opacity = 0.3,
 					Margin = new Thickness(20, 0, 0, 0)
 				});

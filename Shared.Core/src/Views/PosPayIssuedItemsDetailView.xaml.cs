@@ -77,7 +77,7 @@ namespace Shared.Core.Views
             resources.Add("TruthyAndConditionConverter", new TruthyAndConditionConverter());
 
             var batchIssuedItemTemplate = new DataTemplate();
-            var batchIssuedItemLoader = new bh
+            var batchIssuedItemLoader = new BatchIssuedItemTemplateLoader
             {
                 parentValues = new object[] { batchIssuedItemTemplate, resources, this },
                 root = this
@@ -86,7 +86,7 @@ namespace Shared.Core.Views
             resources.Add("BatchIssuedItemTemplate", batchIssuedItemTemplate);
 
             var issuedItemTemplate = new DataTemplate();
-            var issuedItemLoader = new bj
+            var issuedItemLoader = new IssuedItemTemplateLoader
             {
                 parentValues = new object[] { issuedItemTemplate, resources, this },
                 root = this
@@ -195,7 +195,7 @@ namespace Shared.Core.Views
         /// The batch page: the batch summary, its Issued and Void tabs, the per-account totals of
         /// the chosen side (one CreateTotalsCellTemplate row each), and the batch actions.
         /// </summary>
-        private sealed partial class bh
+        private sealed partial class BatchIssuedItemTemplateLoader
         {
             internal object[] parentValues;
             internal PosPayIssuedItemsDetailView root;
@@ -246,7 +246,7 @@ namespace Shared.Core.Views
         /// The page of one issued or voided check: its summary, the payees of the loaded item, and
         /// the item actions.
         /// </summary>
-        private sealed class bj
+        private sealed class IssuedItemTemplateLoader
         {
             internal object[] parentValues;
             internal PosPayIssuedItemsDetailView root;

@@ -10,11 +10,11 @@ namespace Shared.Core.Views
     public class ReturnItemsMasterDetailView : MasterDetailSearchableListCarouselView
     {
         /// <summary>
-        /// Double cast through object lets the master's filter view model be cast to the generic
+        /// The master's filter view model is cast to the generic
         /// interface; if it does not implement ISearchFilterViewModel&lt;ReturnItemFilter&gt;, this
         /// throws InvalidCastException.
         /// </summary>
-        public ISearchFilterViewModel<ReturnItemFilter> SearchFilter => (ISearchFilterViewModel<ReturnItemFilter>)(object)Master.SearchFilter.ViewModel;
+        public ISearchFilterViewModel<ReturnItemFilter> SearchFilter => (ISearchFilterViewModel<ReturnItemFilter>)Master.SearchFilter.ViewModel;
 
         public ReturnItemsMasterDetailView()
         {

@@ -156,7 +156,7 @@ namespace Shared.Core.Views
                 this.layoutFrame.HasShadow = true;
                 this.backImage.IsVisible = true;
                 this.backImage.Source = "login_background.png";
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     this.layoutFrame.Padding = new Thickness(2, 2, 2, 2);
                     this.layoutFrame.BackgroundColor = (Color)App.Current.Resources["HeavyNeutralColor"];
@@ -377,9 +377,9 @@ namespace Shared.Core.Views
 
         private async void LoadAdImages()
         {
-            var adImages = await _session.LoadAdImages();
+            var loadResponse = await _session.LoadAdImages();
             
-            if (!adImages.HasError && _session.AdImageList != null && _customerSettings.EnableSignInAds == true)
+            if (!loadResponse.HasError && _session.AdImageList != null && _customerSettings.EnableSignInAds == true)
             {
                 var adImageList = _session.AdImageList;
                 for (int index = 0; index < adImageList.Length; index++)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Shared.Core.Themes.Font;
 
 namespace Shared.Core.Views
 {
@@ -23,7 +24,7 @@ namespace Shared.Core.Views
             _parentLayout = parentLayout;
             var bgColor = (Color)Application.Current.Resources["UrgentColor"];
 
-            var icon = char.ConvertFromUtf32(0xE90E);
+            var icon = IconFont.CircleAlert;
             var iconColor = (Color)Application.Current.Resources["LightNeutralColor"];
 
             // An unknown or null style keeps the urgent colour and icon set above.
@@ -31,7 +32,7 @@ namespace Shared.Core.Views
             {
                 case "urgent":
                     bgColor = (Color)Application.Current.Resources["UrgentColor"];
-                    icon = char.ConvertFromUtf32(0xE90E);
+                    icon = IconFont.CircleAlert;
                     break;
                 case "warn":
                     bgColor = (Color)Application.Current.Resources["WarningColor"];
@@ -70,7 +71,7 @@ namespace Shared.Core.Views
 
             var closeLabel = new Label
             {
-                Text = char.ConvertFromUtf32(0xE952),
+                Text = IconFont.Close,
                 FontSize = 18,
                 TextColor = iconColor,
                 Opacity = 1,
