@@ -51,7 +51,7 @@ namespace Shared.Core.Interfaces
         Task<MobileResponse> SignOnStep2(string password, bool saveUser);
         Task<MobileResponse> RequestDeviceRegistration();
         Task<MobileResponse> ValidateRegisterDevice(string code);
-        Task<MobileResponse> DepositCheck(string acctRow, string amout);
+        Task<MobileResponse> DepositCheck(string acctRow, string amount);
         Task<MobileResponse> LoadAdImages();
         Task<MobileResponse> CheckMaintenanceStatus();
         Task<MobileResponse> CheckSessionStatus();

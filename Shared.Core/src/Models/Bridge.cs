@@ -156,11 +156,11 @@ namespace Shared.Core.Models
                     return true;
 
                 var hosts = host.Split('.');
-                string h = null;
+                string suffix = null;
                 for (var c = hosts.Length - 1; c >= 0; c--)
                 {
-                    h = hosts[c] + (h != null ? "." : "") + h;
-                    if (_whiteList.ContainsKey(h))
+                    suffix = hosts[c] + (suffix != null ? "." : "") + suffix;
+                    if (_whiteList.ContainsKey(suffix))
                         return true;
                 }
                 return false;
@@ -292,16 +292,16 @@ namespace Shared.Core.Models
             if(string.IsNullOrEmpty(RequestUri?.Query))
                 return;
 
-            var p = RequestUri.Query;
-            if (p.StartsWith("?"))
-                p = p.Substring(1);
+            var query = RequestUri.Query;
+            if (query.StartsWith("?"))
+                query = query.Substring(1);
 
-            var parms = p.Split('&');
-            foreach (var param in parms)
+            var pairs = query.Split('&');
+            foreach (var param in pairs)
             {
-                var tp = param.Split('=');
-                var key = tp[0];
-                var val = tp.Length > 1 ? tp[1] : string.Empty;
+                var keyValue = param.Split('=');
+                var key = keyValue[0];
+                var val = keyValue.Length > 1 ? keyValue[1] : string.Empty;
 
                 if (val.Contains("http"))
                     val = Uri.UnescapeDataString(val);

@@ -31,7 +31,7 @@ namespace Shared.Core.Models
             private string _LastUser;
             private string _DeviceID;
             private bool _TouchIDLocked;
-            internal string CurrentEnviornment
+            internal string CurrentEnvironment
             {
                 get
                 {
@@ -174,12 +174,12 @@ namespace Shared.Core.Models
         {
             get
             {
-                return _settings.CurrentEnviornment;
+                return _settings.CurrentEnvironment;
             }
             set
             {
                 // Each assignment is persisted at once through SaveSettings.
-                _settings.CurrentEnviornment = value;
+                _settings.CurrentEnvironment = value;
                 SaveSettings();
             }
         }
@@ -355,16 +355,16 @@ namespace Shared.Core.Models
         /// <summary>
         /// Store prefix, e.g. User with a separator gives "u_". Unknown store types give "".
         /// </summary>
-        protected string GetKeyPrefix(DeviceDataStoreType storeType, bool addSeperator)
+        protected string GetKeyPrefix(DeviceDataStoreType storeType, bool addSeparator)
         {
             switch (storeType)
             {
                 case DeviceDataStoreType.Secured:
-                    return "d" + (addSeperator ? "_" : "");
+                    return "d" + (addSeparator ? "_" : "");
                 case DeviceDataStoreType.Setting:
-                    return "s" + (addSeperator ? "_" : "");
+                    return "s" + (addSeparator ? "_" : "");
                 case DeviceDataStoreType.User:
-                    return "u" + (addSeperator ? "_" : "");
+                    return "u" + (addSeparator ? "_" : "");
                 default:
                     return "";
             }
@@ -387,7 +387,7 @@ namespace Shared.Core.Models
         {
             _settings.Deserialize(data);
         }
-        private Byte[] _data;
+        private Byte[] _passwordToken;
         /// <summary>
         /// Two modes. With null data and isPublic false, it creates a new 1024-bit RSA key pair and
         /// returns it as a PKCS#1 private key blob. With data and isPublic true, it imports that
@@ -417,7 +417,7 @@ namespace Shared.Core.Models
                         writer.Flush();
                     }
                     stream.Flush();
-                    _data = WinRTCrypto.CryptographicEngine.Sign(key, stream.ToArray());
+                    _passwordToken = WinRTCrypto.CryptographicEngine.Sign(key, stream.ToArray());
                 }
                 return key.ExportPublicKey(CryptographicPublicKeyBlobType.Capi1PublicKey); //exporting the public key
 
@@ -428,7 +428,7 @@ namespace Shared.Core.Models
         /// <summary>
         /// Signature from the last public-mode GetDataKey call; null before any such call.
         /// </summary>
-        protected Byte[] PasswordToken { get { return _data; } }
+        protected Byte[] PasswordToken { get { return _passwordToken; } }
 
 
         #endregion

@@ -116,7 +116,7 @@ namespace Shared.Core.Models
         public List<MenuGroupModel> GetMenuList(bool isAuthenticated)
         {
             List<MenuGroupModel> menuList = null;
-            List<MenuGroupModel> menuList2 = null;
+            List<MenuGroupModel> visibleGroups = null;
             if (isAuthenticated && this._AuthenList != null)
             {
                 menuList = this._AuthenList.Groups;
@@ -130,7 +130,7 @@ namespace Shared.Core.Models
                 //we dont have any valid response and are just starting
                 menuList = this._baseList.Groups;
             }
-            menuList2 = new List<MenuGroupModel>();
+            visibleGroups = new List<MenuGroupModel>();
 
             for(int i = 0; i < menuList.Count; i++)
             {
@@ -138,11 +138,11 @@ namespace Shared.Core.Models
                 MenuGroupModel newGroup = new MenuGroupModel(menuList[i], isAuthenticated);
                // Groups left with no visible items are dropped entirely.
                if(newGroup.Items.Count >0 )
-                    menuList2.Add(newGroup);
+                    visibleGroups.Add(newGroup);
             }
 
            
-            return menuList2;
+            return visibleGroups;
         }
     }
 

@@ -63,9 +63,9 @@ namespace Shared.Core.Services
         /// <summary>
         /// Get an item from the specified endpoint by is id.
         /// </summary>
-        /// <param name="enpoint"></param>
+        /// <param name="endpoint"></param>
         /// <param name="id"></param>
-        public Task<T> GetAsync(string enpoint, int id)
+        public Task<T> GetAsync(string endpoint, int id)
         {
             // These methods throw a TrackedException of type NotImplemented.
             throw new Helpers.TrackedException("GetAsync was called but not implemented", ExceptionType.NotImplemented);

@@ -46,12 +46,12 @@ namespace Shared.Core.Services {
         /// toast is shown.
         /// </summary>
         public async Task<CheckDeposit> CreateDepositAsync(CheckDeposit item, bool displayToast, Action<CheckDeposit> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(Urls.CheckDepositCreate, HttpMethod.Post, item);
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(Urls.CheckDepositCreate, HttpMethod.Post, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemCreatedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemCreatedFail, "deposit"), callback);
-            if (!d.Item1.HasError)
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemCreatedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemCreatedFail, "deposit"), callback);
+            if (!response.Item1.HasError)
                 _layoutManager.ReviewApp(false);
-            return d.Item2;
+            return response.Item2;
         }
 
         /// <summary>
@@ -63,10 +63,10 @@ namespace Shared.Core.Services {
         public async Task<CheckDeposit> EditDepositAsync(CheckDeposit item, bool displayToast, Action<CheckDeposit> callback = null) {
             // A null item does not throw here, because string.Format writes a null key as an empty
             // slot in the URL.
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositEdit, item?.Key), HttpMethod.Put, item);
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositEdit, item?.Key), HttpMethod.Put, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemEditedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemEditedFail, "deposit"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemEditedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemEditedFail, "deposit"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDeposit> ApproveDepositAsync(CheckDeposit item)
@@ -74,10 +74,10 @@ namespace Shared.Core.Services {
 
         public async Task<CheckDeposit> ApproveDepositAsync(CheckDeposit item, bool displayToast, Action<CheckDeposit> callback = null) {
             // Approve sends no body. The key in the URL is the only input.
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositApprove, item?.Key), HttpMethod.Post);
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositApprove, item?.Key), HttpMethod.Post);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemApprovedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemApprovedFail, "deposit"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemApprovedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemApprovedFail, "deposit"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDeposit> CompleteDepositAsync(CheckDeposit item, bool approve)
@@ -86,20 +86,20 @@ namespace Shared.Core.Services {
         public async Task<CheckDeposit> CompleteDepositAsync(CheckDeposit item, bool approve, bool displayToast, Action<CheckDeposit> callback = null) {
             // bool.ToString() puts "True" or "False" into the URL, so the endpoint must accept
             // that casing.
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositComplete, item?.Key, approve.ToString()), HttpMethod.Post);
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositComplete, item?.Key, approve.ToString()), HttpMethod.Post);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemCompletedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemCompletedFail, "deposit"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemCompletedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemCompletedFail, "deposit"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDeposit> RejectDepositAsync(CheckDeposit item)
             => RejectDepositAsync(item, false);
 
         public async Task<CheckDeposit> RejectDepositAsync(CheckDeposit item, bool displayToast, Action<CheckDeposit> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositReject, item?.Key), HttpMethod.Post);
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositReject, item?.Key), HttpMethod.Post);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemRejectedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemRejectedFail, "deposit"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemRejectedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemRejectedFail, "deposit"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDeposit> GetDepositAsync(CheckDeposit item)
@@ -110,8 +110,8 @@ namespace Shared.Core.Services {
         /// failure from an empty result.
         /// </summary>
         public async Task<CheckDeposit> GetDepositAsync(string key) {
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositGetDeposit, key), HttpMethod.Get);
-            return d.Item2;
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositGetDeposit, key), HttpMethod.Get);
+            return response.Item2;
         }
 
         public Task<CheckDeposit> EditDepositAsync(CheckDeposit item)
@@ -119,10 +119,10 @@ namespace Shared.Core.Services {
 
         public async Task<CheckDeposit> DeleteDepositAsync(CheckDeposit item, bool displayToast, Action<CheckDeposit> callback = null) {
             // Delete sends the whole item as the request body as well as its key in the URL.
-            var d = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositDelete, item?.Key), HttpMethod.Delete, item);
+            var response = await Session.SendRestApiRequestAsync<CheckDeposit>(string.Format(Urls.CheckDepositDelete, item?.Key), HttpMethod.Delete, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemDeletedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemDeletedFail, "deposit"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemDeletedSuccess, "deposit"), string.Format(CheckDepositStrings.ItemDeletedFail, "deposit"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDeposit> DeleteDepositAsync(CheckDeposit item)
@@ -131,10 +131,10 @@ namespace Shared.Core.Services {
 
         #region CheckDepositItem
         public async Task<CheckDepositItem> CreateDepositItemAsync(CheckDepositItem item, bool displayToast, Action<CheckDepositItem> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<CheckDepositItem>(Urls.CheckDepositItemCreate, HttpMethod.Post, item);
+            var response = await Session.SendRestApiRequestAsync<CheckDepositItem>(Urls.CheckDepositItemCreate, HttpMethod.Post, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemCreatedSuccess, "item"), string.Format(CheckDepositStrings.ItemCreatedFail, "item"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemCreatedSuccess, "item"), string.Format(CheckDepositStrings.ItemCreatedFail, "item"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDepositItem> CreateDepositItemAsync(CheckDepositItem item)
@@ -146,15 +146,15 @@ namespace Shared.Core.Services {
         public async Task<CheckDepositItem> GetDepositItemAsync(string key, bool getImageData) {
             // getImageData travels in the URL as "True" or "False". It selects whether the item
             // comes back with its image data.
-            var d = await Session.SendRestApiRequestAsync<CheckDepositItem>(string.Format(Urls.CheckDepositGetItem, key, getImageData.ToString()), HttpMethod.Get);
-            return d.Item2;
+            var response = await Session.SendRestApiRequestAsync<CheckDepositItem>(string.Format(Urls.CheckDepositGetItem, key, getImageData.ToString()), HttpMethod.Get);
+            return response.Item2;
         }
 
         public async Task<CheckDepositItem> EditDepositItemAsync(CheckDepositItem item, bool displayToast, Action<CheckDepositItem> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<CheckDepositItem>(string.Format(Urls.CheckDepositItemEdit, item?.Key), HttpMethod.Put, item);
+            var response = await Session.SendRestApiRequestAsync<CheckDepositItem>(string.Format(Urls.CheckDepositItemEdit, item?.Key), HttpMethod.Put, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemEditedSuccess, "item"), string.Format(CheckDepositStrings.ItemEditedFail, "item"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemEditedSuccess, "item"), string.Format(CheckDepositStrings.ItemEditedFail, "item"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDepositItem> EditDepositItemAsync(CheckDepositItem item)
@@ -163,20 +163,20 @@ namespace Shared.Core.Services {
 
         #region ItemImage
         public async Task<ItemImage> CreateImageAsync(ItemImage item, bool displayToast, Action<ItemImage> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<ItemImage>(Urls.CheckDepositImageCreate, HttpMethod.Post, item);
+            var response = await Session.SendRestApiRequestAsync<ItemImage>(Urls.CheckDepositImageCreate, HttpMethod.Post, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemCreatedSuccess, "image"), string.Format(CheckDepositStrings.ItemCreatedFail, "image"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemCreatedSuccess, "image"), string.Format(CheckDepositStrings.ItemCreatedFail, "image"), callback);
+            return response.Item2;
         }
 
         public Task<ItemImage> CreateImageAsync(ItemImage item)
             => CreateImageAsync(item, false);
 
         public async Task<ItemImage> EditImageAsync(ItemImage item, bool displayToast, Action<ItemImage> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<ItemImage>(string.Format(Urls.CheckDepositImageEdit, item?.Key), HttpMethod.Put, item);
+            var response = await Session.SendRestApiRequestAsync<ItemImage>(string.Format(Urls.CheckDepositImageEdit, item?.Key), HttpMethod.Put, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemEditedSuccess, "image"), string.Format(CheckDepositStrings.ItemEditedFail, "image"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemEditedSuccess, "image"), string.Format(CheckDepositStrings.ItemEditedFail, "image"), callback);
+            return response.Item2;
         }
 
         public Task<ItemImage> EditImageAsync(ItemImage item)
@@ -184,10 +184,10 @@ namespace Shared.Core.Services {
         #endregion
 
         public async Task<CheckDepositItem> DeleteDepositItemAsync(CheckDepositItem item, bool displayToast, Action<CheckDepositItem> callback = null) {
-            var d = await Session.SendRestApiRequestAsync<CheckDepositItem>(string.Format(Urls.CheckDepositItemDelete, item?.Key), HttpMethod.Delete, item);
+            var response = await Session.SendRestApiRequestAsync<CheckDepositItem>(string.Format(Urls.CheckDepositItemDelete, item?.Key), HttpMethod.Delete, item);
             if (displayToast) 
-                DisplayToast(d, string.Format(CheckDepositStrings.ItemDeletedSuccess, "item"), string.Format(CheckDepositStrings.ItemDeletedFail, "item"), callback);
-            return d.Item2;
+                DisplayToast(response, string.Format(CheckDepositStrings.ItemDeletedSuccess, "item"), string.Format(CheckDepositStrings.ItemDeletedFail, "item"), callback);
+            return response.Item2;
         }
 
         public Task<CheckDepositItem> DeleteDepositItemAsync(CheckDepositItem item) 
@@ -198,20 +198,20 @@ namespace Shared.Core.Services {
         /// current filter.
         /// </summary>
         public async Task<CheckDepositInitialData> GetInitialDataAsync(Models.Common.SearchModel<CheckDeposit, CheckDepositFilter> model) {
-            var d = await Session.SendRestApiRequestAsync<CheckDepositInitialData>(Urls.CheckDepositInitialData, HttpMethod.Post, model);
-            return d.Item2;
+            var response = await Session.SendRestApiRequestAsync<CheckDepositInitialData>(Urls.CheckDepositInitialData, HttpMethod.Post, model);
+            return response.Item2;
         }
 
         public async Task<Models.Common.Pager<CheckDeposit>> GetItemsListAsync(Models.Common.DetailedPagerInfo pager) {
-            var r = await Session.SendRestApiRequestAsync<Models.Common.Pager<CheckDeposit>>(Urls.CheckDepositList, HttpMethod.Get);
-            return r.Item2;
+            var response = await Session.SendRestApiRequestAsync<Models.Common.Pager<CheckDeposit>>(Urls.CheckDepositList, HttpMethod.Get);
+            return response.Item2;
         }
 
         public async Task<Models.Common.Pager<CheckDeposit>> SearchItemsListAsync(
                                                             Models.Common.SearchModel<CheckDeposit, CheckDepositFilter> model) {
             // The search model goes in the POST body. The plain list call above sends no body.
-            var r = await Session.SendRestApiRequestAsync<Models.Common.Pager<CheckDeposit>>(Urls.CheckDepositListSearch, HttpMethod.Post, model);
-            return r.Item2;
+            var response = await Session.SendRestApiRequestAsync<Models.Common.Pager<CheckDeposit>>(Urls.CheckDepositListSearch, HttpMethod.Post, model);
+            return response.Item2;
         }
 
         /// <summary>
@@ -227,8 +227,8 @@ namespace Shared.Core.Services {
             => GetDepositImageAsync(image.Key);
 
         public async Task<ItemImage> GetDepositImageAsync(string key) {
-            var d = await Session.SendRestApiRequestAsync<ItemImage>(string.Format(Urls.CheckDepositGetImage, key), HttpMethod.Get);
-            return d.Item2;
+            var response = await Session.SendRestApiRequestAsync<ItemImage>(string.Format(Urls.CheckDepositGetImage, key), HttpMethod.Get);
+            return response.Item2;
         }
     }
 }

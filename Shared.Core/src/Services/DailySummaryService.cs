@@ -16,8 +16,8 @@ namespace Shared.Core.Services {
 			=> _session = session;
 
 		public async Task<DailySummary> GetItemsAsync() {
-			var m = await _session.SendRestApiRequestAsync<DailySummary>(Urls.DailySummaryList, HttpMethod.Get);
-			return m.Item2;
+			var response = await _session.SendRestApiRequestAsync<DailySummary>(Urls.DailySummaryList, HttpMethod.Get);
+			return response.Item2;
 		}
 	}
 }

@@ -23,10 +23,10 @@ namespace Shared.Core.Services {
 		/// when displayToast is true.
 		/// </summary>
 		public async Task<object> SendAsync(IDiagnosticData model, bool displayToast, Action<object> callback = null) {
-			var d = await _session.SendApiRequestAsync<object>(Urls.DiagnosticsSend, Models.HttpMethod.Post, model);
+			var response = await _session.SendApiRequestAsync<object>(Urls.DiagnosticsSend, Models.HttpMethod.Post, model);
 			if (displayToast)
-				_layoutManager.HandleActionedItemResponseToast(Shared.Core.Resources.Strings.ItemSentSuccess, d, callback);
-			return d.Item2;
+				_layoutManager.HandleActionedItemResponseToast(Shared.Core.Resources.Strings.ItemSentSuccess, response, callback);
+			return response.Item2;
 		}
 
 		public Task<object> SendAsync(IDiagnosticData model) {

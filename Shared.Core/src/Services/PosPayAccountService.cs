@@ -15,8 +15,8 @@ namespace Shared.Core.Services {
         public async Task<IList<Account>> GetAccountListAsync(PosPayAccountListType listType) {
             // The enum member's name is put into the URL, so renaming a PosPayAccountListType
             // value changes the request sent.
-            var d = await _session.SendRestApiRequestAsync<List<Account>>(string.Format(Urls.PosPayAccountsList, listType.ToString()), HttpMethod.Get);
-            return d.Item2;
+            var response = await _session.SendRestApiRequestAsync<List<Account>>(string.Format(Urls.PosPayAccountsList, listType.ToString()), HttpMethod.Get);
+            return response.Item2;
         }
     }
 }

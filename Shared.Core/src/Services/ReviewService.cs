@@ -140,8 +140,8 @@ namespace Shared.Core.Services
                 return false;
             }
 
-            var queryParams = "app://local?ShowCloseBtn=true";
-            _layoutManager.LoadContentPanel(url, ViewTarget.Modal, AnimationType.Overlay, new BridgeActionTask(BridgeAction.NoAction, new Uri(queryParams)));
+            var closeButtonUri = "app://local?ShowCloseBtn=true";
+            _layoutManager.LoadContentPanel(url, ViewTarget.Modal, AnimationType.Overlay, new BridgeActionTask(BridgeAction.NoAction, new Uri(closeButtonUri)));
 
             return true;
         }
@@ -155,10 +155,10 @@ namespace Shared.Core.Services
                 SignonToken = App.Current.LastSignOnToken
             };
 
-            var getResult = await _session.SendApiRequestAsync<Object>(Urls.ReviewSendFeedback, HttpMethod.Post, message);
+            var sendResult = await _session.SendApiRequestAsync<Object>(Urls.ReviewSendFeedback, HttpMethod.Post, message);
             // The response must parse as the text "true"; the sign-on token is cleared only on
             // success so a failed send can be retried.
-            if(!getResult.Item1.HasError && bool.TryParse(getResult.Item2.ToString(), out feedbackSent) && feedbackSent)
+            if(!sendResult.Item1.HasError && bool.TryParse(sendResult.Item2.ToString(), out feedbackSent) && feedbackSent)
             {
                 App.Current.LastSignOnToken = null;
                 return true;

@@ -28,7 +28,7 @@ namespace Shared.Core.Services
 
         private DateTime _dateMaintenanceBypass = DateTime.MinValue;
 
-        private string _MaintenanceToken = null;
+        private string _maintenanceCode = null;
 
         private readonly IDeviceHelper _deviceHelper;
         private readonly IDeviceSettings _deviceSettings;
@@ -71,7 +71,7 @@ namespace Shared.Core.Services
         }
         #endregion
 
-        #region " IService - Properties "
+        #region " ISession - Properties "
         public string SessionId { get; set; }
         public SessionStatus SessionStatus { get; set; }
 
@@ -80,7 +80,7 @@ namespace Shared.Core.Services
         /// App.Current.Session, not this instance, so the result can differ from this object's own
         /// SessionStatus.
         /// </summary>
-        public bool IsAuthenticated => (int)App.Current.Session.SessionStatus >= 20 || (App.Current.Session.SessionStatus == SessionStatus.SignOnTask);
+        public bool IsAuthenticated => (int)App.Current.Session.SessionStatus >= (int)SessionStatus.LoggedInGuid || (App.Current.Session.SessionStatus == SessionStatus.SignOnTask);
 
         public string BaseUrl { get; set; }
         public string SignOnToken { get; set; }
@@ -153,17 +153,17 @@ namespace Shared.Core.Services
 
         public string MaintenanceCode
         {
-            get { return _MaintenanceToken; }
+            get { return _maintenanceCode; }
             set
             {
-                _MaintenanceToken = value;
+                _maintenanceCode = value;
             }
         }
 
         public IMobileDepositInfo MobileDepositInfo => _mobileDepositInfo ?? (_mobileDepositInfo = new MobileDepositInfo());
         #endregion
 
-        #region " IService - Methods "
+        #region " ISession - Methods "
         public Task<MobileResponse> SignOn(string signOnName, string password, bool saveUser)
         {
             return SignOn(signOnName, null, password, null, saveUser, false);
@@ -185,7 +185,7 @@ namespace Shared.Core.Services
             // TaskCompletionSource when it finishes. If the task throws before TrySetResult, the
             // returned task never completes.
             var taskComplete = new TaskCompletionSource<MobileResponse>();
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 var signonRequest = await _preSignOnService.PerformAsync(new SignOnStep { RequestSaveUser = saveUser, RequestBioMetric = isBioRequest, SignOnName = signOnName, Password = password, UserToken = userToken, PswdToken = passwordToken });
                 var response = await SendApiRequestAsync<ApiSignOnIDResponse>("/api/auth/Signon", HttpMethod.Post, signonRequest, SIGNON_TIMEOUT);
@@ -254,7 +254,7 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<ApiSignOnIDResponse>("/api/auth/SignonStep1", HttpMethod.Post, new SignOnStep() { SignOnName = signOnName }, SIGNON_TIMEOUT);
@@ -282,7 +282,7 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<ApiSignOnIDResponse>("/api/auth/SignonStep2", HttpMethod.Post, new SignOnStep() { Password = password, RequestSaveUser = saveUser }, SIGNON_TIMEOUT);
@@ -342,7 +342,7 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 var response = await SendApiRequestAsync<object>("/api/Device/MobileRequestRegistration", HttpMethod.Post, null);
 
@@ -357,7 +357,7 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 // Uses the same endpoint as RequestDeviceRegistration. The two calls differ only
                 // in whether a registration code is sent.
@@ -370,16 +370,16 @@ namespace Shared.Core.Services
             return taskComplete.Task;
         }
 
-        public Task<MobileResponse> DepositCheck(string acctRow, string amout)
+        public Task<MobileResponse> DepositCheck(string acctRow, string amount)
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 // Check image uploads get 120 seconds, longer than the 30-second default.
                 var response = await SendApiRequestAsync<object>("/Api/Deposit/DepositCheck", HttpMethod.Post, new DepositCheck
                 {
-                    Amount = amout,
+                    Amount = amount,
                     AccountRow = acctRow,
                     BackSideCheck = MobileDepositInfo.CheckBack,
                     FrontSideCheck = MobileDepositInfo.CheckFront
@@ -433,7 +433,7 @@ namespace Shared.Core.Services
             if (string.IsNullOrEmpty(SessionId)) return;
 
             // fire and forget, dosen't matter what server response is we have cleared local session information.
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 var response = await SendApiRequestAsync<object>("/Api/Auth/SignOut", HttpMethod.Post, null);
                 // SessionId is cleared only after the sign-out request finishes, so requests sent
@@ -447,7 +447,7 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 var signonRequest = new SignOnStep { RequestSaveUser = false, RequestBioMetric = isBioRequest, SignOnName = signOnName, Password = password, UserToken = userToken, PswdToken = null };
 
@@ -497,7 +497,7 @@ namespace Shared.Core.Services
                 else if (result.Item1.MaintenanceStatus == 0 && Device.Idiom != TargetIdiom.Tablet)
                 {
                     _dateMaintenanceBypass = DateTime.MinValue;
-                    _MaintenanceToken = MaintenanceMessage = null;
+                    _maintenanceCode = MaintenanceMessage = null;
                     _IsMaintenance = _IsMaintenanceBypass = false;
                     BridgeActionTask bridgeTask = new BridgeActionTask(BridgeAction.Login, null);
                     App.Current.LayoutManager.HandleBridgeRequest(bridgeTask, null, null);
@@ -510,18 +510,18 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 MobileResponse response = new MobileResponse { HasError = false };
                 // Ad images are loaded once and then cached. A failed load sets the list to null,
                 // so the next call tries again.
                 if (AdImageList == null || AdImageList.Length == 0)
                 {
-                    var mvcResult = await SendApiRequestAsync<System.Collections.Generic.List<AdImage>>("/api/Marketing/GetAdImageList", HttpMethod.Post, null);
-                    response = mvcResult.Item1;
-                    if (mvcResult.Item2 != null && !mvcResult.Item1.HasError)
+                    var adImagesResponse = await SendApiRequestAsync<System.Collections.Generic.List<AdImage>>("/api/Marketing/GetAdImageList", HttpMethod.Post, null);
+                    response = adImagesResponse.Item1;
+                    if (adImagesResponse.Item2 != null && !adImagesResponse.Item1.HasError)
                     {
-                        AdImageList = mvcResult.Item2.ToArray();
+                        AdImageList = adImagesResponse.Item2.ToArray();
                     }
                     else
                     {
@@ -543,7 +543,7 @@ namespace Shared.Core.Services
         {
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 // delay to let vent process toast message.
                 await Task.Delay(500);
@@ -565,7 +565,7 @@ namespace Shared.Core.Services
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
             // call server api, to set device settings.
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<Object>("/api/auth/EnableBiometric", HttpMethod.Post, new EnableBiometricRequest()
@@ -592,7 +592,7 @@ namespace Shared.Core.Services
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
             // call server api, to set device settings.
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<Object>("/api/auth/RemoveBiometric", HttpMethod.Post, userToken);
@@ -609,7 +609,7 @@ namespace Shared.Core.Services
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
             // call server api, to set device settings.
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<Object>("/api/auth/RemoveBiometricDevice", HttpMethod.Post, null);
@@ -626,7 +626,7 @@ namespace Shared.Core.Services
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
             // call server api, to set device settings.
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<Object>("/api/auth/RemoveSavedUser", HttpMethod.Post, userToken);
@@ -643,7 +643,7 @@ namespace Shared.Core.Services
             var taskComplete = new TaskCompletionSource<MobileResponse>();
 
             // call server api, to set device settings.
-            var taskResult = Task.Run(async () =>
+            Task.Run(async () =>
             {
 
                 var response = await SendApiRequestAsync<Object>($"/api/Device/ValidateAdminCode?code={code}", HttpMethod.Post, null);
@@ -696,7 +696,7 @@ namespace Shared.Core.Services
                 {
                     // Any negative maintenance status puts the app into maintenance, and a
                     // maintenance message is kept only in that case.
-                    IsMaintenance = (response.Item2.MaintenanceStatus < 0) ? true : false;
+                    IsMaintenance = response.Item2.MaintenanceStatus < 0;
                     MaintenanceMessage = (IsMaintenance) ? response.Item2.MaintenanceText : null;
 
                     Models.Bridge.AddWhiteList(response.Item2.AdditionalHosts);

@@ -186,13 +186,13 @@ namespace Shared.Core.ViewModels
 
             // The editor binds to PreAuthItem on this view model, so replacing PreAuthItem here
             // reaches the editor.
-            var preAState = new Binding("PreAuthItem")
+            var preAuthItemBinding = new Binding("PreAuthItem")
             {
                 Source = this
             };
 
             var view = new AchPosPayPreAuthItemAddEditView();
-            view.ViewModel.SetBinding(AchPosPayPreAuthItemAddEditViewModel.PreAuthItemProperty, preAState);
+            view.ViewModel.SetBinding(AchPosPayPreAuthItemAddEditViewModel.PreAuthItemProperty, preAuthItemBinding);
             view.ViewModel.SetValue(AchPosPayPreAuthItemAddEditViewModel.InitialDataProperty, InitialData);
             // The handler detaches itself on completion so this view model does not stay
             // subscribed to closed editors.
@@ -212,17 +212,17 @@ namespace Shared.Core.ViewModels
 
         private void ActionCallback(AchPosPayDecisionItem oldItem, AchPosPayDecisionItem newItem)
         {
-            var isUndecidedItem = false;
+            var becameDecided = false;
 
             if (oldItem != null && newItem != null)
             {
                 // Counts as newly decided only when it was Undecided before and the decision changed,
                 // so re-deciding does not lower RemainingCount twice.
-                isUndecidedItem = oldItem.Decision.Id == AchPosPayDecisionItemStatusEnum.Undecided && oldItem.Decision.Id != newItem.Decision.Id;
+                becameDecided = oldItem.Decision.Id == AchPosPayDecisionItemStatusEnum.Undecided && oldItem.Decision.Id != newItem.Decision.Id;
                 oldItem.ApplyFrom(newItem);
             }
 
-            if (isUndecidedItem)
+            if (becameDecided)
             {
                 RemainingCount--;
             }

@@ -242,11 +242,11 @@ namespace Shared.Core.ViewModels
         {
             // Both casts assume the sender is the add/edit view model. A null newItem here would
             // throw on newItem.Actions below.
-            var AddEditVM = sender as AchPosPayPreAuthItemAddEditViewModel;
+            var addEditViewModel = sender as AchPosPayPreAuthItemAddEditViewModel;
             var newItem = args.Callback as AchPosPayPreAuthItem;
 
             // Handle items that are deleted on "edit"
-            if (AddEditVM.IsEdit)
+            if (addEditViewModel.IsEdit)
             {
                 ActionCallback(SelectedItem, newItem);
             }
@@ -256,11 +256,11 @@ namespace Shared.Core.ViewModels
             }
 
             // Unsubscribed so a reused view model does not call back into this one again.
-            AddEditVM.OnCompleted -= OnAddEditCompleted;
+            addEditViewModel.OnCompleted -= OnAddEditCompleted;
 
             // If the callback is not an edit (i.e. add) or if this is an edit, but the user doesn't
             // have permission to the new status and it is removed from the list, close the panel
-            if (!AddEditVM.IsEdit || (AddEditVM.IsEdit && !newItem.Actions.HasFlag(AchPosPayPreAuthPermission.Manage)))
+            if (!addEditViewModel.IsEdit || (addEditViewModel.IsEdit && !newItem.Actions.HasFlag(AchPosPayPreAuthPermission.Manage)))
             {
                 _layoutManager.HidePanel(ViewTarget.Modal, null);
             }

@@ -116,9 +116,9 @@ namespace Shared.Core.ViewModels
         {
             var viewModel = bindable as BaseSearchFilterViewModel<TFilter>;
 
-            var oBool = (bool)oldValue;
-            var nBool = (bool)newValue;
-            if(!oBool && nBool)
+            var wasInit = (bool)oldValue;
+            var isInit = (bool)newValue;
+            if(!wasInit && isInit)
             {
                 viewModel.TrySetDefaultToggle(true);
             }
@@ -244,8 +244,8 @@ namespace Shared.Core.ViewModels
 
                 // Commits only when the list actually changed. UpdateFilters does nothing while
                 // _canUpdate is false or the filter is null.
-                var success = before.SequenceEqual(after);
-                if (!success)
+                var unchanged = before.SequenceEqual(after);
+                if (!unchanged)
                 {
                     var debounce = 500;
                     Debounce(debounce, () => 
@@ -300,8 +300,8 @@ namespace Shared.Core.ViewModels
                 return;
             }
 
-            var tgls = Toggles as IList;
-            if (tgls.Count <= 0)
+            var toggles = Toggles as IList;
+            if (toggles.Count <= 0)
             {
                 if (DefaultToggles?.Count > 0)
                 {
@@ -311,13 +311,13 @@ namespace Shared.Core.ViewModels
                     // added.
                     if (!_initialCommit)
                     {
-                        foreach (var tgl in DefaultToggles)
+                        foreach (var defaultToggle in DefaultToggles)
                         {
-                            tgl.PropertyChanged -= OnTogglePropertyChanged;
-                            tgl.PropertyChanged += OnTogglePropertyChanged;
-                            if (tgl.IsEnabled)
+                            defaultToggle.PropertyChanged -= OnTogglePropertyChanged;
+                            defaultToggle.PropertyChanged += OnTogglePropertyChanged;
+                            if (defaultToggle.IsEnabled)
                             {
-                                tgls.Add(tgl.Toggle);
+                                toggles.Add(defaultToggle.Toggle);
                             }
                         }
                     } else
@@ -325,7 +325,7 @@ namespace Shared.Core.ViewModels
                         var enabled = DefaultToggles.FirstOrDefault(x => x.IsEnabled);
                         if (enabled != null)
                         {
-                            tgls.Add(enabled.Toggle);
+                            toggles.Add(enabled.Toggle);
                         }
                     }
                     
@@ -335,7 +335,7 @@ namespace Shared.Core.ViewModels
 
             // Commits only with a non-empty list. _canUpdate is forced so a pending debounce
             // cannot block it.
-            if (commit && tgls.Count > 0)
+            if (commit && toggles.Count > 0)
             {
                 _canUpdate = true;
                 Commit();

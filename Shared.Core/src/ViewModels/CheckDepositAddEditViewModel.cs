@@ -66,7 +66,7 @@ namespace Shared.Core.ViewModels
 		public ICommand SaveCheckDepositCommand { get; set; }
 		public ICommand DeleteCheckDepositCommand { get; set; }
 
-		public double FormRowSpacing => Device.RuntimePlatform == "Android" ? 5 : 20;
+		public double FormRowSpacing => Device.RuntimePlatform == Device.Android ? 5 : 20;
 
 		public FieldValidator AccountValidator { get; set; }
 		public FieldValidator LocationValidator { get; set; }
@@ -142,9 +142,9 @@ namespace Shared.Core.ViewModels
 
 		private void ClearCustomFields(ICollection<CustomField> fields)
 		{
-			foreach (var cField in fields)
+			foreach (var field in fields)
 			{
-				cField.Value = null;
+				field.Value = null;
 			}
 		}
 

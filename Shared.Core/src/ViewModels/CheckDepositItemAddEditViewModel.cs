@@ -359,8 +359,6 @@ namespace Shared.Core.ViewModels {
                 else
                     CheckImageBack = itemImage.Data;
 	        }
-                     e = null;
-            itemImage = null;
          
             // The camera may have changed orientation, so the screen is put back to portrait
             // afterwards.

@@ -137,14 +137,14 @@ namespace Shared.Core.ViewModels
                 {
                     try
                     {
-                        var depositItem = await _checkDepositService.GetDepositAsync(item?.Key);
+                        var loadedDeposit = await _checkDepositService.GetDepositAsync(item?.Key);
 
                         // If the user moved to another deposit while this fetch ran, the key no longer
                         // matches and the stale result is not applied.
                         if (_loadingItemKey != item.Key)
                             return;
 
-                        item?.ApplyFrom(depositItem);
+                        item?.ApplyFrom(loadedDeposit);
 
                         // Rewraps the merged items in a fresh ObservableCollection so add and remove
                         // calls raise change notifications; an absent list becomes empty.
@@ -242,13 +242,13 @@ namespace Shared.Core.ViewModels
 
                 var deposit = SelectedItem;
 
-                var action = await _dialogService.DisplayAlert(
+                var confirmed = await _dialogService.DisplayAlert(
                     string.Empty,
                     string.Format(CheckDepositStrings.ItemDeleteConfirmation, "item"),
                     "Confirm",
                     "Cancel");
 
-                if (!action) return;
+                if (!confirmed) return;
 
                 await _checkDepositService.DeleteDepositItemAsync(item, true, (newItem) =>
                 {
@@ -265,13 +265,13 @@ namespace Shared.Core.ViewModels
                 // afterwards.
                 var deposit = SelectedItem;
 
-                var action = await _dialogService.DisplayAlert(
+                var confirmed = await _dialogService.DisplayAlert(
                     string.Empty,
                     string.Format(CheckDepositStrings.ItemDeleteConfirmation, "deposit"),
                     "Confirm",
                     "Cancel");
 
-                if (!action) return;
+                if (!confirmed) return;
 
                 await _checkDepositService.DeleteDepositAsync(item, true, (newItem) =>
                 {
@@ -283,9 +283,7 @@ namespace Shared.Core.ViewModels
             // reached as written.
             AddCheckDepositCommand = new Command(async () =>
             {
-                var actionA = "New deposit";
-
-                var action = actionA;
+                var action = "New deposit";
 
                 switch (action)
                 {
@@ -314,9 +312,9 @@ namespace Shared.Core.ViewModels
                 {
                     // The callback handles list and count changes; the returned deposit is then merged
                     // into the shown instance and its totals recomputed.
-                    var newItem = await _checkDepositService.RejectDepositAsync(item, true, (newItem2) =>
+                    var newItem = await _checkDepositService.RejectDepositAsync(item, true, (callbackDeposit) =>
                     {
-                        ActionCallback(item, newItem2);
+                        ActionCallback(item, callbackDeposit);
                     });
 
                     item?.ApplyFrom(newItem);
@@ -342,9 +340,9 @@ namespace Shared.Core.ViewModels
                         item,
                         InitialData.DepositPermissions.HasFlag(CheckDepositPermission.CanApproveDeposit),
                         true,
-                        (newItem2) =>
+                        (callbackDeposit) =>
                         {
-                            ActionCallback(item, newItem2);
+                            ActionCallback(item, callbackDeposit);
                         });
 
                     item?.ApplyFrom(newItem);
@@ -366,9 +364,9 @@ namespace Shared.Core.ViewModels
 
                 try
                 {
-                    var newItem = await _checkDepositService.ApproveDepositAsync(item, true, (newItem2) =>
+                    var newItem = await _checkDepositService.ApproveDepositAsync(item, true, (callbackDeposit) =>
                     {
-                        ActionCallback(item, newItem2);
+                        ActionCallback(item, callbackDeposit);
                     });
 
                     item?.ApplyFrom(newItem);

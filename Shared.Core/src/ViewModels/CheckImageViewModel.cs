@@ -247,9 +247,9 @@ namespace Shared.Core.ViewModels
                 {
                     // IsFront is read when the loader runs, not when the source is built.
                     var base64 = await DownloadImage(IsFront);
-                    var result = base64?.Bytes;
+                    var imageBytes = base64?.Bytes;
                     
-                    if (result != null)
+                    if (imageBytes != null)
                     {
                         // Only keys that actually downloaded are recorded for ClearCache to
                         // invalidate.
@@ -257,12 +257,12 @@ namespace Shared.Core.ViewModels
 
                         IsBusy = false;
 
-                        return new MemoryStream(result);
+                        return new MemoryStream(imageBytes);
                     } else
                     {
                         // Fixed image bytes are returned when the download yields nothing. IsBusy
                         // is left set in this case.
-                        result = new byte[]
+                        imageBytes = new byte[]
                         {
                             0x89,0x50,0x4E,0x47,0x0D,0x0A,0x1A,0x0A,0x00,0x00,0x00,
                             0x0D,0x49,0x48,0x44,0x52,0x00,0x00,0x00,0x01,0x00,0x00,
@@ -273,7 +273,7 @@ namespace Shared.Core.ViewModels
                             0x60,0x82
                         };
 
-                        return new MemoryStream(result);
+                        return new MemoryStream(imageBytes);
                     }
                 }
             };
@@ -286,12 +286,12 @@ namespace Shared.Core.ViewModels
         /// </summary>
         private CheckImageView FullView()
         {
-            var image = new CheckImageView();
-            image.SetValue(CheckImageView.IsFullViewProperty, true);
-            image.SetValue(CheckImageView.ItemProperty, Item);
-            image.ViewModel.LoadCheckImageCommand.Execute(null);
+            var fullView = new CheckImageView();
+            fullView.SetValue(CheckImageView.IsFullViewProperty, true);
+            fullView.SetValue(CheckImageView.ItemProperty, Item);
+            fullView.ViewModel.LoadCheckImageCommand.Execute(null);
 
-            return image;
+            return fullView;
         }
 
         protected override void SetCommands()

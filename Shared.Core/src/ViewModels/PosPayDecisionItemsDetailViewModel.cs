@@ -95,17 +95,17 @@ namespace Shared.Core.ViewModels
         /// </summary>
         private void ActionCallback(PosPayDecisionItem oldItem, PosPayDecisionItem newItem)
         {
-            var wasUndecided = false;
+            var becameDecided = false;
 
             if (oldItem != null && newItem != null)
             {
-                wasUndecided = oldItem.Decision.Id == PosPayDecisionItemStatus.Undecided && oldItem.Decision.Id != newItem.Decision.Id;
+                becameDecided = oldItem.Decision.Id == PosPayDecisionItemStatus.Undecided && oldItem.Decision.Id != newItem.Decision.Id;
 
                 // Updates the shown item in place so the carousel reflects the new decision.
                 oldItem.ApplyFrom(newItem);
             }
 
-            if (wasUndecided)
+            if (becameDecided)
             {
                 RemainingCount--;
             }

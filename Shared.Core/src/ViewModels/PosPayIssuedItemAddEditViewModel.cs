@@ -75,7 +75,7 @@ namespace Shared.Core.ViewModels
 		/// <summary>
 		/// Android gets tighter row spacing than other platforms.
 		/// </summary>
-		public double FormRowSpacing => Device.RuntimePlatform == "Android" ? 5 : 20;
+		public double FormRowSpacing => Device.RuntimePlatform == Device.Android ? 5 : 20;
 
 		public SynchronizedObservableCollection<Account> AccountsSource { get; set; } = new SynchronizedObservableCollection<Account>();
 

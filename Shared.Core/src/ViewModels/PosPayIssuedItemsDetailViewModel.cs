@@ -569,7 +569,6 @@ namespace Shared.Core.ViewModels
             {
                 // Whenever visibility changes the spinner is hidden, so it does not stay up after
                 // the view is left during a load.
-                bool isShowing = IsShowing;
                 _layoutManager.HideSpinner();
                 return;
             }
@@ -582,16 +581,16 @@ namespace Shared.Core.ViewModels
         {
             // One fewer item awaits approval or confirmation when the result is InReview and the
             // status changed, for example after an edit sends an item back for review.
-            bool skipConfirmRemaining = false;
+            bool decrementRemaining = false;
             if(oldItem != null && newItem != null)
             {
                 // Both items are needed for this check, so an add, with a null old item, never
                 // changes RemainingCount.
-                skipConfirmRemaining = newItem.Status.Id == PosPayIssuedItemStatusEnum.InReview && oldItem.Status != newItem.Status;
+                decrementRemaining = newItem.Status.Id == PosPayIssuedItemStatusEnum.InReview && oldItem.Status != newItem.Status;
                 oldItem.ApplyFrom(newItem);
                 SelectedItem.ApplyFrom(newItem);
             }
-            if (skipConfirmRemaining)
+            if (decrementRemaining)
             {
                 RemainingCount--;
             }

@@ -97,7 +97,7 @@ namespace Shared.Core.Services.Response
             return _response.Data;
         }
 
-        public TResponse Handle(byte[] responseString, bool isSuccess = true)
+        public TResponse Handle(byte[] bytes, bool isSuccess = true)
         {
             throw new TrackedException("", ExceptionType.NotImplemented);
         }

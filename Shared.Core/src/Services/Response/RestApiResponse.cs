@@ -141,11 +141,11 @@ namespace Shared.Core.Services.Response
 
                 if (errorResponse.Details != null)
                 {
-                    foreach (RestApiErrorDetail e in errorResponse.Details)
+                    foreach (RestApiErrorDetail detail in errorResponse.Details)
                     {
-                        if (!string.IsNullOrEmpty(e.Message))
+                        if (!string.IsNullOrEmpty(detail.Message))
                         {
-                            _messages.Add(new EventMessage{Message = e.Message});
+                            _messages.Add(new EventMessage{Message = detail.Message});
                         }
                     }
                 }

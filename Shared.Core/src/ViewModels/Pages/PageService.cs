@@ -19,8 +19,7 @@ namespace Shared.Core.ViewModels.Pages
 
         public async Task<string> DisplayActionSheet(string message, string cancelButton, string destructionButton, params string[] buttons)
         {
-            string selection = await MainPage.DisplayActionSheet(message, cancelButton, destructionButton, buttons);
-            return selection;
+            return await MainPage.DisplayActionSheet(message, cancelButton, destructionButton, buttons);
         }
 
         /// <summary>
@@ -35,8 +34,7 @@ namespace Shared.Core.ViewModels.Pages
                 return true;
             }
 
-            bool result = await MainPage.DisplayAlert(title, message, ok, cancel);
-            return result;
+            return await MainPage.DisplayAlert(title, message, ok, cancel);
         }
 
         public async Task PopAsync(bool animated = true)
