@@ -115,7 +115,7 @@ namespace Shared.Core
 			InitializeComponent();
 
 			var builder = setup.CreateBuilder();
-			var getDeviceHelper = DependencyService.Get<IDeviceHelper>();
+			var deviceHelper = DependencyService.Get<IDeviceHelper>();
 
 			var settings = DependencyService.Get<DeviceSettings>();
 			settings.InitDeviceID();	
@@ -158,11 +158,11 @@ namespace Shared.Core
 			// 0b00000000000000000000000001111111;
 
 			DeviceFeatures = DeviceFeature.NewBrowserWindow; // 0b01000000000000000000000000000000;
-			var cameraStatus = getDeviceHelper.CameraStatus;
+			var cameraStatus = deviceHelper.CameraStatus;
 			if (cameraStatus != CameraStatus.None && cameraStatus != CameraStatus.Restricted)
 				DeviceFeatures = DeviceFeatures | DeviceFeature.Camera;
 
-			getDeviceHelper.ClearSessionCookie();
+			deviceHelper.ClearSessionCookie();
 			// Tablet, Desktop and Unsupported get the tablet layout, and every other idiom gets
 			// the phone layout. This must be registered before the container is built below.
 			switch(Device. Idiom)

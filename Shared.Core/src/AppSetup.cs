@@ -9,11 +9,11 @@ namespace Shared.Core
     {
         public ContainerBuilder CreateBuilder()
         {
-            ContainerBuilder c = new ContainerBuilder();
+            ContainerBuilder builder = new ContainerBuilder();
             // Registrations are added before returning, so callers may still override them before
             // Build.
-            RegisterDependencies(c);
-            return c;
+            RegisterDependencies(builder);
+            return builder;
         }
 
         public IContainer CreateContainer(ContainerBuilder containerBuilder)

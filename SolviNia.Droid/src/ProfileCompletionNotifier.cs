@@ -30,7 +30,7 @@ namespace SolviNia.Droid
             // An existing session id is only replaced by a non-null one.
             if (result != null && result.SessionID != null)
             {
-                _service.SessionId = result?.SessionID;
+                _service.SessionId = result.SessionID;
             }
 
             this._callback?.Invoke(result?.SessionID);

@@ -27,7 +27,7 @@ namespace SolviNia.Droid
         /// Several SDK codes share one app status: connection and host-not-found both map to
         /// ConnectionError, and a network timeout maps to IOError.
         /// </summary>
-        private static Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus> _convertStatus;
+        private static Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus> _statusByCode;
 
         /// <summary>
         /// Every access goes through Instance(), so a change of environment is picked up before the
@@ -37,27 +37,27 @@ namespace SolviNia.Droid
 
         static SolviNiaService()
         {
-            _convertStatus = new Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus>();
+            _statusByCode = new Dictionary<THMStatusCode, global::SolviNia.Shared.SolviNiaProfileStatus>();
 
-            _convertStatus[THMStatusCode.ThmOk] = global::SolviNia.Shared.SolviNiaProfileStatus.Success;
-            _convertStatus[THMStatusCode.THMCertificateMismatch] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                            .CertificateMisMatch;
-            _convertStatus[THMStatusCode.THMConfigurationError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                          .NotConfigured;
-            _convertStatus[THMStatusCode.THMConnectionError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                     .NetworkConnection;
-            _convertStatus[THMStatusCode.THMEndNotifierNotFound] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                            .OtherError;
-            _convertStatus[THMStatusCode.THMHostNotFoundError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                        .NetworkConnection;
-            _convertStatus[THMStatusCode.THMHostVerificationError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                            .HostVerification;
-            _convertStatus[THMStatusCode.THMInterruptedError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                        .Interrupted;
-            _convertStatus[THMStatusCode.THMNetworkTimeoutError] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                         .NetworkTimeout;
-            _convertStatus[THMStatusCode.THMPartialProfile] = global::SolviNia.Shared.SolviNiaProfileStatus
-                                                                                       .PartialProfile;
+            _statusByCode[THMStatusCode.ThmOk] = global::SolviNia.Shared.SolviNiaProfileStatus.Success;
+            _statusByCode[THMStatusCode.THMCertificateMismatch] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                           .CertificateMisMatch;
+            _statusByCode[THMStatusCode.THMConfigurationError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                         .NotConfigured;
+            _statusByCode[THMStatusCode.THMConnectionError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                    .NetworkConnection;
+            _statusByCode[THMStatusCode.THMEndNotifierNotFound] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                           .OtherError;
+            _statusByCode[THMStatusCode.THMHostNotFoundError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                       .NetworkConnection;
+            _statusByCode[THMStatusCode.THMHostVerificationError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                           .HostVerification;
+            _statusByCode[THMStatusCode.THMInterruptedError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                       .Interrupted;
+            _statusByCode[THMStatusCode.THMNetworkTimeoutError] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                        .NetworkTimeout;
+            _statusByCode[THMStatusCode.THMPartialProfile] = global::SolviNia.Shared.SolviNiaProfileStatus
+                                                                                      .PartialProfile;
         }
 
         private TrustDefender Instance()
@@ -76,10 +76,10 @@ namespace SolviNia.Droid
             // With no config, Init is skipped and the singleton is returned as it already stands.
             if (_config != null)
             {
-                var config = new Config().SetOrgId(_config.OrgId).SetFPServer(_config.FingerprintServer)
-                                         .SetContext(Application.Context);
+                var sdkConfig = new Config().SetOrgId(_config.OrgId).SetFPServer(_config.FingerprintServer)
+                                            .SetContext(Application.Context);
 
-                instance.Init(config);
+                instance.Init(sdkConfig);
             }
 
             return instance;
@@ -106,9 +106,9 @@ namespace SolviNia.Droid
         {
             // Any code missing from the table, including codes added to the SDK later, becomes
             // OtherError rather than throwing.
-            if (_convertStatus.ContainsKey(code))
+            if (_statusByCode.ContainsKey(code))
             {
-                this.Status = _convertStatus[code];
+                this.Status = _statusByCode[code];
             }
             else
             {

@@ -27,8 +27,8 @@ namespace SolviNia.Shared
 
 	public abstract partial class SolviNiaService : ISolviNiaService, IPreSignOnService
     {
-        string _sessionKey = "ThreatSessionId";
-        string _logKey = "ThreatStatus";
+        string _sessionIdAttributeName = "ThreatSessionId";
+        string _statusAttributeName = "ThreatStatus";
 
         private readonly IDeviceSettings _deviceSettings;
 
@@ -52,7 +52,7 @@ namespace SolviNia.Shared
             SessionId = null;
             Status = SolviNiaProfileStatus.NotProfiled;
 
-            var delay = new CancellationTokenSource();
+            var profilingDone = new CancellationTokenSource();
             bool completed = false;
             DateTime startDateTime = DateTime.UtcNow;
 
@@ -64,13 +64,13 @@ namespace SolviNia.Shared
                 ProfileDevice((profileSessionId) =>
                 {
                     completed = true;
-                    delay.Cancel();
+                    profilingDone.Cancel();
                 });
             }
             catch (Exception ex)
             {
                 AppCenterHelper.TrackError(ex);
-                delay.Cancel();
+                profilingDone.Cancel();
             }
 
             //Handle timeout profiling
@@ -83,7 +83,7 @@ namespace SolviNia.Shared
                     // Waits at most eleven seconds (11 * 1000 ms). When the profiling callback
                     // cancels the token first, the awaited delay throws and the empty catch below
                     // swallows it, so Status is left as set elsewhere.
-                    await System.Threading.Tasks.Task.Delay(11 * 1000, delay.Token);
+                    await System.Threading.Tasks.Task.Delay(11 * 1000, profilingDone.Token);
                     if (Status == SolviNiaProfileStatus.NotProfiled) // If the status says it are not setting by another event, set by default for timeout
                         Status = SolviNiaProfileStatus.WaitTimeout;
                 }
@@ -93,18 +93,17 @@ namespace SolviNia.Shared
 
             }
 
-            var finishDateTime = DateTime.UtcNow;
-            var totalMilliseconds = finishDateTime.Subtract(startDateTime).TotalMilliseconds;
+            var totalMilliseconds = DateTime.UtcNow.Subtract(startDateTime).TotalMilliseconds;
 
             // The value is the status name and the elapsed milliseconds joined by "|", for example
             // "WaitTimeout|11003.5".
             step.Attributes.Add(
-                new ApiSignOnIDResponseAttribute { Name = _logKey, Value = Status.ToString() + "|" + totalMilliseconds.ToString() }
+                new ApiSignOnIDResponseAttribute { Name = _statusAttributeName, Value = Status.ToString() + "|" + totalMilliseconds.ToString() }
             );
 
             if (SessionId != null)
                 step.Attributes.Add(
-                    new ApiSignOnIDResponseAttribute { Name = _sessionKey, Value = SessionId }
+                    new ApiSignOnIDResponseAttribute { Name = _sessionIdAttributeName, Value = SessionId }
                 );
 
             return step;

@@ -24,13 +24,13 @@ namespace Zendalix.LORVAZO.Droid
             await Task.Delay(100);
 
             // Create your application here
-            Intent startupWorkFlowIntent = new Intent(this, typeof(MainActivity));
+            Intent mainActivityIntent = new Intent(this, typeof(MainActivity));
 
             // ClearTop with NewTask makes MainActivity start as the root, dropping any older copy
             // above it.
-            startupWorkFlowIntent.AddFlags(ActivityFlags.ClearTop);
-            startupWorkFlowIntent.AddFlags(ActivityFlags.NewTask);
-            StartActivity(startupWorkFlowIntent);
+            mainActivityIntent.AddFlags(ActivityFlags.ClearTop);
+            mainActivityIntent.AddFlags(ActivityFlags.NewTask);
+            StartActivity(mainActivityIntent);
 
             // Finishing removes the splash from the back stack, so Back never returns to it.
             Finish();

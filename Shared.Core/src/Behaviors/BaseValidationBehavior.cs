@@ -119,14 +119,14 @@ namespace Shared.Core.Behaviors
         {
 			// Bindings go through "Model.<member>" on this behavior, so assigning a new Model
 			// rebinds the label without calling this again.
-			var propertyValue = $"{nameof(Model)}.{{0}}";
+			var modelPathFormat = $"{nameof(Model)}.{{0}}";
 
 			error.Margin = new Thickness(0, 5, 0, 0);
 			error.Style = (Style) App.GetResourceValue("FormFieldErrorLabel");
             error.HeightRequest = 20;
 
             // Set label one way binding
-            var errorMessageBinding = new Binding(string.Format(propertyValue, nameof(FieldValidator.ErrorMessage)), source: this);
+            var errorMessageBinding = new Binding(string.Format(modelPathFormat, nameof(FieldValidator.ErrorMessage)), source: this);
 			error.SetBinding(Label.TextProperty, errorMessageBinding);
 
             // The error shows only when both hold: ErrorMessage has a value and Valid is false.
@@ -135,7 +135,7 @@ namespace Shared.Core.Behaviors
 				Converter = new TruthyAndConditionConverter(),
                 Bindings = new List<BindingBase>()
                 {
-                    new Binding(string.Format(propertyValue, nameof(FieldValidator.ErrorMessage)), source: this, converter: new HasValueConverter()), 
+                    new Binding(string.Format(modelPathFormat, nameof(FieldValidator.ErrorMessage)), source: this, converter: new HasValueConverter()), 
                     new Binding(nameof(Valid), source: this, converter: new InverseBooleanConverter()),
                 }
             };

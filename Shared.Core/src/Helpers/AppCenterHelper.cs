@@ -87,19 +87,19 @@ namespace Shared.Core.Helpers
                 typeof(Analytics), typeof(Crashes));
             // TrackError does nothing until this flag is set.
             _configured = true;
-            AppCenter.GetInstallIdAsync().ContinueWith(installId =>
+            AppCenter.GetInstallIdAsync().ContinueWith(installIdTask =>
             {
-                AppCenterLog.Info(Config.LogTag, "AppCenter.InstallId=" + installId.Result);
+                AppCenterLog.Info(Config.LogTag, "AppCenter.InstallId=" + installIdTask.Result);
             });
-            Crashes.HasCrashedInLastSessionAsync().ContinueWith(hasCrashed =>
+            Crashes.HasCrashedInLastSessionAsync().ContinueWith(hasCrashedTask =>
             {
-                AppCenterLog.Info(Config.LogTag, "Crashes.HasCrashedInLastSession=" + hasCrashed.Result);
+                AppCenterLog.Info(Config.LogTag, "Crashes.HasCrashedInLastSession=" + hasCrashedTask.Result);
             });
             // When there was no crash last session the report is null, which is why it is accessed
             // with ?.
-            Crashes.GetLastSessionCrashReportAsync().ContinueWith(report =>
+            Crashes.GetLastSessionCrashReportAsync().ContinueWith(reportTask =>
             {
-                AppCenterLog.Info(Config.LogTag, "Crashes.LastSessionCrashReport.Exception=" + report.Result?.Exception);
+                AppCenterLog.Info(Config.LogTag, "Crashes.LastSessionCrashReport.Exception=" + reportTask.Result?.Exception);
             });
         }
 
@@ -156,9 +156,9 @@ namespace Shared.Core.Helpers
             Device.BeginInvokeOnMainThread(() =>
             {
                 // Closing the sheet without a choice counts as "Don't Send".
-                Application.Current.MainPage.DisplayActionSheet("Crash detected. Send anonymous crash report?", null, null, "Send", "Always Send", "Don't Send").ContinueWith(arg =>
+                Application.Current.MainPage.DisplayActionSheet("Crash detected. Send anonymous crash report?", null, null, "Send", "Always Send", "Don't Send").ContinueWith(choiceTask =>
                 {
-                    var result = arg.Result;
+                    var result = choiceTask.Result;
                     UserConfirmation userConfirmation;
                     if (result == "Send")
                         userConfirmation = UserConfirmation.Send;
@@ -176,8 +176,7 @@ namespace Shared.Core.Helpers
         private static IEnumerable<ErrorAttachmentLog> GetErrorAttachments(ErrorReport report)
         {
             // No attachments are sent with crash reports.
-            ErrorAttachmentLog[] attachments = new ErrorAttachmentLog[0];
-            return attachments;
+            return new ErrorAttachmentLog[0];
         }
         #endregion
 

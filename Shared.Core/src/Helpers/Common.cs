@@ -10,12 +10,12 @@ namespace Shared.Core.Helpers
         /// Needs every object in the graph to be marked [Serializable]; otherwise BinaryFormatter
         /// throws.
         /// </summary>
-        public static T DeepCopy<T>(T other)
+        public static T DeepCopy<T>(T source)
         {
             using (var ms = new System.IO.MemoryStream())
             {
                 var formatter = new BinaryFormatter();
-                formatter.Serialize(ms, other);
+                formatter.Serialize(ms, source);
                 ms.Position = 0;
                 return (T)formatter.Deserialize(ms);
             }
@@ -46,16 +46,16 @@ namespace Shared.Core.Helpers
         /// </summary>
         public static Object GetValue(this Xamarin.Forms.Binding binding)
         {
-            var props = binding.Path.Split('.');
-            var src = binding.Source;
-            foreach (string prop in props)
+            var pathParts = binding.Path.Split('.');
+            var current = binding.Source;
+            foreach (string prop in pathParts)
             {
-                var p = src.GetType().GetProperty(prop);
-                if (p == null)
+                var property = current.GetType().GetProperty(prop);
+                if (property == null)
                     return null;
-                src = p.GetValue(src);
+                current = property.GetValue(current);
             }
-            return src;
+            return current;
         }
 
         /// <summary>

@@ -20,12 +20,12 @@ namespace Shared.Core.MarkupExtensions
                 return null;
             }
 
-            if (!(rootObjectProvider.RootObject is Element e))
+            if (!(rootObjectProvider.RootObject is Element root))
             {
                 return null;
             }
 
-            return e.FindByName<Element>(ElementName);
+            return root.FindByName<Element>(ElementName);
         }
     }
 }

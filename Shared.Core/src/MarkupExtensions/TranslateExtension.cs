@@ -14,26 +14,26 @@ namespace Shared.Core.MarkupExtensions
     [ContentProperty("Text")]
     public class TranslateExtension : IMarkupExtension
     {
-        readonly CultureInfo ci;
-        readonly Lazy<ResourceManager> resMgr;
+        readonly CultureInfo _culture;
+        readonly Lazy<ResourceManager> _resourceManager;
 
         public string Text { get; set; }
         string ResourceId { get; set; } = "Shared.Core.Resources.TextResources";
 
         /// <summary>
-        /// A culture is looked up only on iOS and Android; on other platforms ci stays null and the
+        /// A culture is looked up only on iOS and Android; on other platforms _culture stays null and the
         /// resource manager falls back to the current UI culture.
         /// </summary>
         public TranslateExtension()
         {
             if (Device.RuntimePlatform == Device.iOS || Device.RuntimePlatform == Device.Android)
             {
-                ci = DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
+                _culture = DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
             }
 
             // Lazy delays loading resources until the first lookup; the base name must match the
             // embedded resource name in this assembly.
-            resMgr = new Lazy<ResourceManager>(() => new ResourceManager(ResourceId, GetType().GetTypeInfo().Assembly));
+            _resourceManager = new Lazy<ResourceManager>(() => new ResourceManager(ResourceId, GetType().GetTypeInfo().Assembly));
         }
 
         public object ProvideValue(IServiceProvider serviceProvider)
@@ -47,7 +47,7 @@ namespace Shared.Core.MarkupExtensions
 
             try
             {
-                translation = resMgr.Value.GetString(Text, ci);
+                translation = _resourceManager.Value.GetString(Text, _culture);
             }
             catch (System.IO.FileNotFoundException ex)
             {

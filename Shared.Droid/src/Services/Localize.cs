@@ -33,10 +33,10 @@ namespace Shared.Droid.Services
 			}
 		}
 
-		public void SetLocale(CultureInfo ci)
+		public void SetLocale(CultureInfo culture)
 		{
-			Thread.CurrentThread.CurrentCulture = ci;
-			Thread.CurrentThread.CurrentUICulture = ci;
+			Thread.CurrentThread.CurrentCulture = culture;
+			Thread.CurrentThread.CurrentUICulture = culture;
 		}
 	}
 }
