@@ -25,21 +25,31 @@ namespace LORVAZO.Tests
 					throw new NotSupportedException(targetMethod.Name);
 				Action = (string)args[0];
 				Method = args[1];
-				return Task.FromResult(Tuple.Create(new MobileResponse(), new Pager<ReturnItem>()));
+				var result = targetMethod.ReturnType.GetGenericArguments()[0];
+				return typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(result).Invoke(null, new[] { Activator.CreateInstance(result, new MobileResponse(), null) });
 			}
 		}
 
-		[Fact]
-		public async Task ListPagingIsSentAsTheGetQueryString()
+		public static TheoryData<string, Func<ISession, DetailedPagerInfo, Task>> Lists => new()
+		{
+			{ "/api/returns/returnedItems", (session, pager) => new ReturnItemsService(session).GetItemsListAsync(pager) },
+			{ "/api/pospay/decisionItems", (session, pager) => new PosPayDecisionItemsService(session, null).GetItemsListAsync(pager) },
+			{ "/api/achpospay/decisionItems", (session, pager) => new AchPosPayDecisionItemsService(session, null).GetItemsListAsync(pager) },
+			{ "/api/remotedeposit/deposit/list", (session, pager) => new CheckDepositService(session, null).GetItemsListAsync(pager) },
+		};
+
+		[Theory]
+		[MemberData(nameof(Lists))]
+		public async Task ListPagingIsSentAsTheGetQueryString(string route, Func<ISession, DetailedPagerInfo, Task> getItemsList)
 		{
 			var session = DispatchProxy.Create<ISession, RecordingSession>();
 
-			await new ReturnItemsService(session).GetItemsListAsync(new DetailedPagerInfo { Skip = 30, Take = 15, GetCounts = true });
+			await getItemsList(session, new DetailedPagerInfo { Skip = 30, Take = 15, GetCounts = true });
 
 			var recorded = (RecordingSession)(object)session;
 			Assert.Equal(HttpMethod.Get, recorded.Method);
 			var parts = recorded.Action.Split('?');
-			Assert.Equal("/api/returns/returnedItems", parts[0]);
+			Assert.Equal(route, parts[0]);
 			var query = parts[1].Split('&').Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
 			Assert.Equal(new Dictionary<string, string> { ["Page"] = "0", ["PageSize"] = "0", ["GetCounts"] = "true", ["Skip"] = "30", ["Take"] = "15" }, query);
 		}

@@ -1,3 +1,4 @@
+using Shared.Core.Extensions;
 using Shared.Core.Interfaces;
 using Shared.Core.Models;
 using Shared.Core.Models.Common;
@@ -43,8 +44,8 @@ namespace Shared.Core.Services
         /// <exception cref="System.OperationCanceledException"></exception>
         public async Task<Pager<AchPosPayDecisionItem>> GetItemsListAsync(DetailedPagerInfo pager)
         {
-            // The pager argument is not used, so every call asks for the same unpaged route.
-            return (await _session.SendRestApiRequestAsync<Pager<AchPosPayDecisionItem>>(Urls.AchPosPayDecisionItemsList, HttpMethod.Get)).Item2;
+            // The pager goes in the query string, so each call asks for the page it describes.
+            return (await _session.SendRestApiRequestAsync<Pager<AchPosPayDecisionItem>>(string.Format(Urls.AchPosPayDecisionItemsList + "?{0}", pager.ToQueryString()), HttpMethod.Get)).Item2;
         }
 
 

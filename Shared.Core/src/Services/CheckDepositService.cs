@@ -203,7 +203,7 @@ namespace Shared.Core.Services {
         }
 
         public async Task<Models.Common.Pager<CheckDeposit>> GetItemsListAsync(Models.Common.DetailedPagerInfo pager) {
-            var response = await Session.SendRestApiRequestAsync<Models.Common.Pager<CheckDeposit>>(Urls.CheckDepositList, HttpMethod.Get);
+            var response = await Session.SendRestApiRequestAsync<Models.Common.Pager<CheckDeposit>>(string.Format(Urls.CheckDepositList + "?{0}", pager.ToQueryString()), HttpMethod.Get);
             return response.Item2;
         }
 

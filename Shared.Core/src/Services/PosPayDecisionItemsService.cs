@@ -35,12 +35,12 @@ namespace Shared.Core.Services
 
 
 		/// <summary>
-		/// The pager argument is not used here; the list URL carries no paging, so the server picks
-		/// which page it returns.
+		/// The pager goes in the query string of the list URL, so the server returns the page it
+		/// describes.
 		/// </summary>
 		public async Task<Pager<PosPayDecisionItem>> GetItemsListAsync(DetailedPagerInfo pager)
 		{
-			var (_, response) = await _session.SendRestApiRequestAsync<Pager<PosPayDecisionItem>>(Urls.PosPayDecisionItemsList, HttpMethod.Get);
+			var (_, response) = await _session.SendRestApiRequestAsync<Pager<PosPayDecisionItem>>(string.Format(Urls.PosPayDecisionItemsList + "?{0}", pager.ToQueryString()), HttpMethod.Get);
 
 			return response;
 		}

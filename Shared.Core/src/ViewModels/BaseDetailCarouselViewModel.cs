@@ -302,7 +302,7 @@ namespace Shared.Core.ViewModels
         // stopped.
         Pager.Skip = ItemsSource.Count;
         Pager.Take = Take;
-        var results = await _listService?.GetMasterDetailItemsListAsync(null);
+        var results = await _listService?.GetMasterDetailItemsListAsync(Pager);
         
         if (results?.Items == null || !results.Items.Any())
         {
