@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Shared.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PosPayDecisionItemsDetailView : BaseDetailCarouselView<PosPayDecisionItemsDetailViewModel>
     {
 	}
